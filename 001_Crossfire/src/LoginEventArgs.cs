@@ -1,0 +1,12 @@
+using System;
+
+namespace Crossfire
+{
+	public class LoginEventArgs : EventArgs
+	{
+		/// <summary>
+		/// 0 or none if not available
+		/// </summary>
+		public int LoginMethod { get; set; }
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.ComponentModel.Composition;
+using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.Core.GamePanels;
+using RenmeFen.DockClient.Core.Managers;
+
+namespace RenmeFen.DockClient.GamePanels.InventoryPanel
+{
+    [Export(typeof(GamePanelBase))]
+    public class GamePanelInventory : GamePanelInventoryBase
+    {
+        public GamePanelInventory()
+        {
+            Name = nameof(GamePanelInventory);
+            InventoryType = InventoryTypes.Player;
+            ShowPlayerWeight = true;
+            // Hooked like the ground panel, but this panel handles drop commands, not take.
+            GameInstanceChanged += GamePanel_GameInstanceChanged;
+        }
+
+        private void GamePanel_GameInstanceChanged(object sender, InstanceChangedEventArgs<GameInstance> e)
+        {
+            switch (e.Type)
+            {
+                case ChangeTypes.AddInstance:
+                    e.Instance.UserCommandManager.OnUserCommand += UserCommandManager_OnUserCommand;
+                    break;
+
+                case ChangeTypes.RemoveInstance:
+                    e.Instance.UserCommandManager.OnUserCommand -= UserCommandManager_OnUserCommand;
+                    break;
+            }
+        }
+
+        private void UserCommandManager_OnUserCommand(object sender, UserCommandEventArgs e)
+        {
+            switch (e.Command)
+            {
+                // Both drop and dropall repeat by the count field, so dropall also follows this
+                // count.
+                case "drop":
+                case "dropall":
+                    e.Repeat = (int)udNrof.Value;
+                    break;
+            }
+        }
+    }
+}

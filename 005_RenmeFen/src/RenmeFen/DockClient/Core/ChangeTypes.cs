@@ -1,0 +1,11 @@
+namespace RenmeFen.DockClient.Core
+{
+	/// <summary>
+	/// Tells whether an entry is being added or removed.
+	/// </summary>
+	public enum ChangeTypes
+	{
+		Adding,
+		Removing
+	}
+}
