@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Crossfire
+namespace RenmeFen.DockClient.Core
 {
 	/// <summary>
 	/// A structure to save custom layout data to.

@@ -1,4 +1,4 @@
-using CrossfireData;
+using RenmeFen.DockClient.Data;
 using RenmeFen.ServerInterface.Managers.AnimationManagement;
 using RenmeFen.ServerInterface.Managers.InfoManagement;
 using RenmeFen.ServerInterface.Managers.ItemManagement;
@@ -13,10 +13,10 @@ using RenmeFen.ServerInterface.Managers.SpellManagement;
 using RenmeFen.ServerInterface.Network;
 using RenmeFen.ServerInterface.Protocol;
 using RenmeFen.Utility.Logging;
-using Crossfire.GamePanels;
-using Crossfire.Keybinding;
-using Crossfire.Managers;
-using Crossfire.Utility.Forms;
+using RenmeFen.DockClient.Core.GamePanels;
+using RenmeFen.DockClient.Core.Keybinding;
+using RenmeFen.DockClient.Core.Managers;
+using RenmeFen.DockClient.Core.Utility.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -25,7 +25,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-namespace Crossfire
+namespace RenmeFen.DockClient.Core
 {
 	public class GameInstance
 	{

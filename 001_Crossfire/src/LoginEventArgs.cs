@@ -1,6 +1,6 @@
 using System;
 
-namespace Crossfire
+namespace RenmeFen.DockClient.Core
 {
 	public class LoginEventArgs : EventArgs
 	{

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace Crossfire
+namespace RenmeFen.DockClient.Core
 {
 	public static class UserData
 	{

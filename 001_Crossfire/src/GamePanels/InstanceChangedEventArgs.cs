@@ -1,6 +1,6 @@
 using System;
 
-namespace Crossfire.GamePanels {
+namespace RenmeFen.DockClient.Core.GamePanels {
     /// <summary>
     /// Carries the instance being added or removed and which of the two is happening.
     /// </summary>

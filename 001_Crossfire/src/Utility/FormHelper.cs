@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Crossfire.Utility
+namespace RenmeFen.DockClient.Core.Utility
 {
 	public static class FormHelper
 	{

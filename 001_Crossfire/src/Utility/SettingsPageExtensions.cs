@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Crossfire.Utility
+namespace RenmeFen.DockClient.Core.Utility
 {
     public static class SettingsPageExtensions
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Crossfire.Utility
+namespace RenmeFen.DockClient.Core.Utility
 {
 	/// <summary>
 	/// Implements a simple state-based update system for Windows Forms controls.

@@ -1,8 +1,8 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 
-using RenmeFen.DockClient.Common.Settings;
-using RenmeFen.DockClient.Common.WinForms.Editors;
+using Common.Settings;
+using Common.WinForms.Editors;
 
 namespace RenmeFen.DockClient.GameDialogs
 {

@@ -1,5 +1,5 @@
 using RenmeFen.DockClient.Core;
-using RenmeFen.DockClient.Core.GameInstance;
+using static RenmeFen.DockClient.Core.GameInstance;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;

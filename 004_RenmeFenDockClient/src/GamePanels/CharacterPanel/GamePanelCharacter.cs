@@ -19,11 +19,11 @@ using System.Linq;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Common.WinForms;
-using IxriTo.Core.Extensions;
-using IxriTo.Gfx.Extensions;
-using IxriTo.WinForms.Controls;
-using IxriTo.WinForms.Extensions;
-using IxriTo.WinForms.Helpers.TableLayoutPanelHelpers;
+using TheBlackRoom.Core.Extensions;
+using TheBlackRoom.Gfx.Extensions;
+using TheBlackRoom.WinForms.Controls;
+using TheBlackRoom.WinForms.Extensions;
+using TheBlackRoom.WinForms.Helpers.TableLayoutPanelHelpers;
 using Common.WinForms.ActionMenuHelper;
 
 namespace RenmeFen.DockClient.GamePanels.CharacterPanel

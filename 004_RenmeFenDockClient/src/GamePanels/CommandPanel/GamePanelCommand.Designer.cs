@@ -1,4 +1,4 @@
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.WinForms.Controls;
 
 namespace RenmeFen.DockClient.GamePanels.CommandPanel
 {

@@ -12,10 +12,10 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core.Extensions;
-using IxriTo.Core.Types;
-using IxriTo.Gfx.Extensions;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.Core.Extensions;
+using TheBlackRoom.Core.Types;
+using TheBlackRoom.Gfx.Extensions;
+using TheBlackRoom.WinForms.Controls;
 
 namespace RenmeFen.DockClient.GamePanels.CommandPanel
 {

@@ -12,7 +12,7 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 
 namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
 {
@@ -363,7 +363,7 @@ namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.tsHotkey = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.tsHotkey = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.cmsHotKey = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiEditQuickKey = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();
@@ -442,7 +442,7 @@ namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
 
         }
 
-        private IxriTo.WinForms.Controls.ExtendedToolStrip tsHotkey;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsHotkey;
         private System.Windows.Forms.ContextMenuStrip cmsHotKey;
         private System.Windows.Forms.ToolStripMenuItem tsmiEditQuickKey;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem3;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using RenmeFen.DockClient.Core.GamePanels;
 using Common.WinForms;
-using IxriTo.WinForms.Helpers;
+using TheBlackRoom.WinForms.Helpers;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 {

@@ -1,6 +1,6 @@
-using RenmeFen.DockClient.Common.Drawing;
-using RenmeFen.DockClient.Common.Settings;
-using RenmeFen.DockClient.Common.WinForms;
+using Common.Drawing;
+using Common.Settings;
+using Common.WinForms;
 using System;
 using System.ComponentModel;
 using System.Drawing;

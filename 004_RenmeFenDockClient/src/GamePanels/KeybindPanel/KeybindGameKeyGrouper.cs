@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using Common.WinForms.ListViewDisplayHelper;
 using RenmeFen.DockClient.Core.Keybinding;
 using System.Windows.Forms;
@@ -35,8 +35,8 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
             {
                 // Both headers must parse as game keys through their descriptions for enum
                 // ordering; otherwise plain string comparison decides.
-                if (IxriTo.Core.Utility.EnumDescription.TryParse<GameKeys>(x.Header, true, out var xEnum) &&
-                    IxriTo.Core.Utility.EnumDescription.TryParse<GameKeys>(y.Header, true, out var yEnum))
+                if (TheBlackRoom.Core.Utility.EnumDescription.TryParse<GameKeys>(x.Header, true, out var xEnum) &&
+                    TheBlackRoom.Core.Utility.EnumDescription.TryParse<GameKeys>(y.Header, true, out var yEnum))
                     return xEnum.CompareOrderedValues(yEnum);
                 else
                     return x.Header.CompareTo(y.Header);

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using Common.WinForms.ListViewDisplayHelper;
 using RenmeFen.DockClient.Core.Keybinding;
 using System.Windows.Forms;
@@ -36,9 +36,9 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
             {
                 // A header is matched back to its modifier through its description, ignoring case;
                 // if either side does not match, ordering falls back to plain text.
-                if (IxriTo.Core.Utility.EnumDescription.TryParse<GameKeyModifiers>(x.Header, true,
+                if (TheBlackRoom.Core.Utility.EnumDescription.TryParse<GameKeyModifiers>(x.Header, true,
                         out var xEnum) &&
-                    IxriTo.Core.Utility.EnumDescription.TryParse<GameKeyModifiers>(y.Header, true,
+                    TheBlackRoom.Core.Utility.EnumDescription.TryParse<GameKeyModifiers>(y.Header, true,
                         out var yEnum))
                     return xEnum.CompareOrderedValues(yEnum);
                 else

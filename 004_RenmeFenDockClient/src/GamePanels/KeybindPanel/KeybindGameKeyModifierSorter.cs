@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using Common.WinForms.ListViewDisplayHelper;
 using RenmeFen.DockClient.Core.Keybinding;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
-using IxriTo.Core.Utility;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Utility;
+using TheBlackRoom.Core.Extensions;
 using RenmeFen.DockClient.Core.Keybinding;
 using RenmeFen.DockClient.Core.Managers;
 using System.Drawing;

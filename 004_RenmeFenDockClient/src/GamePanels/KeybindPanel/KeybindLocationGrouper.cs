@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using Common.WinForms.ListViewDisplayHelper;
 using RenmeFen.DockClient.Core.Managers;
 using System.Windows.Forms;
@@ -36,9 +36,9 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
             {
                 // Falls back to comparing header text when either header is not a known location
                 // description.
-                if (IxriTo.Core.Utility.EnumDescription.TryParse<KeybindManager.KeybindLocations>(x.Header, true,
+                if (TheBlackRoom.Core.Utility.EnumDescription.TryParse<KeybindManager.KeybindLocations>(x.Header, true,
                         out var xEnum) &&
-                    IxriTo.Core.Utility.EnumDescription.TryParse<KeybindManager.KeybindLocations>(y.Header, true,
+                    TheBlackRoom.Core.Utility.EnumDescription.TryParse<KeybindManager.KeybindLocations>(y.Header, true,
                         out var yEnum))
                     return xEnum.CompareOrderedValues(yEnum);
                 else

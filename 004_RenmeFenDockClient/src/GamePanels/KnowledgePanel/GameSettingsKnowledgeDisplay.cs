@@ -1,4 +1,4 @@
-using IxriTo.WinForms.Helpers.ListBoxHelpers;
+using TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
 using Common.Settings;
 using RenmeFen.DockClient.Core;

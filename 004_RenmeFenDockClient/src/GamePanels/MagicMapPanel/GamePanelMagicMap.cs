@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using Common.Settings;
 using Common.WinForms.ActionMenuHelper;
 using RenmeFen.DockClient.Core;
@@ -15,8 +15,8 @@ using WeifenLuo.WinFormsUI.Docking;
 using System.ComponentModel.Composition;
 using System.Drawing.Drawing2D;
 using RenmeFen.ServerInterface.Definitions.NewClient;
-using IxriTo.Gfx.Extensions;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.Gfx.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
 {

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
-using RenmeFen.DockClient.Common.Settings;
+using Common.Settings;
 using RenmeFen.DockClient.Core.GamePanels;
 
 namespace RenmeFen.DockClient.GamePanels.MessagePanel

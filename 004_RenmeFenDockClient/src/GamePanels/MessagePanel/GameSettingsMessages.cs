@@ -1,5 +1,5 @@
-using RenmeFen.DockClient.Common.Settings;
-using RenmeFen.DockClient.Common.WinForms;
+using Common.Settings;
+using Common.WinForms;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using System.ComponentModel;
 

@@ -36,7 +36,7 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
             this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
             this.ilLarge = new System.Windows.Forms.ImageList(this.components);
             this.ilSmall = new System.Windows.Forms.ImageList(this.components);
-            this.tsView = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.tsView = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.tssbView = new System.Windows.Forms.ToolStripSplitButton();
             this.tsddbSort = new System.Windows.Forms.ToolStripDropDownButton();
             this.tsddbGroup = new System.Windows.Forms.ToolStripDropDownButton();
@@ -68,7 +68,7 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
             this.lvSkill.TileSize = new System.Drawing.Size(120, 60);
             this.lvSkill.UseCompatibleStateImageBehavior = false;
             this.lvSkill.View = System.Windows.Forms.View.Details;
-            this.lvSkill.ViewChanged += new System.EventHandler<IxriTo.WinForms.Controls.ViewEventArgs>(this.LvSkill_ViewChanged);
+            this.lvSkill.ViewChanged += new System.EventHandler<TheBlackRoom.WinForms.Controls.ViewEventArgs>(this.LvSkill_ViewChanged);
             this.lvSkill.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.lvSkill_ItemDrag);
             // 
             // columnHeader1
@@ -171,7 +171,7 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
         private System.Windows.Forms.ColumnHeader columnHeader1;
         private System.Windows.Forms.ColumnHeader columnHeader2;
         private System.Windows.Forms.ColumnHeader columnHeader3;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip tsView;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsView;
         private System.Windows.Forms.ToolStripSplitButton tssbView;
         private System.Windows.Forms.ToolStripDropDownButton tsddbSort;
         private System.Windows.Forms.ToolStripDropDownButton tsddbGroup;

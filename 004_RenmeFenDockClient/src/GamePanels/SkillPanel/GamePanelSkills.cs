@@ -16,10 +16,10 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core;
-using IxriTo.Core.Extensions;
-using IxriTo.WinForms.Controls;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.Core;
+using TheBlackRoom.Core.Extensions;
+using TheBlackRoom.WinForms.Controls;
+using TheBlackRoom.WinForms.Extensions;
 using SD = System.Drawing;
 
 namespace RenmeFen.DockClient.GamePanels.SkillPanel

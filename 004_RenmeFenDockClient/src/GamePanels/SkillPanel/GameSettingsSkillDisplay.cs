@@ -1,4 +1,4 @@
-using RenmeFen.DockClient.Common.Settings;
+using Common.Settings;
 using System.ComponentModel;
 
 namespace RenmeFen.DockClient.GamePanels.SkillPanel

@@ -3,9 +3,9 @@ namespace Common.WinForms
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using IxriTo.Core.Utility;
+    using TheBlackRoom.Core.Utility;
 
-    using IxriTo.Core.Extensions;
+    using TheBlackRoom.Core.Extensions;
 
 
     // https://code.msdn.microsoft.com/windowsdesktop/ValueMember-and-DisplayMemeber-9a89c89c/sourcecode?fileId=151739&pathId=983186684

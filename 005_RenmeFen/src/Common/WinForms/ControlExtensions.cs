@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace Common.WinForms {
   public static class ControlExtensions {

@@ -7,7 +7,7 @@ namespace Common.WinForms
     /// <summary>
     /// List box that tracks the item under the mouse and draws it in the hot-track colour.
     /// </summary>
-    public class HottrackListBox: IxriTo.WinForms.Controls.ExtendedListBox
+    public class HottrackListBox: TheBlackRoom.WinForms.Controls.ExtendedListBox
     {
         int _HottrackIndex = -1;
         [Browsable(false)]

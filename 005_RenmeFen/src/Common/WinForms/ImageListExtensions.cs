@@ -3,7 +3,7 @@ namespace Common.WinForms
     using System.Drawing;
     using System.Windows.Forms;
 
-    using IxriTo.Gfx.Extensions;
+    using TheBlackRoom.Gfx.Extensions;
 
     public static class ImageListExtensions
     {

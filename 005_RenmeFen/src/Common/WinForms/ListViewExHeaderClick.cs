@@ -6,7 +6,7 @@ namespace Common.WinForms
     /// <summary>
     /// Adds a menu that opens at the cursor on a right-click of the column header.
     /// </summary>
-    public class ListViewExHeaderClick: IxriTo.WinForms.Controls.ExtendedListView
+    public class ListViewExHeaderClick: TheBlackRoom.WinForms.Controls.ExtendedListView
     {
         [Category("Behavior")]
         [DefaultValue(null)]

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using static IxriTo.WinForms.Extensions.Control_UIThread;
+using static TheBlackRoom.WinForms.Extensions.Control_UIThread;
 
 namespace Common.WinForms {
   /// <summary>

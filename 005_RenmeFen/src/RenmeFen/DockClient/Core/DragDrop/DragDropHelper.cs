@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 using static RenmeFen.DockClient.Core.DragDrop.DragDropHelper;
 
 namespace RenmeFen.DockClient.Core.DragDrop

@@ -2,7 +2,7 @@ using RenmeFen.DockClient.Data;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.WinForms.Controls;
 
 namespace RenmeFen.DockClient.Core.GamePanelDataBuilder
 {

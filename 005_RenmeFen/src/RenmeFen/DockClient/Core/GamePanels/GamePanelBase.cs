@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 using WeifenLuo.WinFormsUI.Docking;
 using RenmeFen.DockClient.Core.GameSettings;
 using RenmeFen.DockClient.Core.Managers;

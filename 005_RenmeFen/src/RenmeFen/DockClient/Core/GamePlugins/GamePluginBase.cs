@@ -1,11 +1,11 @@
 using RenmeFen.DockClient.Core.Utility.Forms;
-using RenmeFen.DockClient.Common.Settings;
+using Common.Settings;
 using RenmeFen.ServerInterface.Network;
 using RenmeFen.ServerInterface.Protocol;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace RenmeFen.DockClient.Core.GamePlugins
 {

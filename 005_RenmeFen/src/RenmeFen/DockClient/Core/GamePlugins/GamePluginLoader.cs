@@ -1,4 +1,4 @@
-using RenmeFen.DockClient.Common.Plugins;
+using Common.Plugins;
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using RenmeFen.ServerInterface.Network;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 
 namespace RenmeFen.DockClient.Core.Keybinding
 {

@@ -5,7 +5,7 @@ using RenmeFen.ServerInterface.Protocol;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
-using IxriTo.Core.Extensions;
+using TheBlackRoom.Core.Extensions;
 
 namespace RenmeFen.DockClient.Core.Managers.ServerPlayerManagement
 {
