@@ -16,6 +16,7 @@ using RenmeFen.Utility.Logging;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Keybinding;
 using RenmeFen.DockClient.Core.Managers;
+using RenmeFen.DockClient.Core.Managers.ServerPlayerManagement;
 using RenmeFen.DockClient.Core.Utility.Forms;
 using System;
 using System.Collections.Generic;
@@ -89,6 +90,8 @@ namespace RenmeFen.DockClient.Core
 		public MapSizeManager MapSizeManager { get; }
 		public MapManager MapManager { get; }
 		public AnimationDataManager AnimationManager { get; }
+		public ServerPlayerManager ServerPlayerManager { get; }
+		public AutoCompleteManager AutoCompleteManager { get; }
 		#endregion
 
 		#region Pseudo Instance
@@ -140,6 +143,8 @@ namespace RenmeFen.DockClient.Core
 			MapSizeManager = new MapSizeManager(Connection, ClientToServer, ServerToClient);
 			AnimationManager = new AnimationDataManager(Connection, ClientToServer, ServerToClient);
 			MapManager = new MapManager(Connection, ClientToServer, ServerToClient, MapSizeManager, AnimationManager);
+			ServerPlayerManager = new ServerPlayerManager(Connection, ClientToServer, ServerToClient);
+			AutoCompleteManager = new AutoCompleteManager(Connection, ClientToServer, ServerToClient, InfoManager, UserCommandManager, SkillManager, SpellManager, ServerPlayerManager);
 				
 			Connection.OnStatusChanged += Connection_OnStatusChanged;
 			ServerToClient.Version += ServerToClient_Version;
@@ -352,7 +357,7 @@ namespace RenmeFen.DockClient.Core
 		public bool HandleModifierDown(Keys keyData)
 		{
 			// Modifier bindings never open edit mode, so the command is always sent.
-			var ModifierBind = KeybindManager.GetModifierBinding(keyData, ModifierBinding.KeypressTypes.Down);
+			var ModifierBind = KeybindManager.GetModifierBinding(keyData, ModifierKeypressTypes.Down);
 			if(ModifierBind == null)
 			{
 				Logger.Debug("Unknown Modifier Binding (down): {0}", keyData);
@@ -372,7 +377,7 @@ namespace RenmeFen.DockClient.Core
 		/// <returns></returns>
 		public bool HandleModifierUp(Keys keyData)
 		{
-			var ModifierBind = KeybindManager.GetModifierBinding(keyData, ModifierBinding.KeypressTypes.Up);
+			var ModifierBind = KeybindManager.GetModifierBinding(keyData, ModifierKeypressTypes.Up);
 			if(ModifierBind == null)
 			{
 				Logger.Debug("Unknown Modifier Binding (up): {0}", keyData);
@@ -511,6 +516,7 @@ namespace RenmeFen.DockClient.Core
 		public enum AudioSetttings
 		{
 			None = 0,
+			NoAudio = None,
 			Sound = 1,
 			Music = 2,
 			[Description("Sound + Music")]

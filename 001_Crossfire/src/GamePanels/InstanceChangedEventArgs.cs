@@ -1,6 +1,6 @@
 using System;
 
-namespace RenmeFen.DockClient.Core.GamePanels {
+namespace RenmeFen.DockClient.Core {
     /// <summary>
     /// Carries the instance being added or removed and which of the two is happening.
     /// </summary>

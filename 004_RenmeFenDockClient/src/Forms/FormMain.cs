@@ -21,7 +21,6 @@ using RenmeFen.DockClient.Core.Utility;
 using RenmeFen.DockClient.Core.Utility.Forms;
 
 using RenmeFen.DockClient.Data;
-using RenmeFen.DockClient.Resources;
 using RenmeFen.DockClient.GameDialogs;
 using RenmeFen.DockClient.GameSettings;
 

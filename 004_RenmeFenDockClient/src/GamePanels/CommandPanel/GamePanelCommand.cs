@@ -13,7 +13,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TheBlackRoom.Core.Extensions;
-using TheBlackRoom.Core.Types;
 using TheBlackRoom.Gfx.Extensions;
 using TheBlackRoom.WinForms.Controls;
 

@@ -7,6 +7,7 @@ using Common.Docking;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Managers;
+using RenmeFen.DockClient.GamePanels.MessagePanel;
 using RenmeFen.DockClient.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Managers;
+using RenmeFen.DockClient.GamePanels.CharacterPanel;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel

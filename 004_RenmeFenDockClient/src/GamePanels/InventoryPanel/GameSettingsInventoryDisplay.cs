@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using RenmeFen.DockClient.Core.GamePanels;
 using Common.WinForms;
-using TheBlackRoom.WinForms.Helpers;
+using ListBoxHelpers = TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 {

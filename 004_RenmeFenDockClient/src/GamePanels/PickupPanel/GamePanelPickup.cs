@@ -11,8 +11,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using TheBlackRoom.WinForms.Extensions;
-using RenmeFen.DockClient.Core.Extensions;
-using RenmeFen.DockClient.Core.GameCommands;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace RenmeFen.DockClient.GamePanels.PickupPanel

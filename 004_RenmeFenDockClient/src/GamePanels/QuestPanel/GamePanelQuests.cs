@@ -4,6 +4,7 @@ using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.GameSettings;
 using RenmeFen.DockClient.Core.Utility;
+using RenmeFen.DockClient.GameSettings;
 using RenmeFen.ServerInterface.Managers;
 using RenmeFen.ServerInterface.Managers.QuestManagement;
 using System.Collections;

@@ -6,6 +6,8 @@ namespace Common.WinForms.ActionMenuHelper
 	/// <summary>
 	/// The low bits hold the mouse button (1, 2, 4); 0x0100 adds double-click and the high bits add
 	/// modifiers. For example ShiftDoubleRightClick = 0x1000 + 0x0100 + 2 = 0x1102.
+	/// Bits 16-23 hold a key (Keys value), so Control | C is Ctrl+C. A value with a mouse and a
+	/// key part (InfoSelected | Modify) is triggered by either.
 	/// </summary>
 	public enum ActionShortcuts
 	{
@@ -70,5 +72,25 @@ namespace Common.WinForms.ActionMenuHelper
 		AltDoubleRightClick = FlagAltKey + FlagMouseDoubleClick + 2,
 		[Description("Alt Double Middle-Click")]
 		AltDoubleMiddleClick = FlagAltKey + FlagMouseDoubleClick + 4,
+
+		Shift = FlagShiftKey,
+		Control = FlagControlKey,
+		Alt = FlagAltKey,
+		DoubleClick = DoubleLeftClick,
+		Enter = 0x0D << 16,
+		Delete = 0x2E << 16,
+		C = 0x43 << 16,
+		X = 0x58 << 16,
+		F1 = 0x70 << 16,
+		F2 = 0x71 << 16,
+		F8 = 0x77 << 16,
+		ALT_ENTER = Alt | Enter,
+		Ctrl_C = Control | C,
+		Shift_F1 = Shift | F1,
+		/// <summary>
+		/// The gesture that opens an item (double-click), and the edit key (F2).
+		/// </summary>
+		InfoSelected = DoubleLeftClick,
+		Modify = F2,
 	}
 }

@@ -6,6 +6,9 @@ namespace RenmeFen.DockClient.Core
 	public enum ChangeTypes
 	{
 		Adding,
-		Removing
+		Removing,
+		// Names callers use for the same two changes
+		Added = Adding, Add = Adding, AddInstance = Adding, Created = Adding, New = Adding, Changed = Adding, Properties = Adding,
+		Removed = Removing, Remove = Removing, RemoveInstance = Removing, Destroyed = Removing, Clear = Removing,
 	}
 }

@@ -1,5 +1,4 @@
 using RenmeFen.DockClient.Data;
-using RenmeFen.DockClient.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

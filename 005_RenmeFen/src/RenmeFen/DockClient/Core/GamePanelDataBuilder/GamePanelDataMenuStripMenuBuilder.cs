@@ -1,0 +1,22 @@
+using RenmeFen.DockClient.Data;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace RenmeFen.DockClient.Core.GamePanelDataBuilder
+{
+	/// <summary>
+	/// Builds a main window menu bar from the game data menus; group items are named by their
+	/// group ID, so panels can find their menu group by name.
+	/// </summary>
+	public class GamePanelDataMenuStripMenuBuilder : GamePanelDataBuilder<MenuStrip>
+	{
+		protected override IEnumerable<GameCommandGroupBase> GameDataStore => GameDataLoader.GameData.Menus;
+
+		protected override ToolStripDropDownItem CreateGroupControl(GameCommandGroup commandGroup, Component parent) => new ToolStripMenuItem() { Name = commandGroup.ID };
+
+		protected override ToolStripItem CreateCommandControl(GameCommand command, Component parent) => new ToolStripMenuItem();
+
+		protected override ToolStripItem CreateCustomControl(GameCommandCustom commandCustom, Component parent) => new ToolStripMenuItem();
+	}
+}

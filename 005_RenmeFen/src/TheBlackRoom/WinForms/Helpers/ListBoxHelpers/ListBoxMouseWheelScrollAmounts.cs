@@ -1,0 +1,20 @@
+namespace TheBlackRoom.WinForms.Helpers.ListBoxHelpers
+{
+    using System.ComponentModel;
+
+    /// <summary>
+    /// How far a list box scrolls for one notch of the mouse wheel.
+    /// </summary>
+    public enum ListBoxMouseWheelScrollAmounts
+    {
+        [Description("System Default")]
+        Default = 0,
+        [Description("One Item")]
+        Single = 1,
+        /// <summary>
+        /// Second name of Single; hidden from lists so the choice shows once.
+        /// </summary>
+        [Browsable(false), Description("One Item")]
+        ScrollAmountOne = Single,
+    }
+}

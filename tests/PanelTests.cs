@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+
+using Common.Settings;
+using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.GamePanels.InventoryPanel;
+using RenmeFen.DockClient.GamePanels.MessagePanel;
+using RenmeFen.ServerInterface.Definitions.NewClient;
+using RenmeFen.ServerInterface.Managers.ItemManagement;
+using Xunit;
+
+namespace RenmeFen.DockClient.Tests
+{
+    public class PanelTests
+    {
+        [Fact]
+        public void MessagesPanel_HidesAMessageTypeItsFilterTurnsOff()
+        {
+            var gameInstance = new GameInstance();
+            var settings = new SettingsManager(Path.GetTempFileName(), "Settings");
+            using (var panel = new GamePanelMessages() { gameInstance = gameInstance, settingsManager = settings })
+            {
+                var filter = settings.RequestSettingsPage<GameSettingsMessageFilter>("messagefilter");
+                var messages = panel.Controls.Find("rtbMessages", true).Single();
+
+                filter.MessageTypeClient = GameSettingsMessageFilterBase.FilterType.Hide;
+                gameInstance.MessageManager.AddClientMessage("hidden line", MsgSubTypeClient.Notice);
+                filter.MessageTypeClient = GameSettingsMessageFilterBase.FilterType.Show;
+                gameInstance.MessageManager.AddClientMessage("shown line", MsgSubTypeClient.Notice);
+
+                Assert.DoesNotContain("hidden line", messages.Text);
+                Assert.Contains("shown line", messages.Text);
+            }
+        }
+
+        /// <summary>
+        /// Exposes the list and the apply action of the inventory panel.
+        /// </summary>
+        private class InventoryPanel : GamePanelInventory
+        {
+            public ListBox Items => lbItems;
+            public void Apply(Item item) => ApplyItem(item);
+        }
+
+        [Fact]
+        public void InventoryPanel_ApplyingAnItemSendsApplyWithItsTag()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var gameInstance = new GameInstance();
+            using (var panel = new InventoryPanel() { gameInstance = gameInstance })
+            {
+                gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port);
+                using (var server = listener.AcceptTcpClient())
+                {
+                    var stream = server.GetStream();
+                    // The player (tag 100) carries one item (tag 4242).
+                    Send(stream, "player ", 100u, 0u, 0u, Name8("Tester"));
+                    Send(stream, "item2 ", 100u, 4242u, 0u, 1000u, 0u, Name8("sword\0swords"), (ushort)0, (byte)0, 1u, (ushort)100);
+
+                    for (int i = 0; i < 100 && panel.Items.Items.Count == 0; i++)
+                        Thread.Sleep(50);
+                    var item = (Item)panel.Items.Items.Cast<object>().Single();
+                    Assert.Equal("sword", item.Name);
+
+                    panel.Apply(item);
+                    Assert.Contains("apply 4242", ReadPackets(stream, "apply "));
+                }
+                gameInstance.Connection.Disconnect();
+            }
+            listener.Stop();
+        }
+
+        private static byte[] Name8(string name)
+        {
+            var bytes = Encoding.UTF8.GetBytes(name);
+            return new[] { (byte)bytes.Length }.Concat(bytes).ToArray();
+        }
+
+        /// <summary>
+        /// Sends one length-prefixed packet: the command, then each value big-endian.
+        /// </summary>
+        private static void Send(NetworkStream stream, string command, params object[] values)
+        {
+            var data = new List<byte>(Encoding.ASCII.GetBytes(command));
+            foreach (var v in values)
+            {
+                switch (v)
+                {
+                    case uint u: data.AddRange(BitConverter.GetBytes(u).Reverse()); break;
+                    case ushort s: data.AddRange(BitConverter.GetBytes(s).Reverse()); break;
+                    case byte b: data.Add(b); break;
+                    case byte[] bytes: data.AddRange(bytes); break;
+                }
+            }
+            stream.Write(new[] { (byte)(data.Count >> 8), (byte)data.Count }, 0, 2);
+            stream.Write(data.ToArray(), 0, data.Count);
+        }
+
+        /// <summary>
+        /// Reads the client's packets until one starts with the prefix (or 5 s pass).
+        /// </summary>
+        private static string ReadPackets(NetworkStream stream, string prefix)
+        {
+            stream.ReadTimeout = 5000;
+            while (true)
+            {
+                var length = ReadExactly(stream, 2);
+                var packet = Encoding.ASCII.GetString(ReadExactly(stream, length[0] << 8 | length[1]));
+                if (packet.StartsWith(prefix))
+                    return packet;
+            }
+        }
+
+        private static byte[] ReadExactly(NetworkStream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (int read = 0; read < count;)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n == 0)
+                    throw new EndOfStreamException();
+                read += n;
+            }
+            return buffer;
+        }
+    }
+}
