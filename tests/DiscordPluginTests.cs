@@ -7,15 +7,14 @@ using RenmeFen.DockClient.Plugins.Discord;
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Xunit;
 
 namespace RenmeFen.DockClient.Tests
 {
 	/// <summary>
-	/// The Discord plugin, found through GamePluginLoader, run against the real game server (address
-	/// from the tests' GameServer setting); the Discord SDK stand-in keeps the activity it was given.
+	/// The Discord plugin, found through GamePluginLoader, run against the real game server named by
+	/// CROSSFIRE_SERVER as in ServerTests; the Discord SDK stand-in keeps the activity it was given.
 	/// </summary>
 	public class DiscordPluginTests
 	{
@@ -35,12 +34,11 @@ namespace RenmeFen.DockClient.Tests
 			var settings = new SettingsManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings"), "Settings");
 			plugin.gameInstance = game;
 			plugin.settingsManager = settings;
-			settings.RequestSettingsPage<GameSettingsDiscord>("discord").DisplayActivityPlayerTitle = false;
 			// as FormMain does once loaded: the integration setting switches the SDK on
 			settings.ManuallyTriggerSettingChanged(false);
 			Assert.Equal("<Unknown Character>", ActivityManager.LastActivity?.State);
 
-			var server = typeof(DiscordPluginTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == "GameServer").Value.Split(':');
+			var server = (Environment.GetEnvironmentVariable("CROSSFIRE_SERVER") ?? "127.0.0.1:13327").Split(':');
 			string name = "Dc" + new string(Guid.NewGuid().ToString("N").Where(char.IsLetter).Take(8).ToArray()), password = "pw" + name;
 			game.OnLogin += (s, e) => game.ClientToServer.SendProtocolAccountNew(name, password);
 			game.ServerToClient.AccountPlayer += (s, e) =>
@@ -52,9 +50,10 @@ namespace RenmeFen.DockClient.Tests
 			game.Connection.Connect(server[0], int.Parse(server[1]));
 			try
 			{
-				var played = WaitForActivity(a => a.State?.StartsWith(name + " (Level ") == true && game.PlayerManager.Player.Level > 0).Value;
+				// the server gives the character's name in its title ("Player: <name> the human")
+				var played = WaitForActivity(a => a.State?.Contains(name) == true && game.PlayerManager.Player.Level > 0).Value;
 				Assert.Equal(server[0], played.Details);
-				Assert.Equal($"{name} (Level {game.PlayerManager.Player.Level})", played.State);
+				Assert.Equal($"{game.PlayerManager.Player.Title} (Level {game.PlayerManager.Player.Level})", played.State);
 			}
 			finally
 			{

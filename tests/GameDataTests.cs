@@ -40,12 +40,12 @@ namespace RenmeFen.DockClient.Tests
 				Assert.True(game.HandleKeyPress(Keys.K));
 				Assert.True(game.HandleKeyPress(Keys.K));	// dropped: the first "north" is not completed
 				Assert.True(game.HandleKeyPress(Keys.K | Keys.Shift));
-				Assert.True(game.HandleModifierUp(Keys.ShiftKey));
+				Assert.True(game.HandleModifierUp(Keys.ControlKey));
 				Assert.False(game.HandleKeyPress(Keys.F24));
 
 				Assert.Equal("north", ReadNcom(stream, out var id));
-				Assert.Equal("fire 1", ReadNcom(stream, out _));
-				Assert.Equal("fire_stop", ReadNcom(stream, out _));
+				Assert.Equal("north f", ReadNcom(stream, out _));
+				Assert.Equal("run_stop", ReadNcom(stream, out _));
 
 				Assert.True(game.UserCommandManager.WaitingForCommand(id));
 				var comc = Encoding.ASCII.GetBytes("comc __....");

@@ -58,7 +58,7 @@ namespace WeifenLuo.WinFormsUI.Docking
 
             p.MainWindowActive.Background = back;
             var s = p.MainWindowStatusBarDefault;
-            (s.Background, s.Text, s.Highlight, s.HighlightText, s.ResizeGrip, s.ResizeGripAccent) = (accent, accentText, hover, text, accentText, accent);
+            (s.Background, s.Text, s.Highlight, s.HighlightText, s.ResizeGrip, s.ResizeGripAccent) = (bar, barText, accent, accentText, border, bar);
             (p.AutoHideStripDefault.Background, p.AutoHideStripDefault.Border, p.AutoHideStripDefault.Text) = (back, border, text);
             (p.AutoHideStripHovered.Background, p.AutoHideStripHovered.Border, p.AutoHideStripHovered.Text) = (back, accent, accent);
             p.OverflowButtonDefault.Glyph = text;
@@ -376,14 +376,21 @@ namespace WeifenLuo.WinFormsUI.Docking
 
             /// <summary>
             /// The strip spans the whole dock panel and relies on its Region to show only the edges;
-            /// where a Region does not clip a child window (Mono), it must stay behind the dock windows.
+            /// where a Region does not clip a child window (Mono), it must stay behind the dock
+            /// windows, so it goes back whenever the dock panel lays out.
             /// </summary>
-            protected override void OnLayout(LayoutEventArgs levent)
+            protected override void OnParentChanged(EventArgs e)
             {
-                base.OnLayout(levent);
-                if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1)
+                base.OnParentChanged(e);
+                if (Parent != null)
                 {
-                    SendToBack();
+                    Parent.Layout += (s, a) =>
+                    {
+                        if (Parent != null && Parent.Controls.GetChildIndex(this) != Parent.Controls.Count - 1)
+                        {
+                            SendToBack();
+                        }
+                    };
                 }
             }
 

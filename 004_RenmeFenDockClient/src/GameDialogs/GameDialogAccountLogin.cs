@@ -165,6 +165,8 @@ namespace RenmeFen.DockClient.GameDialogs
                     recentServer.Password = chkSavePassword.Checked ? tbPassword.Text : string.Empty;
                     recentServers.SaveRecents();
                 }
+                // A disabled form does not close under Mono.
+                Enabled = true;
                 DialogResult = DialogResult.OK;
             });
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -184,6 +185,7 @@ namespace RenmeFen.DockClient.GameDialogs
                 if (!string.IsNullOrWhiteSpace(p))
                     cbPreset.Items.Add(p);
             }
+            cbPreset.FormattingEnabled = true;
             cbPreset.Format += (s, e) => e.Value = ((string)e.ListItem).Split(',')[0];
         }
 
@@ -300,7 +302,12 @@ namespace RenmeFen.DockClient.GameDialogs
         private void ServerToClient_Player(object sender, PlayerEventArgs e)
         {
             if (e.tag != 0)
-                this.UIThread(() => DialogResult = DialogResult.OK);
+                this.UIThread(() =>
+                {
+                    // A disabled form does not close under Mono.
+                    Enabled = true;
+                    DialogResult = DialogResult.OK;
+                });
         }
 
         #region Character creation choices
@@ -375,7 +382,7 @@ namespace RenmeFen.DockClient.GameDialogs
                 switch (key)
                 {
                     case "name":
-                        option.Name = ReadString(data, ref p, data[p++]);
+                        option.Name = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(ReadString(data, ref p, data[p++]));
                         break;
                     case "msg":
                         p += 2 + (data[p] << 8 | data[p + 1]);

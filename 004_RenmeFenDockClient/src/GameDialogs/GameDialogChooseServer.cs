@@ -48,6 +48,7 @@ namespace RenmeFen.DockClient.GameDialogs
 
             lbServers.SetBounds(12, 56, 396, 160);
             lbServers.IntegralHeight = false;
+            lbServers.FormattingEnabled = true;
             lbServers.Format += (s, e) => e.Value = ServerText((RecentServerInfo)e.ListItem);
             lbServers.SelectedIndexChanged += lbServers_SelectedIndexChanged;
             lbServers.DoubleClick += (s, e) => Connect();
@@ -216,6 +217,8 @@ namespace RenmeFen.DockClient.GameDialogs
                     else
                         recentServers.AddRecent(new RecentServerInfo() { Host = host, Port = port });
 
+                    // A disabled form does not close under Mono.
+                    Enabled = true;
                     DialogResult = DialogResult.OK;
                 }
                 else if (e.Status == ConnectionStatuses.Disconnected)

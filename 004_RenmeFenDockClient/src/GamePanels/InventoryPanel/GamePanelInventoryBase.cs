@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 
 using Common.Settings;
@@ -15,7 +16,6 @@ using RenmeFen.ServerInterface.Managers;
 using RenmeFen.ServerInterface.Managers.ItemManagement;
 
 using TheBlackRoom.WinForms.Controls;
-using TheBlackRoom.WinForms.Extensions;
 using TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
@@ -62,7 +62,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         private InventoryTypes _InventoryType;
         private SortTypes sortType = SortTypes.Type;
         private FilterTypes filterType = FilterTypes.All;
-        private int batchDepth;
+        private int refreshPending;
         private Point dragStart;
         private int toolTipIndex = -1;
 
@@ -90,6 +90,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             foreach (FilterTypes filter in Enum.GetValues(typeof(FilterTypes)))
                 tsddFilter.DropDownItems.Add(filter.ToString(), null, (s, e) => { filterType = filter; RefreshItems(); });
             tslWeight.Alignment = ToolStripItemAlignment.Right;
+            tslWeight.Available = false;
             tsInventory.Items.AddRange(new ToolStripItem[] { tsbToggleFind, tsbTakeDrop, tschNrof, tsddSort, tsddFilter, tslWeight });
 
             tscbFind.AutoSize = false;
@@ -129,7 +130,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             {
                 _InventoryType = value;
                 Text = value == InventoryTypes.Player ? "Inventory" : value.ToString();
-                tsbTakeDrop.Text = value == InventoryTypes.Ground ? "Take" : "Drop";
+                tsbTakeDrop.Text = value == InventoryTypes.Ground || value == InventoryTypes.Container ? "Take" : "Drop";
                 RefreshItems();
             }
         }
@@ -139,28 +140,29 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         /// </summary>
         public bool ShowPlayerWeight
         {
-            get { return tslWeight.Visible; }
-            set { tslWeight.Visible = value; }
+            get { return tslWeight.Available; }
+            set { tslWeight.Available = value; }
         }
 
         public bool ShowToolbarFilterSort
         {
-            get { return tsddSort.Visible; }
-            set { tsddSort.Visible = tsddFilter.Visible = value; }
+            get { return tsddSort.Available; }
+            set { tsddSort.Available = tsddFilter.Available = value; }
         }
 
         public bool ShowToolbarTakeDrop
         {
-            get { return tsbTakeDrop.Visible; }
-            set { tsbTakeDrop.Visible = tschNrof.Visible = value; }
+            get { return tsbTakeDrop.Available; }
+            // Mono leaves a hidden host's control showing, so the count box is hidden too.
+            set { tsbTakeDrop.Available = tschNrof.Available = udNrof.Visible = value; }
         }
 
         public bool ShowToolbarToggleFind
         {
-            get { return tsbToggleFind.Visible; }
+            get { return tsbToggleFind.Available; }
             set
             {
-                tsbToggleFind.Visible = value;
+                tsbToggleFind.Available = value;
                 if (!value)
                     tsbToggleFind.Checked = false;
             }
@@ -185,6 +187,15 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         }
 
         private Item SelectedItem => lbItems.SelectedItem as Item;
+
+        /// <summary>
+        /// Keys typed in the find box stay there (under Mono the main window would take them as
+        /// game keys).
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return tscbFind.Focused ? false : base.ProcessCmdKey(ref msg, keyData);
+        }
         #endregion
 
         #region Instance and settings
@@ -247,7 +258,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         private void ApplySettings()
         {
-            lbItems.UIThread(() =>
+            OnUIThread(() =>
             {
                 if (gsInventoryItems != null)
                     lbItems.ItemHeight = (int)gsInventoryItems.DisplaySize;
@@ -262,18 +273,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         #region Item list
         private void ItemManager_DataChanged(object sender, DataUpdatedEventArgs<Item> e)
         {
-            switch (e.Modification)
-            {
-                case DataModificationTypes.MultiCommandStart:
-                    batchDepth++;
-                    return;
-
-                case DataModificationTypes.MultiCommandEnd:
-                    batchDepth = Math.Max(0, batchDepth - 1);
-                    break;
-            }
-
-            if (batchDepth == 0)
+            if (e.Modification != DataModificationTypes.MultiCommandStart)
                 RefreshItems();
         }
 
@@ -354,46 +354,60 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             return item.NameCase.IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0;
         }
 
-        protected void RefreshItems()
+        /// <summary>
+        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
+        /// window handle) or else the first window; from another thread it does not wait.
+        /// </summary>
+        private void OnUIThread(MethodInvoker code)
         {
-            lbItems.UIThread(() =>
-            {
-                var selected = SelectedItem?.Tag;
-                var items = ListedItems().ToArray();
-                int top = lbItems.TopIndex;
-
-                lbItems.BeginUpdate();
-                lbItems.Items.Clear();
-                lbItems.Items.AddRange(items);
-                var reselect = items.FirstOrDefault(x => x.Tag == selected);
-                if (reselect != null)
-                    lbItems.SelectedItem = reselect;
-                if (top < lbItems.Items.Count)
-                    lbItems.TopIndex = top;
-                lbItems.EndUpdate();
-
-                tslWeight.Text = $"{items.Where(x => x.HasWeight && !x.IsInContainer).Sum(x => x.Weight * Math.Max(1, x.NumberOf)):n2} kg";
-            });
-
-            if (InventoryType == InventoryTypes.Container && gameInstance != null && gsInventoryDisplay?.UseContainerPanel != false)
-                ShowContainerPanel(gameInstance.ItemManager.HasOpenContainer);
+            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
+                : lbItems.InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
+            if (ui != null && ui.InvokeRequired)
+                ui.BeginInvoke(code);
+            else
+                code();
         }
 
         /// <summary>
-        /// The container panel shows while a container is open, and closing the panel closes the
-        /// container.
+        /// Rebuilds the list on the UI thread, once for any number of changes that arrive before
+        /// it runs.
         /// </summary>
-        private void ShowContainerPanel(bool open)
+        protected void RefreshItems()
         {
-            this.UIThread(() =>
+            if (Interlocked.Exchange(ref refreshPending, 1) == 0)
+                OnUIThread(RefreshNow);
+        }
+
+        private void RefreshNow()
+        {
+            refreshPending = 0;
+            var selected = SelectedItem?.Tag;
+            var items = ListedItems().ToArray();
+            int top = lbItems.TopIndex;
+
+            lbItems.BeginUpdate();
+            lbItems.Items.Clear();
+            lbItems.Items.AddRange(items);
+            var reselect = items.FirstOrDefault(x => x.Tag == selected);
+            if (reselect != null)
+                lbItems.SelectedItem = reselect;
+            if (top < lbItems.Items.Count)
+                lbItems.TopIndex = top;
+            lbItems.EndUpdate();
+            lbItems.Invalidate();
+
+            tslWeight.Text = $"{items.Where(x => x.HasWeight && !x.IsInContainer).Sum(x => x.Weight * Math.Max(1, x.NumberOf)):n2} kg";
+
+            // The container panel shows while a container is open, and closing the panel closes
+            // the container (OnDockStateChanged).
+            if (InventoryType == InventoryTypes.Container && DockPanel != null && gameInstance != null && gsInventoryDisplay?.UseContainerPanel != false)
             {
-                if (DockPanel == null || open == DockStateVisible)
-                    return;
-                if (open)
+                bool open = gameInstance.ItemManager.HasOpenContainer;
+                if (open && !DockStateVisible)
                     Show();
-                else
+                else if (!open && DockStateVisible)
                     Hide();
-            });
+            }
         }
 
         protected override void OnDockStateChanged(EventArgs e)
@@ -627,7 +641,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 bounds.Width -= bounds.Height / 2;
             }
 
-            var face = gameInstance?.FaceManager.GetFace(item.Face, f => lbItems.UIThread(lbItems.Invalidate), true);
+            var face = gameInstance?.FaceManager.GetFace(item.Face, f => OnUIThread(lbItems.Invalidate), true);
             if (face != null)
             {
                 float scale = Math.Min((float)bounds.Height / face.Height, (float)bounds.Height / face.Width);

@@ -12,7 +12,6 @@ using RenmeFen.DockClient.Core.Utility;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using RenmeFen.ServerInterface.Managers.MessageManagement;
 
-using TheBlackRoom.WinForms.Extensions;
 
 namespace RenmeFen.DockClient.GamePanels.MessagePanel
 {
@@ -87,6 +86,15 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
         protected override Control ForceFocusControl => ShowCommandArea ? tbCommand : null;
 
+        /// <summary>
+        /// Keys typed in the command line stay there: under Mono the dock panel does not track the
+        /// active panel, so the main window would take them as game keys.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return tbCommand.Focused ? false : base.ProcessCmdKey(ref msg, keyData);
+        }
+
         protected override IEnumerable<Control> ApplyThemeBackgroundColour => base.ApplyThemeBackgroundColour.Concat(new Control[] { rtbMessages, tbCommand });
         protected override IEnumerable<Control> ApplyThemeForegroundColour => base.ApplyThemeForegroundColour.Concat(new Control[] { rtbMessages, tbCommand });
         protected override IEnumerable<Control> ApplyThemeFont => base.ApplyThemeFont.Concat(new Control[] { rtbMessages, tbCommand });
@@ -150,12 +158,12 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
         private void AutoCompleteManager_AutoCompleteCommandsChanged(object sender, EventArgs e)
         {
-            UpdateAutoComplete();
+            UpdateAutoCompleteSource();
         }
 
         /// <summary>
-        /// Hands the input page's choices to the auto-complete manager and fills the command box's
-        /// suggestions from its list.
+        /// Hands the input page's choices to the auto-complete manager, which then rebuilds its
+        /// list.
         /// </summary>
         private void UpdateAutoComplete()
         {
@@ -167,8 +175,19 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             acm.IncludeEmotes = gsPanelInput.IncludeEmotes;
             acm.IncludeLocalCommands = gsPanelInput.IncludeLocalCommands;
             acm.IncludeDMCommands = gsPanelInput.IncludeDMCommands;
+            UpdateAutoCompleteSource();
+        }
 
-            tbCommand.UIThread(() =>
+        /// <summary>
+        /// Fills the command box's suggestions from the auto-complete manager's list.
+        /// </summary>
+        private void UpdateAutoCompleteSource()
+        {
+            var acm = gameInstance?.AutoCompleteManager;
+            if (acm == null || gsPanelInput == null)
+                return;
+
+            OnUIThread(() =>
             {
                 var source = new AutoCompleteStringCollection();
                 source.AddRange(acm.AutoCompleteCommands.ToArray());
@@ -176,6 +195,21 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
                 tbCommand.AutoCompleteSource = AutoCompleteSource.CustomSource;
                 tbCommand.AutoCompleteMode = (AutoCompleteMode)gsPanelInput.AutoCompletionMode;
             });
+        }
+
+        /// <summary>
+        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
+        /// window handle) or else the first window; from another thread it does not wait, and the
+        /// order of calls is kept.
+        /// </summary>
+        private void OnUIThread(MethodInvoker code)
+        {
+            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
+                : rtbMessages.InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
+            if (ui != null && ui.InvokeRequired)
+                ui.BeginInvoke(code);
+            else
+                code();
         }
 
         /// <summary>
@@ -191,13 +225,16 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             if (!ShowMessage(e) || string.IsNullOrEmpty(e.Message))
                 return;
 
-            rtbMessages.UIThread(() =>
+            OnUIThread(() =>
             {
-                // Black is the theme's text colour; the other server colours are named colours.
-                var colour = e.Colour == NewDrawInfo.Black ? rtbMessages.ForeColor
+                // Black and white are the theme's text colour; the others are named colours.
+                var colour = e.Colour == NewDrawInfo.Black || e.Colour == NewDrawInfo.White ? rtbMessages.ForeColor
                     : Color.FromName(e.Colour == NewDrawInfo.Grey ? "Gray" : e.Colour.ToString());
+                // Each message on its own line (a trailing RTF \par does not survive SelectedRtf).
+                if (rtbMessages.TextLength > 0)
+                    rtbMessages.AppendText("\n");
                 rtbMessages.Select(rtbMessages.TextLength, 0);
-                rtbMessages.SelectedRtf = TextFormat.FormatToRtf(e.Message + "\n", colour,
+                rtbMessages.SelectedRtf = TextFormat.FormatToRtf(e.Message, colour,
                     rtbMessages.Font.Name, rtbMessages.Font.SizeInPoints);
                 rtbMessages.ScrollToCaret();
             });
@@ -251,7 +288,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
         /// </summary>
         public void SetCommandText(string text, bool append)
         {
-            tbCommand.UIThread(() =>
+            OnUIThread(() =>
             {
                 ShowCommandArea = true;
                 tbCommand.Text = append ? tbCommand.Text + text : text;
@@ -262,7 +299,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
         void IGamePanelFocus.Focus()
         {
-            this.UIThread(() =>
+            OnUIThread(() =>
             {
                 if (!DockStateVisible)
                     return;

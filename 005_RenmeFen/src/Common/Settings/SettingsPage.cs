@@ -14,7 +14,9 @@ namespace Common.Settings
 		public event PropertyChangedEventHandler PropertyChanged;
 		public event EventHandler<SettingChangedEventArgs> SettingChanged;
 
+		[Browsable(false)]
 		public virtual string SettingsDefaultGroupName => "General";
+		[Browsable(false)]
 		public virtual string SettingsDefaultDisplayName => GetType().Name;
 
 		/// <summary>

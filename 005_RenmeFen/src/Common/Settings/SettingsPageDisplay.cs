@@ -15,7 +15,5 @@ namespace Common.Settings
 		public SettingsPage Page { get; }
 		public string GroupName { get; }
 		public string DisplayName { get; }
-
-		public override string ToString() => DisplayName;
 	}
 }

@@ -25,9 +25,7 @@ namespace RenmeFen.ServerInterface.Managers
 		public event EventHandler<DataUpdatedEventArgs<TDataObject>> DataChanged;
 
 		protected TDataList DataObjects { get; } = new TDataList();
-		protected object SyncRoot { get; } = new object();
-
-		public int Count => DataObjects.Count;
+		private readonly object SyncRoot = new object();
 
 		public override DataModificationTypes SupportedModificationTypes => base.SupportedModificationTypes |
 			DataModificationTypes.MultiCommandStart | DataModificationTypes.MultiCommandEnd;

@@ -15,7 +15,6 @@ namespace RenmeFen.ServerInterface.Managers
 		{
 			this.Connection = Connection;
 			this.Builder = Builder;
-			this.Handler = Handler;
 
 			Connection.OnStatusChanged += (s, e) =>
 			{
@@ -37,7 +36,6 @@ namespace RenmeFen.ServerInterface.Managers
 
 		protected SocketConnection Connection { get; }
 		protected MessageBuilder Builder { get; }
-		protected MessageHandler Handler { get; }
 
 		protected abstract bool ClearDataOnConnectionDisconnect { get; }
 		protected abstract bool ClearDataOnNewPlayer { get; }

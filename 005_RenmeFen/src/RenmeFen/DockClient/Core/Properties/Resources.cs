@@ -10,6 +10,10 @@ namespace RenmeFen.DockClient.Core.Properties
     {
         private static ResourceManager resourceMan;
 
-        internal static ResourceManager ResourceManager => resourceMan ?? (resourceMan = new ResourceManager(typeof(Resources).FullName, typeof(Resources).Assembly));
+        /// <summary>
+        /// The build names the embedded Resources.resx by root namespace and path.
+        /// </summary>
+        internal static ResourceManager ResourceManager => resourceMan ?? (resourceMan = new ResourceManager(
+            "RenmeFen.DockClient.Core.src.RenmeFen.DockClient.Core.Properties.Resources", typeof(Resources).Assembly));
     }
 }

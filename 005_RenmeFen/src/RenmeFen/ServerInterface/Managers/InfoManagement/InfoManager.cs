@@ -100,7 +100,8 @@ namespace RenmeFen.ServerInterface.Managers.InfoManagement
 				});
 				break;
 			case "exp_table":
-				var table = new ulong[ReadUInt16(e.Data, 0) + 1];
+				// A level count (the server's counts level 0 too), then the 8 byte value of levels 1, 2, ...
+				var table = new ulong[(e.Data.Length - 2) / 8 + 1];
 				for (int i = 1; i < table.Length; i++)
 					table[i] = ((ulong)ReadUInt32(e.Data, 2 + (i - 1) * 8) << 32) | ReadUInt32(e.Data, 6 + (i - 1) * 8);
 				ExperienceTable = table;

@@ -12,21 +12,16 @@ namespace RenmeFen.ServerInterface.Managers.MapManagement
 	/// </summary>
 	public class MapManager : DataManager
 	{
-		private readonly MapSizeManager _MapSizeManager;
 		private int _OffsetX, _OffsetY;
 
 		public MapManager(SocketConnection Connection, MessageBuilder Builder, MessageHandler Handler, MapSizeManager mapSizeManager, AnimationDataManager animationManager)
 			: base(Connection, Builder, Handler)
 		{
-			_MapSizeManager = mapSizeManager;
 			Handler.NewMap += (s, e) => ClearData(false);
 			Handler.Map2 += Handler_Map2;
 		}
 
 		public MapObject CurrentMap { get; private set; } = new MapObject();
-		/// <summary>World coordinates of the player, at the middle of the view.</summary>
-		public int PlayerX => _OffsetX + _MapSizeManager.Width / 2;
-		public int PlayerY => _OffsetY + _MapSizeManager.Height / 2;
 
 		protected override bool ClearDataOnConnectionDisconnect => true;
 		protected override bool ClearDataOnNewPlayer => true;

@@ -11,8 +11,8 @@ namespace RenmeFen.ServerInterface.Managers.MapSizeManagement
 	}
 
 	/// <summary>
-	/// Negotiates the map view size with setup mapsize. A reply equal to the request is the new
-	/// size; any other reply is the server's maximum (MaximumMapSizeChanged).
+	/// Negotiates the map view size with setup mapsize. A reply equal to the request accepts it;
+	/// any other reply is the server's maximum (MaximumMapSizeChanged).
 	/// </summary>
 	public class MapSizeManager : DataManager
 	{
@@ -26,16 +26,11 @@ namespace RenmeFen.ServerInterface.Managers.MapSizeManagement
 
 		public event EventHandler<MapSizeEventArgs> MaximumMapSizeChanged;
 
-		/// <summary>Size of the map view; the server's default is 11x11.</summary>
-		public int Width { get; private set; } = 11;
-		public int Height { get; private set; } = 11;
-
-		protected override bool ClearDataOnConnectionDisconnect => true;
+		protected override bool ClearDataOnConnectionDisconnect => false;
 		protected override bool ClearDataOnNewPlayer => false;
 
 		protected override void ClearData(bool disconnected)
 		{
-			Width = Height = 11;
 		}
 
 		/// <summary>
@@ -61,12 +56,7 @@ namespace RenmeFen.ServerInterface.Managers.MapSizeManagement
 			if (size.Length != 2 || !int.TryParse(size[0], out int width) || !int.TryParse(size[1], out int height))
 				return;
 
-			if ($"{width}x{height}" == _Requested)
-			{
-				Width = width;
-				Height = height;
-			}
-			else
+			if ($"{width}x{height}" != _Requested)
 				MaximumMapSizeChanged?.Invoke(this, new MapSizeEventArgs() { Width = width, Height = height });
 		}
 	}
