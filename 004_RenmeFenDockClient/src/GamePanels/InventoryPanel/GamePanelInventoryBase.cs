@@ -187,15 +187,6 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         }
 
         private Item SelectedItem => lbItems.SelectedItem as Item;
-
-        /// <summary>
-        /// Keys typed in the find box stay there (under Mono the main window would take them as
-        /// game keys).
-        /// </summary>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            return tscbFind.Focused ? false : base.ProcessCmdKey(ref msg, keyData);
-        }
         #endregion
 
         #region Instance and settings
@@ -352,20 +343,6 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 catch (ArgumentException) { return true; }
             }
             return item.NameCase.IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0;
-        }
-
-        /// <summary>
-        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
-        /// window handle) or else the first window; from another thread it does not wait.
-        /// </summary>
-        private void OnUIThread(MethodInvoker code)
-        {
-            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
-                : lbItems.InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
-            if (ui != null && ui.InvokeRequired)
-                ui.BeginInvoke(code);
-            else
-                code();
         }
 
         /// <summary>

@@ -86,15 +86,6 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
         protected override Control ForceFocusControl => ShowCommandArea ? tbCommand : null;
 
-        /// <summary>
-        /// Keys typed in the command line stay there: under Mono the dock panel does not track the
-        /// active panel, so the main window would take them as game keys.
-        /// </summary>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            return tbCommand.Focused ? false : base.ProcessCmdKey(ref msg, keyData);
-        }
-
         protected override IEnumerable<Control> ApplyThemeBackgroundColour => base.ApplyThemeBackgroundColour.Concat(new Control[] { rtbMessages, tbCommand });
         protected override IEnumerable<Control> ApplyThemeForegroundColour => base.ApplyThemeForegroundColour.Concat(new Control[] { rtbMessages, tbCommand });
         protected override IEnumerable<Control> ApplyThemeFont => base.ApplyThemeFont.Concat(new Control[] { rtbMessages, tbCommand });
@@ -195,21 +186,6 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
                 tbCommand.AutoCompleteSource = AutoCompleteSource.CustomSource;
                 tbCommand.AutoCompleteMode = (AutoCompleteMode)gsPanelInput.AutoCompletionMode;
             });
-        }
-
-        /// <summary>
-        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
-        /// window handle) or else the first window; from another thread it does not wait, and the
-        /// order of calls is kept.
-        /// </summary>
-        private void OnUIThread(MethodInvoker code)
-        {
-            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
-                : rtbMessages.InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
-            if (ui != null && ui.InvokeRequired)
-                ui.BeginInvoke(code);
-            else
-                code();
         }
 
         /// <summary>

@@ -31,6 +31,33 @@ namespace RenmeFen.DockClient.Core.GamePanels
         }
 
         /// <summary>
+        /// Keys for a control that DefaultKeyboardHandling exempts from the game stay here while
+        /// the dock panel tracks no active panel (as under Mono), which would make the main window
+        /// take them as game keys.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (DockPanel?.ActiveContent == null && DefaultKeyboardHandling?.Any(x => x.ContainsFocus) == true)
+                return false;
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
+        /// window handle) or else the first window; from another thread it does not wait, and the
+        /// order of calls is kept.
+        /// </summary>
+        protected void OnUIThread(MethodInvoker code)
+        {
+            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
+                : InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
+            if (ui != null && ui.InvokeRequired)
+                ui.BeginInvoke(code);
+            else
+                code();
+        }
+
+        /// <summary>
         /// Pages listed by the tab menu's Settings entry; they come from the settings manager.
         /// </summary>
         protected virtual IEnumerable<SettingsPage> SettingsPages => Enumerable.Empty<SettingsPage>();
