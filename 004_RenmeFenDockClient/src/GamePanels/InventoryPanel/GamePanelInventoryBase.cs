@@ -74,6 +74,8 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             lbItems.IntegralHeight = false;
             lbItems.DrawMode = DrawMode.OwnerDrawFixed;
             lbItems.ItemHeight = 32;
+            // Under one row high, Mono's list can scroll past its last item and then throws on focus.
+            lbItems.MinimumSize = new Size(0, 32);
             lbItems.DrawItem += lbItems_DrawItem;
             lbItems.MouseDown += lbItems_MouseDown;
             lbItems.MouseMove += lbItems_MouseMove;

@@ -44,7 +44,8 @@ namespace Common.WinForms
                 return;
 
             // Mouse capture is released first so the window manager can take over the drag.
-            ReleaseCapture();
+            // Under Mono user32 has no ReleaseCapture, and the form stays where it is.
+            try { ReleaseCapture(); } catch (EntryPointNotFoundException) { return; }
             SendMessage(form.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
         }
 
@@ -70,7 +71,7 @@ namespace Common.WinForms
             if (form == null)
                 return;
 
-            ReleaseCapture();
+            try { ReleaseCapture(); } catch (EntryPointNotFoundException) { return; }
             // HTBOTTOMRIGHT resizes from the lower-right corner wherever the press lands.
             SendMessage(form.Handle, WM_NCLBUTTONDOWN, HTBOTTOMRIGHT, 0);
         }

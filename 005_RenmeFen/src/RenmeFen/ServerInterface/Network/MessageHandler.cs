@@ -12,7 +12,7 @@ namespace RenmeFen.ServerInterface.Network
 	/// Parses each server to client packet and raises one event for it (on the connection's reader thread).
 	/// Events (server command: event, args):
 	///   version: Version (VersionEventArgs)             setup: Setup, once per option/value pair (SetupEventArgs)
-	///   goodbye: Goodbye                                addme_success/addme_failed: AddMeSuccess/AddMeFailed
+	///   goodbye: Goodbye
 	///   failure: Failure (FailureEventArgs)             query: Query (QueryEventArgs)
 	///   player: Player (PlayerEventArgs)                stats: BeginStats, Stats per stat (StatEventArgs), EndStats
 	///   drawextinfo, drawinfo: DrawExtInfo (DrawExtInfoEventArgs)
@@ -71,8 +71,6 @@ namespace RenmeFen.ServerInterface.Network
 		public event EventHandler<VersionEventArgs> Version;
 		public event EventHandler<SetupEventArgs> Setup;
 		public event EventHandler Goodbye;
-		public event EventHandler AddMeSuccess;
-		public event EventHandler AddMeFailed;
 		public event EventHandler<FailureEventArgs> Failure;
 		public event EventHandler<QueryEventArgs> Query;
 		public event EventHandler<ProtocolPlayerEventArgs> Player;
@@ -119,8 +117,6 @@ namespace RenmeFen.ServerInterface.Network
 				{ "version", ParseVersion },
 				{ "setup", ParseSetup },
 				{ "goodbye", r => Goodbye?.Invoke(this, EventArgs.Empty) },
-				{ "addme_success", r => AddMeSuccess?.Invoke(this, EventArgs.Empty) },
-				{ "addme_failed", r => AddMeFailed?.Invoke(this, EventArgs.Empty) },
 				{ "failure", ParseFailure },
 				{ "query", ParseQuery },
 				{ "player", ParsePlayer },

@@ -38,7 +38,6 @@ namespace RenmeFen.ServerInterface.Protocol
 		/// Moves nrof (0 = all) of item tag into container/player "to"; 0 as to or tag is the ground.
 		/// </summary>
 		public bool SendProtocolMove(int to, int tag, int nrof) => SendText($"move {to} {tag} {nrof}");
-		public bool SendProtocolLookAt(int dx, int dy) => SendText($"lookat {dx} {dy}");
 
 		public bool SendProtocolLock(bool locked, uint tag)
 		{
