@@ -36,7 +36,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             (this.back, this.text, this.accent, this.accentText, this.inactive, this.inactiveText) = (C(back), C(text), C(accent), C(accentText), C(inactive), C(inactiveText));
             (this.hover, this.border, this.bar, this.barText, this.popup) = (C(hover), C(border), C(bar), C(barText), C(popup));
             ColorPalette = new DockPanelColorPalette(this);
-            ToolStripRenderer = new VisualStudioToolStripRenderer(ColorPalette);
+            ToolStripRenderer = new CheckRenderer(ColorPalette);
             Factories f = new Factories(this);
             Extender.AutoHideStripFactory = f;
             Extender.AutoHideWindowFactory = f;
@@ -105,6 +105,25 @@ namespace WeifenLuo.WinFormsUI.Docking
             (p.CommandBarToolbarButtonPressed.Arrow, p.CommandBarToolbarButtonPressed.Background, p.CommandBarToolbarButtonPressed.Text) = (accentText, accent, accentText);
             (p.CommandBarToolbarOverflowHovered.Background, p.CommandBarToolbarOverflowHovered.Glyph) = (hover, barText);
             (p.CommandBarToolbarOverflowPressed.Background, p.CommandBarToolbarOverflowPressed.Glyph) = (accent, accentText);
+        }
+
+        /// <summary>Mono gives checked menu items without an image no check-mark image, which the
+        /// renderer draws (recoloured from 4,2,4); this supplies one.</summary>
+        private class CheckRenderer : VisualStudioToolStripRenderer
+        {
+            private static readonly Bitmap check = new Bitmap(16, 16);
+
+            static CheckRenderer()
+            {
+                using Graphics g = Graphics.FromImage(check);
+                using Pen pen = new Pen(Color.FromArgb(4, 2, 4), 2);
+                g.DrawLines(pen, new[] { new Point(4, 8), new Point(7, 11), new Point(12, 4) });
+            }
+
+            public CheckRenderer(DockPanelColorPalette palette) : base(palette) { }
+
+            protected override void OnRenderItemCheck(ToolStripItemImageRenderEventArgs e) =>
+                base.OnRenderItemCheck(e.Image != null ? e : new ToolStripItemImageRenderEventArgs(e.Graphics, e.Item, check, e.ImageRectangle));
         }
 
         private const TextFormatFlags TextFlags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix;

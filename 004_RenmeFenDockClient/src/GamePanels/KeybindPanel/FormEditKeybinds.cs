@@ -38,7 +38,8 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
 			cbKey.Items.AddRange(Enum.GetValues(typeof(GameKeys)).Cast<object>().Distinct().ToArray());
-			cbLocation.Items.AddRange(Enum.GetValues(typeof(KeybindManager.KeybindLocations)).Cast<object>().ToArray());
+			// Default bindings are read-only, so only the stores that are saved are offered.
+			cbLocation.Items.AddRange(new object[] { KeybindManager.KeybindLocations.Global, KeybindManager.KeybindLocations.Character });
 			cbKey.Format += (s, e) => e.Value = ((Enum)e.ListItem).GetDescription();
 			cbLocation.Format += (s, e) => e.Value = ((Enum)e.ListItem).GetDescription();
 			cbKey.SelectedIndex = 0;

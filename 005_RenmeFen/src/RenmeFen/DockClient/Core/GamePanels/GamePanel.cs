@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Common.Settings;
@@ -171,7 +172,20 @@ namespace RenmeFen.DockClient.Core.GamePanels
 
             // TabAlignment Top, Bottom, Left, Right are 0-3, DockStyle has them as 1-4.
             if (toolbar.ApplyLocation)
-                toolbar.Strip.Dock = (DockStyle)((int)_ToolbarSettings.ToolbarLocation + 1);
+            {
+                var dock = (DockStyle)((int)_ToolbarSettings.ToolbarLocation + 1);
+                // Mono keeps a strip's size when it turns between horizontal and vertical, so it
+                // gets its buttons' breadth here (AutoSize sets it again elsewhere).
+                if ((dock <= DockStyle.Bottom) != (toolbar.Strip.Dock <= DockStyle.Bottom))
+                {
+                    var sizes = toolbar.Strip.Items.Cast<ToolStripItem>().Select(x => x.GetPreferredSize(Size.Empty) + toolbar.Strip.Padding.Size).DefaultIfEmpty(Size.Empty);
+                    if (dock <= DockStyle.Bottom)
+                        toolbar.Strip.Height = sizes.Max(x => x.Height) + 3;
+                    else
+                        toolbar.Strip.Width = sizes.Max(x => x.Width) + 3;
+                }
+                toolbar.Strip.Dock = dock;
+            }
 
             if (!(_ToolbarSettings.GetType().GetProperty(toolbar.SettingName ?? string.Empty)?.GetValue(_ToolbarSettings)
                 is ToolbarSettingsPage.ToolbarDisplayStyles style))

@@ -44,8 +44,12 @@ namespace RenmeFen.DockClient.Core.GamePanels.Settings
             if (owner is Control control)
             {
                 var bounds = control.RectangleToScreen(control.ClientRectangle);
+                // Kept on the owner's screen, as CenterToParent does: an owner at the screen's edge
+                // would put the caption out of reach.
+                var screen = Screen.FromControl(control).WorkingArea;
                 StartPosition = FormStartPosition.Manual;
-                Location = new Point(bounds.X + (bounds.Width - Width) / 2, bounds.Y + (bounds.Height - Height) / 2);
+                Location = new Point(Math.Max(screen.X, Math.Min(bounds.X + (bounds.Width - Width) / 2, screen.Right - Width)),
+                    Math.Max(screen.Y, Math.Min(bounds.Y + (bounds.Height - Height) / 2, screen.Bottom - Height)));
             }
             Show(owner);
         }
