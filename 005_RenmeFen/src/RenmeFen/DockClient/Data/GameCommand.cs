@@ -11,12 +11,6 @@ namespace RenmeFen.DockClient.Data
 	public class GameCommand : GameCommandBase
 	{
 		[XmlAttribute]
-		public string Title { get; set; }
-		[XmlAttribute]
-		public string ToolTip { get; set; }
-		[XmlAttribute]
-		public string Image { get; set; }
-		[XmlAttribute]
 		public string CommandString { get; set; } = string.Empty;
 		/// <summary>
 		/// Space, comma or semicolon separated, e.g. "help", "dm", "local", "emote".

@@ -4,12 +4,19 @@ using System.Xml.Serialization;
 namespace RenmeFen.DockClient.Data
 {
 	/// <summary>
-	/// An entry of a menu, toolbar or group in the game data files.
+	/// An entry of a menu, toolbar or group in the game data files; Image names a game resource or
+	/// embedded image.
 	/// </summary>
 	public abstract class GameCommandBase
 	{
 		[XmlAttribute]
 		public string ID { get; set; }
+		[XmlAttribute]
+		public string Title { get; set; }
+		[XmlAttribute]
+		public string ToolTip { get; set; }
+		[XmlAttribute]
+		public string Image { get; set; }
 	}
 
 	/// <summary>
@@ -27,16 +34,10 @@ namespace RenmeFen.DockClient.Data
 	}
 
 	/// <summary>
-	/// A titled group, shown as a drop-down; Image names a game resource or embedded image.
+	/// A titled group, shown as a drop-down.
 	/// </summary>
 	public class GameCommandGroup : GameCommandGroupBase
 	{
-		[XmlAttribute]
-		public string Title { get; set; }
-		[XmlAttribute]
-		public string ToolTip { get; set; }
-		[XmlAttribute]
-		public string Image { get; set; }
 	}
 
 	/// <summary>
@@ -58,12 +59,6 @@ namespace RenmeFen.DockClient.Data
 	/// </summary>
 	public class GameCommandCustom : GameCommandBase
 	{
-		[XmlAttribute]
-		public string Title { get; set; }
-		[XmlAttribute]
-		public string ToolTip { get; set; }
-		[XmlAttribute]
-		public string Image { get; set; }
 	}
 
 	public class GameCommandSeperator : GameCommandBase
