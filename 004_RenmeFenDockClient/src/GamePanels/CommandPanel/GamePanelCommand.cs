@@ -74,8 +74,8 @@ namespace RenmeFen.DockClient.GamePanels.CommandPanel
 
             _treeViewActionHelper.AddAction<GameCommand>("Send Help Command", null, (command) =>
             {
-                gameInstance.MessageManager.AddClientMessage("# " + command.CommandString, MsgSubTypeClient.Command);
-                gameInstance.UserCommandManager.SendUserCommand(command.CommandString);
+                gameInstance.MessageManager.AddClientMessage("# help " + command.CommandString, MsgSubTypeClient.Command);
+                gameInstance.UserCommandManager.SendUserCommand("help " + command.CommandString);
             }, ActionShortcuts.Shift_F1, "Tag");
 
             _treeViewActionHelper.AddAction("Show Description", null, (node) =>

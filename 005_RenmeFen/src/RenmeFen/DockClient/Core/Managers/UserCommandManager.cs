@@ -13,8 +13,8 @@ namespace RenmeFen.DockClient.Core.Managers
     /// </summary>
     public class UserCommandManager : DataManager
     {
-        private readonly Dictionary<string, (Action<string, string> Handler, string Description)> _LocalCommands =
-            new Dictionary<string, (Action<string, string>, string)>();
+        private readonly Dictionary<string, (List<Action<string, string>> Handlers, string Description)> _LocalCommands =
+            new Dictionary<string, (List<Action<string, string>>, string)>();
         private readonly HashSet<ushort> _PendingCommands = new HashSet<ushort>();
 
         public UserCommandManager(SocketConnection Connection, MessageBuilder Builder, MessageHandler Handler)
@@ -47,13 +47,20 @@ namespace RenmeFen.DockClient.Core.Managers
         }
 
         /// <summary>
-        /// The handler gets the command name and the text after it.
+        /// The handler gets the command name and the text after it. A name can hold several
+        /// handlers (every panel registers the same panel commands); each one is called, and the
+        /// first registration's description is kept.
         /// </summary>
         public void RegisterLocalCommand(string name, Action<string, string> handler, string description)
         {
-            _LocalCommands[name] = (handler, description);
+            if (!_LocalCommands.TryGetValue(name, out var local))
+                _LocalCommands[name] = local = (new List<Action<string, string>>(), description);
+            local.Handlers.Add(handler);
         }
 
+        /// <summary>
+        /// Removes the name with every handler registered under it.
+        /// </summary>
         public void UnregisterLocalCommand(string name)
         {
             _LocalCommands.Remove(name);
@@ -92,7 +99,8 @@ namespace RenmeFen.DockClient.Core.Managers
 
                 if (_LocalCommands.TryGetValue(name, out var local))
                 {
-                    local.Handler(name, parameters);
+                    foreach (var handler in local.Handlers)
+                        handler(name, parameters);
                     continue;
                 }
 
