@@ -74,7 +74,7 @@ namespace RenmeFen.DockClient.Tests
 			var options = stats.Select((x, i) => $"{x} {points / stats.Count + (i == 0 ? points % stats.Count : 0)}").ToList();
 			options.Add("race " + (info.Races.Contains("human_player") ? "human_player" : info.Races[0]));
 			options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
-			options.Add("starting_map " + info.StartingMaps[0]);
+			options.Add("starting_map " + info.StartingMaps[0].Arch);
 			game.ClientToServer.SendProtocolCreatePlayer(account + "c", Password, options);
 
 			WaitFor(() => game.PlayerManager.Player.ValidPlayer && game.PlayerManager.Player.MaxHealth > 0, "player and stats");

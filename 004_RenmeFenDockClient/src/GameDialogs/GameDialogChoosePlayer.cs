@@ -17,9 +17,9 @@ namespace RenmeFen.DockClient.GameDialogs
 {
     /// <summary>
     /// Lists the account's characters (accountplayers) to play one, or creates a new character
-    /// from the race, class, starting map and stat choices the server offers (requestinfo), filled
-    /// in from the Character Creation Presets. OK once the server sends the player; Cancel
-    /// disconnects.
+    /// from the race, class, starting map and stat choices the server offers (InfoManager's, and
+    /// race_info/class_info asked here), filled in from the Character Creation Presets. OK once
+    /// the server sends the player; Cancel disconnects.
     /// </summary>
     public class GameDialogChoosePlayer : GameDialogBase
     {
@@ -201,8 +201,7 @@ namespace RenmeFen.DockClient.GameDialogs
 
             lblTitle.Text = $"Choose Character - {gameInstance.AccountUsername}";
             FillPlayers();
-            foreach (var info in new[] { "newcharinfo", "race_list", "class_list", "startingmap" })
-                gameInstance.ClientToServer.SendProtocolRequestInfo(info);
+            FillCreateChoices();
             if (cbPreset.Items.Count > 0)
                 cbPreset.SelectedIndex = 0;
         }
@@ -311,52 +310,44 @@ namespace RenmeFen.DockClient.GameDialogs
         }
 
         #region Character creation choices
+        /// <summary>
+        /// Points, stat range and starting maps from what InfoManager got at login; each race and
+        /// class is asked for its name and choices.
+        /// </summary>
+        private void FillCreateChoices()
+        {
+            var info = gameInstance.InfoManager;
+            foreach (var line in info.NewCharInfo)
+            {
+                var words = line.Split(' ');
+                if (words.Length >= 3 && words[1] == "points")
+                    statPoints = int.Parse(words[2]);
+                else if (words.Length >= 4 && words[1] == "statrange")
+                {
+                    foreach (var ud in udStats)
+                    {
+                        ud.Minimum = int.Parse(words[2]);
+                        ud.Maximum = int.Parse(words[3]);
+                    }
+                }
+            }
+            UpdatePoints();
+
+            cbStart.Items.AddRange(info.StartingMaps.Select(x => new CreateOption() { Arch = x.Arch, Name = x.Name }).ToArray());
+            foreach (var arch in info.Races)
+                gameInstance.ClientToServer.SendProtocolRequestInfo("race_info " + arch.Trim());
+            foreach (var arch in info.Classes)
+                gameInstance.ClientToServer.SendProtocolRequestInfo("class_info " + arch.Trim());
+        }
+
         private void ServerToClient_ReplyInfo(object sender, ReplyInfoEventArgs e)
         {
             switch (e.InfoType)
             {
-                case "race_list":
-                case "class_list":
-                    var info = e.InfoType == "race_list" ? "race_info " : "class_info ";
-                    foreach (var arch in e.DataString.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
-                        gameInstance.ClientToServer.SendProtocolRequestInfo(info + arch.Trim());
-                    break;
-
                 case "race_info":
                 case "class_info":
                     var option = ParseCreateInfo(e.Data);
                     this.UIThread(() => AddOption(e.InfoType == "race_info" ? cbRace : cbClass, option));
-                    break;
-
-                case "startingmap":
-                    var maps = ParseStartingMaps(e.Data);
-                    this.UIThread(() =>
-                    {
-                        cbStart.Items.Clear();
-                        cbStart.Items.AddRange(maps.ToArray());
-                        ApplyPreset();
-                    });
-                    break;
-
-                case "newcharinfo":
-                    foreach (var line in ParseStrings(e.Data, 0, e.Data.Length))
-                    {
-                        var words = line.Split(' ');
-                        if (words.Length >= 3 && words[1] == "points")
-                            statPoints = int.Parse(words[2]);
-                        else if (words.Length >= 4 && words[1] == "statrange")
-                        {
-                            this.UIThread(() =>
-                            {
-                                foreach (var ud in udStats)
-                                {
-                                    ud.Minimum = int.Parse(words[2]);
-                                    ud.Maximum = int.Parse(words[3]);
-                                }
-                            });
-                        }
-                    }
-                    this.UIThread(UpdatePoints);
                     break;
             }
         }
@@ -407,32 +398,6 @@ namespace RenmeFen.DockClient.GameDialogs
                 }
             }
             return option;
-        }
-
-        /// <summary>
-        /// startingmap: type (1 arch, 2 name, 3 description), 16-bit length, data; repeated.
-        /// </summary>
-        private static List<CreateOption> ParseStartingMaps(byte[] data)
-        {
-            var maps = new List<CreateOption>();
-            for (int p = 0; p + 3 <= data.Length;)
-            {
-                int type = data[p];
-                int len = data[p + 1] << 8 | data[p + 2];
-                p += 3;
-                var text = ReadString(data, ref p, len);
-                if (type == 1)
-                    maps.Add(new CreateOption() { Arch = text, Name = text });
-                else if (type == 2 && maps.Count > 0)
-                    maps[maps.Count - 1].Name = text;
-            }
-            return maps;
-        }
-
-        private static IEnumerable<string> ParseStrings(byte[] data, int p, int end)
-        {
-            while (p < end)
-                yield return ReadString(data, ref p, data[p++]).TrimEnd('\0');
         }
 
         private static string ReadString(byte[] data, ref int p, int len)

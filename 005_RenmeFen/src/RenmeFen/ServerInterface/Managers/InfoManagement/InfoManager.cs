@@ -32,8 +32,8 @@ namespace RenmeFen.ServerInterface.Managers.InfoManagement
 		public List<string> Races { get; private set; }
 		/// <summary>Class archetype names for createplayer.</summary>
 		public List<string> Classes { get; private set; }
-		/// <summary>Starting map archetype names for createplayer.</summary>
-		public List<string> StartingMaps { get; private set; }
+		/// <summary>Starting maps (archetype name for createplayer, and name) in the server's order.</summary>
+		public List<StartingMapInfo> StartingMaps { get; private set; }
 		/// <summary>Lines of newcharinfo, e.g. "V points 84".</summary>
 		public List<string> NewCharInfo { get; private set; }
 		public ImageInformation ImageInfo { get; private set; }
@@ -52,7 +52,8 @@ namespace RenmeFen.ServerInterface.Managers.InfoManagement
 			ExperienceTable = null;
 			SpellPaths = null;
 			KnowledgeInfos = new List<KnowledgeInfo>();
-			Races = Classes = StartingMaps = NewCharInfo = null;
+			Races = Classes = NewCharInfo = null;
+			StartingMaps = null;
 			ImageInfo = null;
 			lock (ImageSums)
 				ImageSums.Clear();
@@ -125,11 +126,17 @@ namespace RenmeFen.ServerInterface.Managers.InfoManagement
 				Classes = text.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 				break;
 			case "startingmap":
-				// Records of <type><2 byte length><data>; type 1 is the map's archetype name.
-				var maps = new List<string>();
+				// Records of <type><2 byte length><data>; type 1 starts a map with its archetype name,
+				// type 2 is its name.
+				var maps = new List<StartingMapInfo>();
 				for (int pos = 0; pos + 3 <= e.Data.Length; pos += 3 + ReadUInt16(e.Data, pos + 1))
+				{
+					var value = Encoding.UTF8.GetString(e.Data, pos + 3, ReadUInt16(e.Data, pos + 1));
 					if (e.Data[pos] == 1)
-						maps.Add(Encoding.UTF8.GetString(e.Data, pos + 3, ReadUInt16(e.Data, pos + 1)));
+						maps.Add(new StartingMapInfo() { Arch = value, Name = value });
+					else if (e.Data[pos] == 2 && maps.Count > 0)
+						maps[maps.Count - 1].Name = value;
+				}
 				StartingMaps = maps;
 				break;
 			case "newcharinfo":
@@ -187,6 +194,12 @@ namespace RenmeFen.ServerInterface.Managers.InfoManagement
 			public uint Face { get; set; }
 			/// <summary>1 when items of the type can be attempted (alchemy-like), else 0.</summary>
 			public int CanAttempt { get; set; }
+		}
+
+		public class StartingMapInfo
+		{
+			public string Arch { get; set; }
+			public string Name { get; set; }
 		}
 
 		public class ImageInformation
