@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -20,15 +19,15 @@ namespace RenmeFen.DockClient.GameDialogs
     {
         public const int DefaultPort = 13327;
 
-        private Label lblTitle = new Label();
-        private ListBox lbServers = new ListBox();
-        private Label lblHost = new Label();
-        private TextBox tbHost = new TextBox();
-        private NumericUpDown udPort = new NumericUpDown();
-        private Label lblError = new Label();
-        private Button btnConnect = new Button();
-        private Button btnRemove = new Button();
-        private Button btnExit = new Button();
+        private Label lblTitle;
+        private ListBox lbServers;
+        private Label lblHost;
+        private TextBox tbHost;
+        private NumericUpDown udPort;
+        private Label lblError;
+        private Button btnConnect;
+        private Button btnRemove;
+        private Button btnExit;
 
         private RecentServerList recentServers = RecentServerList.LoadRecents();
         private GameDialogStatus gdStatus;
@@ -37,45 +36,9 @@ namespace RenmeFen.DockClient.GameDialogs
 
         public GameDialogChooseServer()
         {
-            BackColor = Color.White;
-            ClientSize = new Size(420, 330);
-            EscapeKeyDialogResult = DialogResult.Abort;
+            InitializeComponent();
 
-            lblTitle.Text = "Connect to Server";
-            lblTitle.Font = new Font("Calibri", 21.75F);
-            lblTitle.SetBounds(6, 9, 400, 40);
             lblTitle.EnableMoveFormOnMouseDown();
-
-            lbServers.SetBounds(12, 56, 396, 160);
-            lbServers.IntegralHeight = false;
-            lbServers.FormattingEnabled = true;
-            lbServers.Format += (s, e) => e.Value = ServerText((RecentServerInfo)e.ListItem);
-            lbServers.SelectedIndexChanged += lbServers_SelectedIndexChanged;
-            lbServers.DoubleClick += (s, e) => Connect();
-
-            lblHost.Text = "Host / Port:";
-            lblHost.SetBounds(12, 227, 70, 20);
-            tbHost.SetBounds(85, 224, 230, 20);
-            udPort.SetBounds(321, 224, 87, 20);
-            udPort.Minimum = 1;
-            udPort.Maximum = 65535;
-            udPort.Value = DefaultPort;
-
-            lblError.ForeColor = Color.DarkRed;
-            lblError.SetBounds(12, 252, 396, 36);
-
-            btnConnect.Text = "Connect";
-            btnConnect.SetBounds(172, 295, 75, 25);
-            btnConnect.Click += (s, e) => Connect();
-            btnRemove.Text = "Remove";
-            btnRemove.SetBounds(253, 295, 75, 25);
-            btnRemove.Click += btnRemove_Click;
-            btnExit.Text = "Exit";
-            btnExit.SetBounds(334, 295, 75, 25);
-            btnExit.Click += (s, e) => DialogResult = DialogResult.Cancel;
-
-            AcceptButton = btnConnect;
-            Controls.AddRange(new Control[] { lblTitle, lbServers, lblHost, tbHost, udPort, lblError, btnConnect, btnRemove, btnExit });
         }
 
         private static string ServerText(RecentServerInfo server)
@@ -122,6 +85,16 @@ namespace RenmeFen.DockClient.GameDialogs
             base.OnFormClosed(e);
         }
 
+        private void lbServers_Format(object sender, ListControlConvertEventArgs e)
+        {
+            e.Value = ServerText((RecentServerInfo)e.ListItem);
+        }
+
+        private void lbServers_DoubleClick(object sender, EventArgs e)
+        {
+            Connect();
+        }
+
         private void lbServers_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (!(lbServers.SelectedItem is RecentServerInfo server))
@@ -138,6 +111,16 @@ namespace RenmeFen.DockClient.GameDialogs
 
             recentServers.RemoveRecent(server);
             lbServers.Items.Remove(server);
+        }
+
+        private void btnConnect_Click(object sender, EventArgs e)
+        {
+            Connect();
+        }
+
+        private void btnExit_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.Cancel;
         }
 
         private void Connect()
@@ -226,6 +209,122 @@ namespace RenmeFen.DockClient.GameDialogs
                     ConnectFailed(null);
                 }
             });
+        }
+
+        private void InitializeComponent()
+        {
+            this.lblTitle = new Label();
+            this.lbServers = new ListBox();
+            this.lblHost = new Label();
+            this.tbHost = new TextBox();
+            this.udPort = new NumericUpDown();
+            this.lblError = new Label();
+            this.btnConnect = new Button();
+            this.btnRemove = new Button();
+            this.btnExit = new Button();
+            ((System.ComponentModel.ISupportInitialize)(this.udPort)).BeginInit();
+            this.SuspendLayout();
+            //
+            // lblTitle
+            //
+            this.lblTitle.Font = new System.Drawing.Font("Calibri", 21.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblTitle.Location = new System.Drawing.Point(6, 9);
+            this.lblTitle.Name = "lblTitle";
+            this.lblTitle.Size = new System.Drawing.Size(400, 40);
+            this.lblTitle.TabIndex = 0;
+            this.lblTitle.Text = "Connect to Server";
+            //
+            // lbServers
+            //
+            this.lbServers.FormattingEnabled = true;
+            this.lbServers.IntegralHeight = false;
+            this.lbServers.Location = new System.Drawing.Point(12, 56);
+            this.lbServers.Name = "lbServers";
+            this.lbServers.Size = new System.Drawing.Size(396, 160);
+            this.lbServers.TabIndex = 1;
+            this.lbServers.Format += new ListControlConvertEventHandler(this.lbServers_Format);
+            this.lbServers.SelectedIndexChanged += new EventHandler(this.lbServers_SelectedIndexChanged);
+            this.lbServers.DoubleClick += new EventHandler(this.lbServers_DoubleClick);
+            //
+            // lblHost
+            //
+            this.lblHost.Location = new System.Drawing.Point(12, 227);
+            this.lblHost.Name = "lblHost";
+            this.lblHost.Size = new System.Drawing.Size(70, 20);
+            this.lblHost.TabIndex = 2;
+            this.lblHost.Text = "Host / Port:";
+            //
+            // tbHost
+            //
+            this.tbHost.Location = new System.Drawing.Point(85, 224);
+            this.tbHost.Name = "tbHost";
+            this.tbHost.Size = new System.Drawing.Size(230, 20);
+            this.tbHost.TabIndex = 3;
+            //
+            // udPort
+            //
+            this.udPort.Location = new System.Drawing.Point(321, 224);
+            this.udPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
+            this.udPort.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.udPort.Name = "udPort";
+            this.udPort.Size = new System.Drawing.Size(87, 20);
+            this.udPort.TabIndex = 4;
+            this.udPort.Value = new decimal(new int[] { DefaultPort, 0, 0, 0 });
+            //
+            // lblError
+            //
+            this.lblError.ForeColor = System.Drawing.Color.DarkRed;
+            this.lblError.Location = new System.Drawing.Point(12, 252);
+            this.lblError.Name = "lblError";
+            this.lblError.Size = new System.Drawing.Size(396, 36);
+            this.lblError.TabIndex = 5;
+            //
+            // btnConnect
+            //
+            this.btnConnect.Location = new System.Drawing.Point(172, 295);
+            this.btnConnect.Name = "btnConnect";
+            this.btnConnect.Size = new System.Drawing.Size(75, 25);
+            this.btnConnect.TabIndex = 6;
+            this.btnConnect.Text = "Connect";
+            this.btnConnect.Click += new EventHandler(this.btnConnect_Click);
+            //
+            // btnRemove
+            //
+            this.btnRemove.Location = new System.Drawing.Point(253, 295);
+            this.btnRemove.Name = "btnRemove";
+            this.btnRemove.Size = new System.Drawing.Size(75, 25);
+            this.btnRemove.TabIndex = 7;
+            this.btnRemove.Text = "Remove";
+            this.btnRemove.Click += new EventHandler(this.btnRemove_Click);
+            //
+            // btnExit
+            //
+            this.btnExit.Location = new System.Drawing.Point(334, 295);
+            this.btnExit.Name = "btnExit";
+            this.btnExit.Size = new System.Drawing.Size(75, 25);
+            this.btnExit.TabIndex = 8;
+            this.btnExit.Text = "Exit";
+            this.btnExit.Click += new EventHandler(this.btnExit_Click);
+            //
+            // GameDialogChooseServer
+            //
+            this.AcceptButton = this.btnConnect;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(420, 330);
+            this.Controls.Add(this.lblTitle);
+            this.Controls.Add(this.lbServers);
+            this.Controls.Add(this.lblHost);
+            this.Controls.Add(this.tbHost);
+            this.Controls.Add(this.udPort);
+            this.Controls.Add(this.lblError);
+            this.Controls.Add(this.btnConnect);
+            this.Controls.Add(this.btnRemove);
+            this.Controls.Add(this.btnExit);
+            this.EscapeKeyDialogResult = DialogResult.Abort;
+            this.Name = "GameDialogChooseServer";
+            ((System.ComponentModel.ISupportInitialize)(this.udPort)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }
