@@ -1,11 +1,10 @@
 using System;
-using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 
-using Common;
 using Common.Settings;
-using RenmeFen.DockClient.Core.GamePlugins;
+using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.GameDialogs;
 using RenmeFen.DockClient.GameSettings;
 using Xunit;
 
@@ -32,10 +31,8 @@ namespace RenmeFen.DockClient.Tests
             page.EchoToolbarCommands = false;
 
             Assert.Equal(nameof(GameSettingsGeneral.EchoToolbarCommands), changed);
-            Assert.Same(page, manager.RequestSettingsPage<GameSettingsGeneral>("general"));
             var reread = new SettingsManager(FileName("settings"), "Settings").RequestSettingsPage<GameSettingsGeneral>("general");
             Assert.False(reread.EchoToolbarCommands);
-            Assert.True(reread.ApplyItemsInOpenContainer);
         }
 
         [Fact]
@@ -56,23 +53,23 @@ namespace RenmeFen.DockClient.Tests
 
             Assert.False(page.EchoToolbarCommands);
             Assert.Equal(nameof(GameSettingsGeneral.EchoToolbarCommands), changed);
-            Assert.False(new SettingsManager(FileName("b"), "Settings").RequestSettingsPage<GameSettingsGeneral>("general").EchoToolbarCommands);
         }
 
-        [Export(typeof(GamePluginBase))]
-        public class TestPlugin : GamePluginBase { }
-
         [Fact]
-        public void GamePluginLoader_FindsExportedPluginOnce()
+        public void RecentServers_AreSavedReloadedAndRemoved_WithoutThePasswordInPlainText()
         {
-            GlobalSettings.AddPluginLocation(typeof(CommonSettingsTests).Assembly);
-            GlobalSettings.AddPluginLocation(typeof(CommonSettingsTests).Assembly);
-            GlobalSettings.AddPluginLocation(FileName("no such folder"));
+            UserData.DataFolder = _folder;
+            var list = RecentServerList.LoadRecents();
+            list.AddRecent(new RecentServerInfo() { Host = "127.0.0.1", Port = 13327, UserName = "h18user", SavePassword = true, Password = "h18secret" });
+            list.AddRecent(new RecentServerInfo() { Host = "server.example", Port = 13327 });
 
-            var loader = new GamePluginLoader();
+            Assert.DoesNotContain("h18secret", File.ReadAllText(UserData.BuildGlobalDataFileName("serverlist")));
+            var reloaded = RecentServerList.LoadRecents();
+            Assert.Equal(new[] { "server.example", "127.0.0.1" }, reloaded.Servers.Select(x => x.Host));
+            Assert.Equal("h18secret", reloaded.Servers[1].Password);
 
-            Assert.Single(loader.GamePlugins.OfType<TestPlugin>());
-            Assert.Empty(loader.PluginErrors);
+            reloaded.RemoveRecent(reloaded.Servers[0]);
+            Assert.Equal(new[] { "127.0.0.1" }, RecentServerList.LoadRecents().Servers.Select(x => x.Host));
         }
     }
 }

@@ -1,7 +1,9 @@
+using Common.Settings;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanelDataBuilder;
+using RenmeFen.DockClient.Core.QuickKeys;
 using RenmeFen.DockClient.Data;
-using RenmeFen.ServerInterface.Definitions.NewClient;
+using RenmeFen.DockClient.GamePanels.NotesPanel;
 using RenmeFen.ServerInterface.Network;
 using System;
 using System.Collections.Generic;
@@ -19,6 +21,7 @@ namespace RenmeFen.DockClient.Tests
 	/// <summary>
 	/// Game data, default keybinds and user commands. A loopback listener stands in for the server.
 	/// </summary>
+	[Collection("GameData")]
 	public class GameDataTests
 	{
 		private static readonly string GameDataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData");
@@ -60,18 +63,47 @@ namespace RenmeFen.DockClient.Tests
 		}
 
 		[Fact]
-		public void LocalEchoCommandReachesMessagesWithoutBeingSent()
+		public void NoteCommandsAddToTheNotesPanelWithoutBeingSent()
 		{
 			var game = new GameInstance();
-			var messages = new List<string>();
 			var sent = new List<string>();
-			game.MessageManager.Message += (s, e) => messages.Add(e.Message);
 			game.UserCommandManager.OnUserCommand += (s, e) => sent.Add(e.Command);
-			game.UserCommandManager.RegisterLocalCommand("echo", (c, p) => game.MessageManager.AddClientMessage(p, MsgSubTypeClient.Notice), "Adds a message");
+			var settings = new SettingsManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings"), "Settings");
+			using (var panel = new GamePanelNotes() { gameInstance = game, settingsManager = settings })
+			{
+				Assert.Equal(0, game.UserCommandManager.SendUserCommand("note hello world; note again"));
+				Assert.Equal("hello world\nagain", panel.Controls.Find("rtbNotes", true).Single().Text.Replace("\r", ""));
+				Assert.Empty(sent);
+			}
+		}
 
-			Assert.Equal(0, game.UserCommandManager.SendUserCommand("echo hello world; echo again"));
-			Assert.Equal(new[] { "hello world", "again" }, messages);
-			Assert.Empty(sent);
+		[Fact]
+		public void QuickKeyClickSendsItsCommand()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			var game = new GameInstance();
+			// as FormMain: a quick key button on a tool strip, then the game and the player's settings
+			using (var strip = new ToolStrip())
+			{
+				var button = QuickKey.CreateQuickKey("t" + Guid.NewGuid().ToString("N"));
+				strip.Items.Add(button);
+				QuickKey.gameInstance = game;
+				QuickKey.playerSettingsManager = new SettingsManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".settings"), "Player Settings");
+				QuickKey.GetSettings(QuickKey.GetQuickKeyID(button)).QuickKeyCommand = "west";
+				game.Connection.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+				using (var server = listener.AcceptTcpClient())
+				{
+					var stream = server.GetStream();
+					stream.ReadTimeout = 5000;
+					Assert.True(WaitFor(() => game.Connection.ConnectionStatus == ConnectionStatuses.Connected));
+
+					button.PerformClick();
+					Assert.Equal("west", ReadNcom(stream, out _));
+				}
+			}
+			game.Connection.Disconnect();
+			listener.Stop();
 		}
 
 		[Fact]

@@ -12,8 +12,9 @@ using Common.Settings;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.GamePanels.InventoryPanel;
 using RenmeFen.DockClient.GamePanels.MessagePanel;
+using RenmeFen.DockClient.GamePanels.ResistancePanel;
 using RenmeFen.ServerInterface.Definitions.NewClient;
-using RenmeFen.ServerInterface.Managers.ItemManagement;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace RenmeFen.DockClient.Tests
@@ -40,23 +41,15 @@ namespace RenmeFen.DockClient.Tests
             }
         }
 
-        /// <summary>
-        /// Exposes the list and the apply action of the inventory panel.
-        /// </summary>
-        private class InventoryPanel : GamePanelInventory
-        {
-            public ListBox Items => lbItems;
-            public void Apply(Item item) => ApplyItem(item);
-        }
-
         [Fact]
-        public void InventoryPanel_ApplyingAnItemSendsApplyWithItsTag()
+        public void InventoryPanel_ApplyFromTheItemsMenuSendsApplyWithItsTag()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var gameInstance = new GameInstance();
-            using (var panel = new InventoryPanel() { gameInstance = gameInstance })
+            using (var panel = new GamePanelInventory() { gameInstance = gameInstance })
             {
+                var items = (ListBox)panel.Controls.Find("lbItems", true).Single();
                 gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port);
                 using (var server = listener.AcceptTcpClient())
                 {
@@ -65,17 +58,36 @@ namespace RenmeFen.DockClient.Tests
                     Send(stream, "player ", 100u, 0u, 0u, Name8("Tester"));
                     Send(stream, "item2 ", 100u, 4242u, 0u, 1000u, 0u, Name8("sword\0swords"), (ushort)0, (byte)0, 1u, (ushort)100);
 
-                    for (int i = 0; i < 100 && panel.Items.Items.Count == 0; i++)
+                    for (int i = 0; i < 100 && items.Items.Count == 0; i++)
                         Thread.Sleep(50);
-                    var item = (Item)panel.Items.Items.Cast<object>().Single();
-                    Assert.Equal("sword", item.Name);
-
-                    panel.Apply(item);
+                    items.SelectedIndex = 0;
+                    items.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(x => x.Text == "Apply").PerformClick();
                     Assert.Contains("apply 4242", ReadPackets(stream, "apply "));
                 }
                 gameInstance.Connection.Disconnect();
             }
             listener.Stop();
+        }
+
+        [Fact]
+        public void ResistancesPanel_ViewChosenByTheUserIsKeptInASavedLayout()
+        {
+            var file = Path.GetTempFileName();
+            using (var dock = new DockPanel() { Theme = new VS2015LightTheme() })
+            using (var panel = new GamePanelResistances())
+            {
+                panel.Show(dock, DockState.DockLeft);
+                var views = (ToolStripDropDownItem)((ToolStrip)panel.Controls.Find("tsView", true).Single()).Items["tssbView"];
+                views.DropDownItems.OfType<ToolStripItem>().Single(x => x.Text == "List").PerformClick();
+                dock.SaveAsXml(file);
+            }
+            using (var dock = new DockPanel() { Theme = new VS2015LightTheme() })
+            using (var panel = new GamePanelResistances())
+            {
+                // as FormMain's DeserializeContent: the panel named before ':' gets the rest
+                dock.LoadFromXml(file, persist => { panel.SetPersistString(persist.Substring(persist.IndexOf(':') + 1)); return panel; });
+                Assert.Equal(View.List, ((ListView)panel.Controls.Find("lvResistances", true).Single()).View);
+            }
         }
 
         private static byte[] Name8(string name)

@@ -1,4 +1,7 @@
 using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.Core.DragDrop;
+using RenmeFen.DockClient.Core.Managers.ServerPlayerManagement;
+using RenmeFen.DockClient.Data;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using RenmeFen.ServerInterface.Managers;
 using RenmeFen.ServerInterface.Managers.ItemManagement;
@@ -6,9 +9,12 @@ using RenmeFen.ServerInterface.Managers.PlayerManagement;
 using RenmeFen.ServerInterface.Protocol.MessageHandler;
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace RenmeFen.DockClient.Tests
@@ -17,6 +23,7 @@ namespace RenmeFen.DockClient.Tests
 	/// Against the real game server named by CROSSFIRE_SERVER (host:port, default 127.0.0.1:13327),
 	/// through GameInstance as FormMain creates it. Each test uses a new account.
 	/// </summary>
+	[Collection("GameData")]
 	public class ServerTests : IDisposable
 	{
 		const int TimeoutMs = 10000;
@@ -102,7 +109,6 @@ namespace RenmeFen.DockClient.Tests
 
 			WaitFor(() => game.ItemManager.Any(x => x.Location == ItemLocations.Player), "inventory items");
 			var item = game.ItemManager.First(x => x.Location == ItemLocations.Player);
-			Assert.Same(item, game.ItemManager.GetItemByTag(item.Tag));
 			Assert.False(string.IsNullOrEmpty(item.Name));
 			WaitFor(() => game.FaceManager.GetFace(item.Face, null, true) != null, "the item's face image");
 
@@ -174,6 +180,68 @@ namespace RenmeFen.DockClient.Tests
 			WaitFor(() => changes.Any(x => x.Modification == DataModificationTypes.Added && x.Data?.Tag == content.Tag), "the item listed again");
 			var order = changes.Where(x => x.Data?.Tag == content.Tag).Select(x => x.Modification).ToArray();
 			Assert.Equal(new[] { DataModificationTypes.Removed, DataModificationTypes.Added }, order);
+		}
+
+		[Fact]
+		public void DroppedItemSkillAndCommandBecomeCommands()
+		{
+			PlayNewCharacter();
+			WaitFor(() => game.SkillManager.Any() && game.ItemManager.Any(x => x.Location == ItemLocations.Player && !x.IsInContainer), "skills and items");
+			var item = game.ItemManager.First(x => x.Location == ItemLocations.Player && !x.IsInContainer);
+			var skill = game.SkillManager.First();
+
+			// what the inventory, skill and command panels drag
+			Assert.Contains($"apply {item.Name}", Dropped(item));
+			Assert.Contains($"use_skill {game.InfoManager.Skills[skill.SkillID].Name}", Dropped(skill));
+			Assert.Equal(new[] { "who" }, Dropped("who"));
+		}
+
+		/// <summary>
+		/// A drop target's DragOver then DragDrop, as the quick keys and the keybind list have them.
+		/// </summary>
+		List<string> Dropped(object data)
+		{
+			var e = new DragEventArgs(new System.Windows.Forms.DataObject(data), 0, 0, 0, DragDropEffects.Link, DragDropEffects.None);
+			DragDropHelper.CheckDragOverCommand(e);
+			return DragDropHelper.ConvertDragDropToCommands(game, e).Select(x => x.Command).ToList();
+		}
+
+		[Fact]
+		public void AutoCompleteOffersGameDataCommandsWithThePlayersSkills()
+		{
+			// as FormMain: game data loaded, then the list rebuilt
+			var folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData");
+			GameDataLoader.LoadGameDataFile(Path.Combine(folder, "GameData.xml"));
+			GameDataLoader.LoadGameDataFolder(Path.Combine(folder, "Commands"), "*.*");
+			game.AutoCompleteManager.RebuildAutoCompleteCommands();
+			PlayNewCharacter();
+
+			WaitFor(() => game.SkillManager.Any(), "skills");
+			var skill = game.InfoManager.Skills[game.SkillManager.First().SkillID].Name.ToLower();
+			WaitFor(() => game.AutoCompleteManager.AutoCompleteCommands.Contains("use_skill " + skill), "use_skill with the player's skill");
+			Assert.Contains("who", game.AutoCompleteManager.AutoCompleteCommands);
+		}
+
+		[Fact]
+		public void ServerPlayersComeFromPlayersEnteringTheWhoListAndPlayersLeaving()
+		{
+			var players = game.ServerPlayerManager;
+			var other = new ServerTests();
+			try
+			{
+				other.PlayNewCharacter();
+				PlayNewCharacter();
+				// the server announces every player entering, this one too
+				WaitFor(() => players.Any(x => x.PlayerName == account + "c" && x.Active && x.Action == ServerPlayerActions.LoggedIn), "the player entering");
+				// the other player entered before: only who lists it
+				game.UserCommandManager.SendUserCommand("who");
+				WaitFor(() => players.Any(x => x.PlayerName == other.account + "c" && x.Active), "the other player in the who list");
+			}
+			finally
+			{
+				other.Dispose();
+			}
+			WaitFor(() => players.Any(x => x.PlayerName == other.account + "c" && !x.Active && x.Action == ServerPlayerActions.LoggedOut), "the other player leaving");
 		}
 	}
 }

@@ -10,37 +10,28 @@ namespace Discord
     {
         Ok = 0,
         ServiceUnavailable = 1,
-        InternalError = 4,
     }
 
     public enum CreateFlags
     {
-        Default = 0,
         NoRequireDiscord = 1,
     }
 
     public enum ActivityType
     {
         Playing,
-        Streaming,
-        Listening,
-        Watching,
     }
 
     public class ResultException : Exception
     {
-        public readonly Result Result;
-
         public ResultException(Result result) : base(result.ToString())
         {
-            Result = result;
         }
     }
 
     public struct ActivityTimestamps
     {
         public long Start;
-        public long End;
     }
 
     public struct ActivityAssets
@@ -59,21 +50,17 @@ namespace Discord
 
     public struct ActivityParty
     {
-        public string Id;
         public PartySize Size;
     }
 
     public struct Activity
     {
         public ActivityType Type;
-        public long ApplicationId;
-        public string Name;
         public string State;
         public string Details;
         public ActivityTimestamps Timestamps;
         public ActivityAssets Assets;
         public ActivityParty Party;
-        public bool Instance;
     }
 
     public class ActivityManager
@@ -81,7 +68,7 @@ namespace Discord
         public delegate void UpdateActivityHandler(Result result);
         public delegate void ClearActivityHandler(Result result);
 
-        /// <summary>The activity last set, null once cleared or before any was set.</summary>
+        /// <summary>The activity last set, null before any was set.</summary>
         public static Activity? LastActivity { get; private set; }
 
         private readonly Discord _discord;
@@ -94,12 +81,6 @@ namespace Discord
         public void UpdateActivity(Activity activity, UpdateActivityHandler callback)
         {
             LastActivity = activity;
-            _discord.Queue(() => callback?.Invoke(Result.Ok));
-        }
-
-        public void ClearActivity(ClearActivityHandler callback)
-        {
-            LastActivity = null;
             _discord.Queue(() => callback?.Invoke(Result.Ok));
         }
     }

@@ -16,6 +16,7 @@ using RenmeFen.ServerInterface.Managers;
 using RenmeFen.ServerInterface.Managers.ItemManagement;
 
 using TheBlackRoom.WinForms.Controls;
+using TheBlackRoom.WinForms.Extensions;
 using TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
@@ -251,7 +252,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         private void ApplySettings()
         {
-            OnUIThread(() =>
+            this.UIThread(() =>
             {
                 if (gsInventoryItems != null)
                     lbItems.ItemHeight = (int)gsInventoryItems.DisplaySize;
@@ -354,7 +355,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         protected void RefreshItems()
         {
             if (Interlocked.Exchange(ref refreshPending, 1) == 0)
-                OnUIThread(RefreshNow);
+                this.UIThread(RefreshNow);
         }
 
         private void RefreshNow()
@@ -480,7 +481,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             if (index != toolTipIndex)
             {
                 toolTipIndex = index;
-                var tip = index >= 0 && gsInventoryDisplay?.ShowItemToolTips != false ? ToolTipText((Item)lbItems.Items[index]) : null;
+                var tip = index >= 0 && gsInventoryDisplay?.ShowItemToolTips != false ? ItemToolTipText((Item)lbItems.Items[index]) : null;
                 ttItems.SetToolTip(lbItems, tip);
             }
 
@@ -599,7 +600,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             return name.Trim();
         }
 
-        private string ToolTipText(Item item)
+        private string ItemToolTipText(Item item)
         {
             var text = $"{(item.NumberOf > 1 ? $"{item.NumberOf} {item.NamePlural}" : item.Name)} {FlagsText(item, ItemFlags.None)}".Trim();
             if (item.HasWeight)
@@ -620,7 +621,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 bounds.Width -= bounds.Height / 2;
             }
 
-            var face = gameInstance?.FaceManager.GetFace(item.Face, f => OnUIThread(lbItems.Invalidate), true);
+            var face = gameInstance?.FaceManager.GetFace(item.Face, f => lbItems.UIThread(lbItems.Invalidate), true);
             if (face != null)
             {
                 float scale = Math.Min((float)bounds.Height / face.Height, (float)bounds.Height / face.Width);

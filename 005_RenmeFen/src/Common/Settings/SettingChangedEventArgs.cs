@@ -4,17 +4,15 @@ namespace Common.Settings
 {
 	public class SettingChangedEventArgs : EventArgs
 	{
-		public SettingChangedEventArgs(string settingName, object oldValue, object newValue, bool replay)
+		public SettingChangedEventArgs(string settingName, object oldValue, bool replay)
 		{
 			SettingName = settingName;
 			OldValue = oldValue;
-			NewValue = newValue;
 			Replay = replay;
 		}
 
 		public string SettingName { get; }
 		public object OldValue { get; }
-		public object NewValue { get; }
 
 		/// <summary>
 		/// True when the event only replays the current value (ManuallyTriggerSettingChanged),

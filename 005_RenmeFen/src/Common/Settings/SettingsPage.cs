@@ -40,7 +40,7 @@ namespace Common.Settings
 
 		protected void OnSettingChanged(string settingName, object oldValue, object newValue, bool replay)
 		{
-			SettingChanged?.Invoke(this, new SettingChangedEventArgs(settingName, oldValue, newValue, replay));
+			SettingChanged?.Invoke(this, new SettingChangedEventArgs(settingName, oldValue, replay));
 		}
 
 		/// <summary>

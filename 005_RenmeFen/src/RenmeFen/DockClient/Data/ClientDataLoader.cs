@@ -1,7 +1,4 @@
-using RenmeFen.DockClient.Core;
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Xml.Serialization;
 
 namespace RenmeFen.DockClient.Data
@@ -23,17 +20,8 @@ namespace RenmeFen.DockClient.Data
 
 		public static bool LoadClientDataFile(string fileName)
 		{
-			try
-			{
-				using (var stream = File.OpenRead(fileName))
-					ClientTypes.AddRange((List<ClientType>)new XmlSerializer(typeof(List<ClientType>), new XmlRootAttribute("ClientTypes")).Deserialize(stream));
-				return true;
-			}
-			catch (Exception ex)
-			{
-				GameInstance.Logger.Error("Failed to load client data {0}: {1}", fileName, ex.Message);
-				return false;
-			}
+			return GameDataLoader.LoadFile<List<ClientType>>(fileName,
+				new XmlSerializer(typeof(List<ClientType>), new XmlRootAttribute("ClientTypes")), "client data", ClientTypes.AddRange);
 		}
 	}
 }

@@ -33,21 +33,33 @@ namespace RenmeFen.DockClient.Data
 		/// </summary>
 		public static bool LoadGameDataFile(string fileName)
 		{
-			try
+			return LoadFile<GameData>(fileName, Serializer, "game data", data =>
 			{
-				GameData data;
-				using (var stream = File.OpenRead(fileName))
-					data = (GameData)Serializer.Deserialize(stream);
-
 				GameData.Commands.AddRange(data.Commands);
 				GameData.CommandGroups.AddRange(data.CommandGroups);
 				GameData.Menus.AddRange(data.Menus);
 				GameData.Toolbars.AddRange(data.Toolbars);
+			});
+		}
+
+		/// <summary>
+		/// Reads one XML file and hands its content to add; false (logged) if it can't be read.
+		/// Game data and client data files load through it.
+		/// </summary>
+		internal static bool LoadFile<T>(string fileName, XmlSerializer serializer, string what, Action<T> add)
+		{
+			try
+			{
+				T data;
+				using (var stream = File.OpenRead(fileName))
+					data = (T)serializer.Deserialize(stream);
+
+				add(data);
 				return true;
 			}
 			catch (Exception ex)
 			{
-				GameInstance.Logger.Error("Failed to load game data {0}: {1}", fileName, ex.Message);
+				GameInstance.Logger.Error("Failed to load {0} {1}: {2}", what, fileName, ex.Message);
 				return false;
 			}
 		}

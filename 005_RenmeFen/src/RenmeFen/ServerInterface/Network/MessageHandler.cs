@@ -17,11 +17,10 @@ namespace RenmeFen.ServerInterface.Network
 	///   player: Player (PlayerEventArgs)                stats: BeginStats, Stats per stat (StatEventArgs), EndStats
 	///   drawextinfo, drawinfo: DrawExtInfo (DrawExtInfoEventArgs)
 	///   accountplayers: AccountPlayer per character (AccountPlayerEventArgs)
-	///   replyinfo: ReplyInfo (ReplyInfoEventArgs)       tick: Tick (TickEventArgs)
+	///   replyinfo: ReplyInfo (ReplyInfoEventArgs)       tick, smooth, anim: read, no event
 	///   comc: ComC (ComCEventArgs)                      pickup: Pickup (PickupEventArgs)
 	///   magicmap: MagicMap (MagicMapEventArgs)          image2: Image2 (Image2EventArgs)
-	///   face2: Face2 (Face2EventArgs)                   smooth: Smooth (SmoothEventArgs)
-	///   anim: Animation (AnimationEventArgs)            sound2: Sound (SoundEventArgs)
+	///   face2: Face2 (Face2EventArgs)                   sound2: Sound (SoundEventArgs)
 	///   music: Music (MusicEventArgs)                   newmap: NewMap
 	///   map2: Map2 (Map2EventArgs)                      item2: Item2 (Item2EventArgs)
 	///   upditem: UpdItem (UpdItemEventArgs)             delitem: DelItem per tag (DelItemEventArgs)
@@ -80,14 +79,11 @@ namespace RenmeFen.ServerInterface.Network
 		public event EventHandler<DrawExtInfoEventArgs> DrawExtInfo;
 		public event EventHandler<AccountPlayerEventArgs> AccountPlayer;
 		public event EventHandler<ReplyInfoEventArgs> ReplyInfo;
-		public event EventHandler<TickEventArgs> Tick;
 		public event EventHandler<ComCEventArgs> ComC;
 		public event EventHandler<PickupEventArgs> Pickup;
 		public event EventHandler<MagicMapEventArgs> MagicMap;
 		public event EventHandler<Image2EventArgs> Image2;
 		public event EventHandler<Face2EventArgs> Face2;
-		public event EventHandler<SmoothEventArgs> Smooth;
-		public event EventHandler<AnimationEventArgs> Animation;
 		public event EventHandler<SoundEventArgs> Sound;
 		public event EventHandler<MusicEventArgs> Music;
 		public event EventHandler NewMap;
@@ -125,14 +121,14 @@ namespace RenmeFen.ServerInterface.Network
 				{ "drawextinfo", ParseDrawExtInfo },
 				{ "accountplayers", ParseAccountPlayers },
 				{ "replyinfo", ParseReplyInfo },
-				{ "tick", r => Tick?.Invoke(this, new TickEventArgs { TickNumber = r.UInt32() }) },
+				{ "tick", r => { } },
 				{ "comc", r => ComC?.Invoke(this, new ComCEventArgs { Packet = r.UInt16(), Time = r.UInt32() }) },
 				{ "pickup", r => Pickup?.Invoke(this, new PickupEventArgs { Flags = r.UInt32() }) },
 				{ "magicmap", ParseMagicMap },
 				{ "image2", ParseImage2 },
 				{ "face2", ParseFace2 },
-				{ "smooth", r => Smooth?.Invoke(this, new SmoothEventArgs { Face = r.UInt16(), SmoothFace = r.UInt16() }) },
-				{ "anim", ParseAnimation },
+				{ "smooth", r => { } },
+				{ "anim", r => { } },
 				{ "sound2", ParseSound },
 				{ "music", r => Music?.Invoke(this, new MusicEventArgs { Song = r.Text() }) },
 				{ "newmap", r => NewMap?.Invoke(this, EventArgs.Empty) },
@@ -378,15 +374,6 @@ namespace RenmeFen.ServerInterface.Network
 				Checksum = r.UInt32(),
 				Name = r.Text().TrimEnd('\0'),
 			});
-		}
-
-		private void ParseAnimation(Reader r)
-		{
-			var e = new AnimationEventArgs { AnimationNumber = r.UInt16(), Flags = r.UInt16() };
-			e.Faces = new uint[r.Remaining / 2];
-			for (int i = 0; i < e.Faces.Length; i++)
-				e.Faces[i] = r.UInt16();
-			Animation?.Invoke(this, e);
 		}
 
 		private void ParseSound(Reader r)

@@ -10,8 +10,6 @@ namespace RenmeFen.ServerInterface.Network
 		Disconnected,
 		Connecting,
 		Connected,
-		LoggedIn,
-		Stopped,
 	}
 
 	/// <summary>

@@ -6,10 +6,17 @@ using System.Windows.Forms;
 namespace RenmeFen.DockClient.Core.GamePanelDataBuilder
 {
 	/// <summary>
-	/// Builds context menus from the game data menus; every item is a menu item, and group items
-	/// are named by their group ID.
+	/// Builds context menus from the game data menus.
 	/// </summary>
-	public class GamePanelDataMenuBuilder : GamePanelDataBuilder<ContextMenuStrip>
+	public class GamePanelDataMenuBuilder : GamePanelDataMenuBuilder<ContextMenuStrip>
+	{
+	}
+
+	/// <summary>
+	/// Builds a menu of type T from the game data menus; every item is a menu item, and group
+	/// items are named by their group ID, so panels can find their menu group by name.
+	/// </summary>
+	public class GamePanelDataMenuBuilder<T> : GamePanelDataBuilder<T> where T : ToolStrip, new()
 	{
 		protected override IEnumerable<GameCommandGroupBase> GameDataStore => GameDataLoader.GameData.Menus;
 

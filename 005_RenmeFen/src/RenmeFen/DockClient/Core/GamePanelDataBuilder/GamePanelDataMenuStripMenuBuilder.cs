@@ -1,22 +1,11 @@
-using RenmeFen.DockClient.Data;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace RenmeFen.DockClient.Core.GamePanelDataBuilder
 {
 	/// <summary>
-	/// Builds a main window menu bar from the game data menus; group items are named by their
-	/// group ID, so panels can find their menu group by name.
+	/// Builds a main window menu bar from the game data menus.
 	/// </summary>
-	public class GamePanelDataMenuStripMenuBuilder : GamePanelDataBuilder<MenuStrip>
+	public class GamePanelDataMenuStripMenuBuilder : GamePanelDataMenuBuilder<MenuStrip>
 	{
-		protected override IEnumerable<GameCommandGroupBase> GameDataStore => GameDataLoader.GameData.Menus;
-
-		protected override ToolStripDropDownItem CreateGroupControl(GameCommandGroup commandGroup, Component parent) => new ToolStripMenuItem() { Name = commandGroup.ID };
-
-		protected override ToolStripItem CreateCommandControl(GameCommand command, Component parent) => new ToolStripMenuItem();
-
-		protected override ToolStripItem CreateCustomControl(GameCommandCustom commandCustom, Component parent) => new ToolStripMenuItem();
 	}
 }

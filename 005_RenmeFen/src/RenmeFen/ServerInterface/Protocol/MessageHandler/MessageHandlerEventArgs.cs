@@ -62,11 +62,6 @@ namespace RenmeFen.ServerInterface.Protocol.MessageHandler
 		public string DataString => System.Text.Encoding.UTF8.GetString(Data);
 	}
 
-	public class TickEventArgs : EventArgs
-	{
-		public uint TickNumber { get; set; }
-	}
-
 	public class ComCEventArgs : EventArgs
 	{
 		public ushort Packet { get; set; }
@@ -103,19 +98,6 @@ namespace RenmeFen.ServerInterface.Protocol.MessageHandler
 		public byte FaceSet { get; set; }
 		public uint Checksum { get; set; }
 		public string Name { get; set; }
-	}
-
-	public class SmoothEventArgs : EventArgs
-	{
-		public uint Face { get; set; }
-		public uint SmoothFace { get; set; }
-	}
-
-	public class AnimationEventArgs : EventArgs
-	{
-		public ushort AnimationNumber { get; set; }
-		public ushort Flags { get; set; }
-		public uint[] Faces { get; set; }
 	}
 
 	public class SoundEventArgs : EventArgs

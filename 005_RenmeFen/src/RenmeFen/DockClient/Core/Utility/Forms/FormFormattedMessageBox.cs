@@ -1,11 +1,10 @@
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace RenmeFen.DockClient.Core.Utility.Forms
 {
     /// <summary>
-    /// A message box whose text takes the game's markup ([b], [i] ...) and shows clickable links.
+    /// A message box whose text takes the game's markup ([b], [i] ...).
     /// </summary>
     public static class FormFormattedMessageBox
     {
@@ -27,10 +26,9 @@ namespace RenmeFen.DockClient.Core.Utility.Forms
                     ReadOnly = true,
                     BorderStyle = BorderStyle.None,
                     BackColor = SystemColors.Window,
-                    DetectUrls = true,
+                    DetectUrls = false,
                 };
                 rtb.Rtf = TextFormat.FormatToRtf(text, SystemColors.WindowText, form.Font.Name, form.Font.SizeInPoints);
-                rtb.LinkClicked += (s, e) => Process.Start(e.LinkText);
                 var ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
                 var bottom = new Panel() { Dock = DockStyle.Bottom, Height = ok.Height + 8, Padding = new Padding(4) };
                 bottom.Controls.Add(ok);
