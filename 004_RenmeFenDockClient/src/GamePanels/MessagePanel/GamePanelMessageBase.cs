@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Common.Settings;
@@ -11,6 +12,7 @@ using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Utility;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using RenmeFen.ServerInterface.Managers.MessageManagement;
+using TheBlackRoom.WinForms.Extensions;
 
 
 namespace RenmeFen.DockClient.GamePanels.MessagePanel
@@ -28,6 +30,8 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
         private GameSettingsMessagesPanelInput gsPanelInput;
         private readonly List<string> history = new List<string>();
         private int historyIndex;
+        private string tabPrefix, tabCompletion;
+        private int tabIndex;
 
         public GamePanelMessageBase()
         {
@@ -38,12 +42,18 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             rtbMessages.ReadOnly = true;
             rtbMessages.BorderStyle = BorderStyle.None;
             rtbMessages.HideSelection = false;
-            rtbMessages.LinkClicked += (s, e) => System.Diagnostics.Process.Start(e.LinkText);
+            // Once the font or colour changed while the box had no window (hidden, or between
+            // layouts), Mono's box puts all its text in that font and colour at each new window;
+            // the messages keep their own.
+            rtbMessages.HandleCreated += (s, e) => typeof(TextBoxBase).GetField("delayed_font_or_color_change",
+                BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(rtbMessages, false);
 
             tbCommand.Name = nameof(tbCommand);
             tbCommand.Dock = DockStyle.Bottom;
             tbCommand.Visible = false;
             tbCommand.KeyDown += tbCommand_KeyDown;
+            // Tab reaches KeyDown instead of moving the focus.
+            tbCommand.PreviewKeyDown += (s, e) => e.IsInputKey |= e.KeyCode == Keys.Tab;
 
             gwContent.Controls.Add(rtbMessages);
             gwContent.Controls.Add(tbCommand);
@@ -178,7 +188,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             if (acm == null || gsPanelInput == null)
                 return;
 
-            OnUIThread(() =>
+            tbCommand.UIThread(() =>
             {
                 var source = new AutoCompleteStringCollection();
                 source.AddRange(acm.AutoCompleteCommands.ToArray());
@@ -201,14 +211,18 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             if (!ShowMessage(e) || string.IsNullOrEmpty(e.Message))
                 return;
 
-            OnUIThread(() =>
+            rtbMessages.UIThread(() =>
             {
                 // Black and white are the theme's text colour; the others are named colours.
                 var colour = e.Colour == NewDrawInfo.Black || e.Colour == NewDrawInfo.White ? rtbMessages.ForeColor
                     : Color.FromName(e.Colour == NewDrawInfo.Grey ? "Gray" : e.Colour.ToString());
-                // Each message on its own line (a trailing RTF \par does not survive SelectedRtf).
+                // Each message on its own line: the line break goes in at the end, not at the
+                // caret (which Mono leaves before the last character), then the message after it.
                 if (rtbMessages.TextLength > 0)
-                    rtbMessages.AppendText("\n");
+                {
+                    rtbMessages.Select(rtbMessages.TextLength, 0);
+                    rtbMessages.SelectedText = "\n";
+                }
                 rtbMessages.Select(rtbMessages.TextLength, 0);
                 rtbMessages.SelectedRtf = TextFormat.FormatToRtf(e.Message, colour,
                     rtbMessages.Font.Name, rtbMessages.Font.SizeInPoints);
@@ -235,6 +249,24 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
                 case Keys.Escape:
                     tbCommand.Clear();
+                    break;
+
+                // The default mode's tab completion: each Tab gives the next command that starts
+                // with the typed text.
+                case Keys.Tab:
+                    if (gameInstance == null || (gsPanelInput != null && gsPanelInput.AutoCompletionMode != GameSettingsMessagesPanelInput.AutoCompleteModeDesc.None))
+                        return;
+                    if (tbCommand.Text != tabCompletion)
+                    {
+                        tabPrefix = tbCommand.Text;
+                        tabIndex = -1;
+                    }
+                    var matches = gameInstance.AutoCompleteManager.AutoCompleteCommands.Where(x => x.StartsWith(tabPrefix, StringComparison.OrdinalIgnoreCase)).ToList();
+                    if (matches.Count == 0)
+                        break;
+                    tabIndex = (tabIndex + 1) % matches.Count;
+                    tbCommand.Text = tabCompletion = matches[tabIndex];
+                    tbCommand.SelectionStart = tbCommand.TextLength;
                     break;
 
                 default:
@@ -264,7 +296,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
         /// </summary>
         public void SetCommandText(string text, bool append)
         {
-            OnUIThread(() =>
+            tbCommand.UIThread(() =>
             {
                 ShowCommandArea = true;
                 tbCommand.Text = append ? tbCommand.Text + text : text;
@@ -275,7 +307,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
 
         void IGamePanelFocus.Focus()
         {
-            OnUIThread(() =>
+            rtbMessages.UIThread(() =>
             {
                 if (!DockStateVisible)
                     return;
