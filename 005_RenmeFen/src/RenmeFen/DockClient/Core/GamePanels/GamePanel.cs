@@ -44,21 +44,6 @@ namespace RenmeFen.DockClient.Core.GamePanels
         }
 
         /// <summary>
-        /// Runs code on the UI thread, through the dock panel (a hidden panel can be without a
-        /// window handle) or else the first window; from another thread it does not wait, and the
-        /// order of calls is kept.
-        /// </summary>
-        protected void OnUIThread(MethodInvoker code)
-        {
-            Control ui = DockPanel != null && DockPanel.IsHandleCreated ? DockPanel
-                : InvokeRequired ? Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.IsHandleCreated) : null;
-            if (ui != null && ui.InvokeRequired)
-                ui.BeginInvoke(code);
-            else
-                code();
-        }
-
-        /// <summary>
         /// Pages listed by the tab menu's Settings entry; they come from the settings manager.
         /// </summary>
         protected virtual IEnumerable<SettingsPage> SettingsPages => Enumerable.Empty<SettingsPage>();
