@@ -8,6 +8,7 @@ using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Managers;
 using RenmeFen.DockClient.Properties;
+using TheBlackRoom.WinForms.Extensions;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
@@ -78,8 +79,8 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         }
 
         /// <summary>
-        /// A take command repeats as many times as the count field shows. Other commands pass
-        /// through unchanged.
+        /// A take command repeats as many times as the count field shows. After any command that
+        /// goes on, the count is cleared while Clear Repeat After User Command is on.
         /// </summary>
         private void UserCommandManager_OnUserCommand(object sender, UserCommandEventArgs e)
         {
@@ -88,8 +89,12 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 case "take":
                     // Truncated to int, so a fractional count is cut down toward zero.
                     e.Repeat = (int)udNrof.Value;
+                    if (RemindCloseGroundContainer())
+                        e.Cancel = true;
                     break;
             }
+            if (!e.Cancel && gsGeneral.ClearRepeatAfterUserCommand)
+                this.UIThread(() => udNrof.Value = 0);
         }
     }
 }

@@ -3,6 +3,8 @@ using System.ComponentModel.Composition;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Managers;
+using RenmeFen.ServerInterface.Managers.ItemManagement;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 {
@@ -41,8 +43,14 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 case "drop":
                 case "dropall":
                     e.Repeat = (int)udNrof.Value;
+                    // A named readied or open container, or any drop while a container is open.
+                    if (RemindUnapplyContainer(x => x.Location == ItemLocations.Player && !x.IsInContainer && e.Parameters.Length > 0 && x.Name.StartsWith(e.Parameters, StringComparison.OrdinalIgnoreCase))
+                        || !gsGeneral.DropItemsBesideOpenContainer && gameInstance.ItemManager.HasOpenContainer && Remind("Cannot drop beside open container: refresh the container contents"))
+                        e.Cancel = true;
                     break;
             }
+            if (!e.Cancel && gsGeneral.ClearRepeatAfterUserCommand)
+                this.UIThread(() => udNrof.Value = 0);
         }
     }
 }

@@ -429,12 +429,39 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         protected void MarkItem(Item item) => gameInstance.ClientToServer.SendProtocolMark(item.Tag);
 
         /// <summary>
+        /// The General settings page, whose Gameplay Tweaks the take and drop actions follow.
+        /// </summary>
+        protected GameSettings.GameSettingsGeneral gsGeneral => settingsManager.RequestSettingsPage<GameSettings.GameSettingsGeneral>(GameSettings.GameSettingsGeneral.ID);
+
+        protected bool Remind(string text)
+        {
+            gameInstance.MessageManager.AddClientMessage(text, MsgSubTypeClient.Notice);
+            return true;
+        }
+
+        /// <summary>
+        /// True (with the reminder shown) when a take from the ground must not be sent: Pickup
+        /// Items Into Container is off and a ground container is open.
+        /// </summary>
+        protected bool RemindCloseGroundContainer() => !gsGeneral.PickupItemsIntoContainer && gameInstance.ItemManager.Any(x => x.IsOpen && x.IsOnGround)
+            && Remind("Cannot pick up with open ground container: close the container before picking up the item");
+
+        /// <summary>
+        /// True (with the reminder shown) when a drop must not be sent: Empty Containers on Drop is
+        /// off and a dropped item is a readied or open container (client types below 100).
+        /// </summary>
+        protected bool RemindUnapplyContainer(Func<Item, bool> dropped) => !gsGeneral.EmptyContainersOnDrop && gameInstance.ItemManager.Any(x => dropped(x) && x.ClientType < 100 && (x.IsApplied || x.IsOpen))
+            && Remind("Cannot drop readied or open container: unapply the container before dropping");
+
+        /// <summary>
         /// Ground items go to the player, the player's to the ground (or the open container, for
         /// what is not in it), container items to the player; the count is udNrof (0 = all).
         /// </summary>
         protected void TakeDrop(Item item)
         {
             if (item == null || gameInstance == null)
+                return;
+            if (!item.IsInContainer && (item.IsOnGround ? RemindCloseGroundContainer() : RemindUnapplyContainer(x => x == item)))
                 return;
 
             uint to = 0;

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+using Common.Settings;
+using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.GamePanels.InventoryPanel;
+using RenmeFen.DockClient.GameSettings;
+using RenmeFen.ServerInterface.Definitions.NewClient;
+using RenmeFen.ServerInterface.Managers.ItemManagement;
+using Xunit;
+
+namespace RenmeFen.DockClient.Tests
+{
+    /// <summary>
+    /// The Gameplay Tweaks of Options > Settings > General, through the Inventory and Ground panels
+    /// as FormMain joins them to one GameInstance and settings manager; the take and drop rules against
+    /// the real game server named by CROSSFIRE_SERVER (default 127.0.0.1:13327), with a new character
+    /// and its starting sack.
+    /// </summary>
+    public class GameplayTweakTests : IDisposable
+    {
+        static readonly string Server = Environment.GetEnvironmentVariable("CROSSFIRE_SERVER") ?? "127.0.0.1:13327";
+
+        readonly GameInstance game = new GameInstance();
+        readonly SettingsManager settings = new SettingsManager(Path.GetTempFileName(), "Settings");
+        readonly GameSettingsGeneral general;
+        readonly GamePanelInventory inventory;
+        readonly GamePanelGround ground;
+        readonly ConcurrentQueue<string> messages = new ConcurrentQueue<string>();
+
+        public GameplayTweakTests()
+        {
+            general = settings.RequestSettingsPage<GameSettingsGeneral>(GameSettingsGeneral.ID);
+            inventory = new GamePanelInventory() { gameInstance = game, settingsManager = settings };
+            ground = new GamePanelGround() { gameInstance = game, settingsManager = settings };
+            game.MessageManager.Message += (s, e) => messages.Enqueue(e.Message);
+        }
+
+        public void Dispose()
+        {
+            game.Connection.Disconnect();
+            inventory.Dispose();
+            ground.Dispose();
+        }
+
+        void WaitFor(Func<bool> done, string what)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.ElapsedMilliseconds < 10000, "timed out waiting for " + what + "; messages: " + string.Join(" | ", messages));
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// New account and character; returns the starting sack.
+        /// </summary>
+        Item PlayWithSack()
+        {
+            int players = -1, method = -1;
+            game.OnLogin += (s, e) => method = e.LoginMethod;
+            game.ServerToClient.AccountPlayer += (s, e) => players = e.PlayerCount;
+            var hostPort = Server.Split(':');
+            Assert.True(game.Connection.Connect(hostPort[0], int.Parse(hostPort[1])));
+            WaitFor(() => method >= 0, "OnLogin");
+            var account = "g" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            game.ClientToServer.SendProtocolAccountNew(account, "secret1");
+            WaitFor(() => players >= 0, "accountplayers");
+
+            var info = game.InfoManager;
+            var points = int.Parse(info.NewCharInfo.First(x => x.StartsWith("V points ")).Split(' ')[2]);
+            var stats = info.NewCharInfo.First(x => x.StartsWith("V statname ")).Split(' ').Skip(2).ToList();
+            var options = stats.Select((x, i) => $"{x} {points / stats.Count + (i == 0 ? points % stats.Count : 0)}").ToList();
+            options.Add("race " + (info.Races.Contains("human_player") ? "human_player" : info.Races[0]));
+            options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
+            options.Add("starting_map " + info.StartingMaps[0]);
+            game.ClientToServer.SendProtocolCreatePlayer(account + "c", "secret1", options);
+            WaitFor(() => game.ItemManager.Any(x => x.Name == "sack" && x.Location == ItemLocations.Player), "the sack");
+            return game.ItemManager.First(x => x.Name == "sack" && x.Location == ItemLocations.Player);
+        }
+
+        Item Find(uint tag) => game.ItemManager.GetItemByTag(tag);
+
+        /// <summary>
+        /// Once the server has completed a later command, what was sent before it has been done.
+        /// </summary>
+        void Sync()
+        {
+            var id = game.UserCommandManager.SendUserCommand("time");
+            WaitFor(() => !game.UserCommandManager.WaitingForCommand(id), "the time command");
+        }
+
+        static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        /// <summary>
+        /// Selects the item in the panel's list and clicks the panel's Take or Drop button.
+        /// </summary>
+        void Click(GamePanelInventoryBase panel, string button, uint tag)
+        {
+            var list = (ListBox)panel.Controls.Find("lbItems", true).Single();
+            WaitFor(() => list.Items.Cast<Item>().Any(x => x.Tag == tag), "the item listed");
+            list.SelectedItem = list.Items.Cast<Item>().First(x => x.Tag == tag);
+            All(panel).OfType<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).Single(x => x.Text == button).PerformClick();
+        }
+
+        [Fact]
+        public void EmptyContainersOnDrop_Off_RemindsToUnapplyTheReadiedSackInsteadOfDroppingIt()
+        {
+            var sack = PlayWithSack().Tag;
+            game.ClientToServer.SendProtocolApply((int)sack);
+            WaitFor(() => Find(sack).IsApplied, "the sack readied");
+
+            general.EmptyContainersOnDrop = false;
+            Click(inventory, "Drop", sack);
+            game.UserCommandManager.SendUserCommand("drop sack");
+            Sync();
+            Assert.Equal(2, messages.Count(x => x.Contains("unapply the container before dropping")));
+            Assert.Equal(ItemLocations.Player, Find(sack).Location);
+
+            general.EmptyContainersOnDrop = true;
+            Click(inventory, "Drop", sack);
+            WaitFor(() => Find(sack)?.Location == ItemLocations.Ground, "the sack on the ground");
+        }
+
+        /// <summary>
+        /// Unlocks the player's coins (the sack only takes money) and returns their name.
+        /// </summary>
+        string UnlockCoins()
+        {
+            var coins = game.ItemManager.First(x => x.Location == ItemLocations.Player && x.Name.EndsWith(" coin"));
+            game.ClientToServer.SendProtocolLock(false, coins.Tag);
+            WaitFor(() => (Find(coins.Tag).Flags & ItemFlags.Locked) == 0, "the coins unlocked");
+            return coins.Name;
+        }
+
+        [Fact]
+        public void PickupItemsIntoContainer_Off_RemindsToCloseTheOpenGroundSackInsteadOfTaking()
+        {
+            var sack = PlayWithSack().Tag;
+            var coins = UnlockCoins();
+            game.ClientToServer.SendProtocolMove(0, (int)game.ItemManager.First(x => x.Name == coins && x.Location == ItemLocations.Player).Tag, 5);
+            game.ClientToServer.SendProtocolMove(0, (int)sack, 0);
+            game.ClientToServer.SendProtocolApply((int)sack);
+            WaitFor(() => Find(sack)?.IsOpen == true && Find(sack).IsOnGround, "the sack open on the ground");
+            Func<Item> onGround = () => game.ItemManager.FirstOrDefault(x => x.Name == coins && x.IsOnGround && !x.IsInContainer);
+            WaitFor(() => onGround() != null, "coins on the ground");
+
+            general.PickupItemsIntoContainer = false;
+            Click(ground, "Take", onGround().Tag);
+            game.UserCommandManager.SendUserCommand("take " + coins);
+            Sync();
+            Assert.Equal(2, messages.Count(x => x.Contains("close the container before picking up the item")));
+            Assert.NotNull(onGround());
+
+            // Taken, the coins go into the open sack.
+            general.PickupItemsIntoContainer = true;
+            Click(ground, "Take", onGround().Tag);
+            WaitFor(() => game.ItemManager.Any(x => x.Name == coins && x.LocationTag == sack), "the coins in the sack");
+        }
+
+        [Fact]
+        public void DropItemsBesideContainer_OffByDefault_RemindsToRefreshInsteadOfDroppingWhileTheSackIsOpen()
+        {
+            var sack = PlayWithSack().Tag;
+            var coins = UnlockCoins();
+            game.ClientToServer.SendProtocolApply((int)sack);
+            game.ClientToServer.SendProtocolApply((int)sack);
+            WaitFor(() => Find(sack).IsOpen, "the sack open");
+
+            game.UserCommandManager.SendUserCommand("drop " + coins);
+            Sync();
+            Assert.Single(messages, x => x.Contains("refresh the container contents"));
+            Assert.DoesNotContain(game.ItemManager, x => x.Name == coins && x.LocationTag == sack);
+
+            // Dropped while the sack is open, the coins go into it.
+            general.DropItemsBesideOpenContainer = true;
+            game.UserCommandManager.SendUserCommand("drop " + coins);
+            WaitFor(() => game.ItemManager.Any(x => x.Name == coins && x.LocationTag == sack), "the coins in the sack");
+        }
+
+        [Fact]
+        public void ClearRepeatAfterUserCommand_ClearsTheCountBoxesAfterACommand_OffKeepsThem()
+        {
+            var inventoryCount = All(inventory).OfType<NumericUpDown>().Single();
+            var groundCount = All(ground).OfType<NumericUpDown>().Single();
+            int repeat = -1;
+            game.UserCommandManager.OnUserCommand += (s, e) => repeat = e.Repeat;
+            inventoryCount.Value = 3;
+            groundCount.Value = 2;
+
+            general.ClearRepeatAfterUserCommand = false;
+            game.UserCommandManager.SendUserCommand("drop sword");
+            Assert.Equal(3, repeat);
+            Assert.Equal(new[] { 3m, 2m }, new[] { inventoryCount.Value, groundCount.Value });
+
+            general.ClearRepeatAfterUserCommand = true;
+            game.UserCommandManager.SendUserCommand("take");
+            Assert.Equal(2, repeat);
+            Assert.Equal(new[] { 0m, 0m }, new[] { inventoryCount.Value, groundCount.Value });
+        }
+    }
+}
