@@ -33,6 +33,8 @@ namespace RenmeFen.DockClient.Tests
         readonly GamePanelInventory inventory;
         readonly GamePanelGround ground;
         readonly ConcurrentQueue<string> messages = new ConcurrentQueue<string>();
+        readonly ConcurrentBag<ushort> completed = new ConcurrentBag<ushort>();
+        uint sack;
 
         public GameplayTweakTests()
         {
@@ -40,13 +42,30 @@ namespace RenmeFen.DockClient.Tests
             inventory = new GamePanelInventory() { gameInstance = game, settingsManager = settings };
             ground = new GamePanelGround() { gameInstance = game, settingsManager = settings };
             game.MessageManager.Message += (s, e) => messages.Enqueue(e.Message);
+            game.ServerToClient.ComC += (s, e) => completed.Add(e.Packet);
         }
 
+        /// <summary>
+        /// Nothing stays on the shared start square: a sack left there is closed and taken back.
+        /// </summary>
         public void Dispose()
         {
-            game.Connection.Disconnect();
-            inventory.Dispose();
-            ground.Dispose();
+            try
+            {
+                if (Find(sack)?.IsOnGround == true)
+                {
+                    if (Find(sack).IsOpen)
+                        game.ClientToServer.SendProtocolApply((int)sack);
+                    game.ClientToServer.SendProtocolMove((int)game.PlayerManager.Player.Tag, (int)sack, 0);
+                    WaitFor(() => Find(sack)?.Location == ItemLocations.Player, "the sack taken back");
+                }
+            }
+            finally
+            {
+                game.Connection.Disconnect();
+                inventory.Dispose();
+                ground.Dispose();
+            }
         }
 
         void WaitFor(Func<bool> done, string what)
@@ -54,15 +73,15 @@ namespace RenmeFen.DockClient.Tests
             var clock = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(clock.ElapsedMilliseconds < 10000, "timed out waiting for " + what + "; messages: " + string.Join(" | ", messages));
+                Assert.True(clock.ElapsedMilliseconds < 10000, "timed out waiting for " + what + "; messages: " + string.Join(" | ", messages) + "; items: " + string.Join(", ", game.ItemManager.Select(x => x.Name)));
                 Thread.Sleep(50);
             }
         }
 
         /// <summary>
-        /// New account and character; returns the starting sack.
+        /// New account and character; returns the tag of the starting sack.
         /// </summary>
-        Item PlayWithSack()
+        uint PlayWithSack()
         {
             int players = -1, method = -1;
             game.OnLogin += (s, e) => method = e.LoginMethod;
@@ -82,8 +101,8 @@ namespace RenmeFen.DockClient.Tests
             options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
             options.Add("starting_map " + info.StartingMaps[0]);
             game.ClientToServer.SendProtocolCreatePlayer(account + "c", "secret1", options);
-            WaitFor(() => game.ItemManager.Any(x => x.Name == "sack" && x.Location == ItemLocations.Player), "the sack");
-            return game.ItemManager.First(x => x.Name == "sack" && x.Location == ItemLocations.Player);
+            WaitFor(() => game.ItemManager.Any(x => x.Name.StartsWith("sack") && x.Location == ItemLocations.Player), "the sack");
+            return sack = game.ItemManager.First(x => x.Name.StartsWith("sack") && x.Location == ItemLocations.Player).Tag;
         }
 
         Item Find(uint tag) => game.ItemManager.GetItemByTag(tag);
@@ -94,7 +113,7 @@ namespace RenmeFen.DockClient.Tests
         void Sync()
         {
             var id = game.UserCommandManager.SendUserCommand("time");
-            WaitFor(() => !game.UserCommandManager.WaitingForCommand(id), "the time command");
+            WaitFor(() => completed.Contains(id), "the time command");
         }
 
         static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
@@ -105,17 +124,16 @@ namespace RenmeFen.DockClient.Tests
         void Click(GamePanelInventoryBase panel, string button, uint tag)
         {
             var list = (ListBox)panel.Controls.Find("lbItems", true).Single();
-            WaitFor(() => list.Items.Cast<Item>().Any(x => x.Tag == tag), "the item listed");
-            list.SelectedItem = list.Items.Cast<Item>().First(x => x.Tag == tag);
+            WaitFor(() => (list.SelectedItem = list.Items.Cast<Item>().FirstOrDefault(x => x.Tag == tag)) != null, "the item listed");
             All(panel).OfType<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).Single(x => x.Text == button).PerformClick();
         }
 
         [Fact]
         public void EmptyContainersOnDrop_Off_RemindsToUnapplyTheReadiedSackInsteadOfDroppingIt()
         {
-            var sack = PlayWithSack().Tag;
+            PlayWithSack();
             game.ClientToServer.SendProtocolApply((int)sack);
-            WaitFor(() => Find(sack).IsApplied, "the sack readied");
+            WaitFor(() => Find(sack)?.IsApplied == true, "the sack readied");
 
             general.EmptyContainersOnDrop = false;
             Click(inventory, "Drop", sack);
@@ -134,18 +152,19 @@ namespace RenmeFen.DockClient.Tests
         /// </summary>
         string UnlockCoins()
         {
+            WaitFor(() => game.ItemManager.Any(x => x.Location == ItemLocations.Player && x.Name.EndsWith(" coin")), "the coins");
             var coins = game.ItemManager.First(x => x.Location == ItemLocations.Player && x.Name.EndsWith(" coin"));
             game.ClientToServer.SendProtocolLock(false, coins.Tag);
-            WaitFor(() => (Find(coins.Tag).Flags & ItemFlags.Locked) == 0, "the coins unlocked");
+            WaitFor(() => (Find(coins.Tag)?.Flags & ItemFlags.Locked) == 0, "the coins unlocked");
             return coins.Name;
         }
 
         [Fact]
         public void PickupItemsIntoContainer_Off_RemindsToCloseTheOpenGroundSackInsteadOfTaking()
         {
-            var sack = PlayWithSack().Tag;
+            PlayWithSack();
             var coins = UnlockCoins();
-            game.ClientToServer.SendProtocolMove(0, (int)game.ItemManager.First(x => x.Name == coins && x.Location == ItemLocations.Player).Tag, 5);
+            game.ClientToServer.SendProtocolMove(0, (int)game.ItemManager.First(x => x.Name == coins && x.Location == ItemLocations.Player).Tag, 0);
             game.ClientToServer.SendProtocolMove(0, (int)sack, 0);
             game.ClientToServer.SendProtocolApply((int)sack);
             WaitFor(() => Find(sack)?.IsOpen == true && Find(sack).IsOnGround, "the sack open on the ground");
@@ -168,11 +187,11 @@ namespace RenmeFen.DockClient.Tests
         [Fact]
         public void DropItemsBesideContainer_OffByDefault_RemindsToRefreshInsteadOfDroppingWhileTheSackIsOpen()
         {
-            var sack = PlayWithSack().Tag;
+            PlayWithSack();
             var coins = UnlockCoins();
             game.ClientToServer.SendProtocolApply((int)sack);
             game.ClientToServer.SendProtocolApply((int)sack);
-            WaitFor(() => Find(sack).IsOpen, "the sack open");
+            WaitFor(() => Find(sack)?.IsOpen == true, "the sack open");
 
             game.UserCommandManager.SendUserCommand("drop " + coins);
             Sync();
