@@ -109,9 +109,12 @@ namespace RenmeFen.DockClient.Core.Managers
                 if (e.Cancel || Connection.ConnectionStatus != ConnectionStatuses.Connected)
                     continue;
 
-                commandID = Builder.SendProtocolNewCommand(string.IsNullOrEmpty(e.Parameters) ? e.Command : e.Command + " " + e.Parameters, e.Repeat);
+                // Sent under the lock, so that a quick comc can't come before the ID is kept.
                 lock (_PendingCommands)
+                {
+                    commandID = Builder.SendProtocolNewCommand(string.IsNullOrEmpty(e.Parameters) ? e.Command : e.Command + " " + e.Parameters, e.Repeat);
                     _PendingCommands.Add(commandID);
+                }
             }
             return commandID;
         }
