@@ -25,8 +25,6 @@ namespace RenmeFen.DockClient.Tests
     /// </summary>
     public class GameplayTweakTests : IDisposable
     {
-        static readonly string Server = Environment.GetEnvironmentVariable("CROSSFIRE_SERVER") ?? "127.0.0.1:13327";
-
         readonly GameInstance game = new GameInstance();
         readonly SettingsManager settings = new SettingsManager(Path.GetTempFileName(), "Settings");
         readonly GameSettingsGeneral general;
@@ -83,24 +81,14 @@ namespace RenmeFen.DockClient.Tests
         /// </summary>
         uint PlayWithSack()
         {
-            int players = -1, method = -1;
-            game.OnLogin += (s, e) => method = e.LoginMethod;
+            int players = -1;
             game.ServerToClient.AccountPlayer += (s, e) => players = e.PlayerCount;
-            var hostPort = Server.Split(':');
-            Assert.True(game.Connection.Connect(hostPort[0], int.Parse(hostPort[1])));
-            WaitFor(() => method >= 0, "OnLogin");
+            ServerTests.Connect(game);
             var account = "g" + Guid.NewGuid().ToString("N").Substring(0, 10);
             game.ClientToServer.SendProtocolAccountNew(account, "secret1");
             WaitFor(() => players >= 0, "accountplayers");
 
-            var info = game.InfoManager;
-            var points = int.Parse(info.NewCharInfo.First(x => x.StartsWith("V points ")).Split(' ')[2]);
-            var stats = info.NewCharInfo.First(x => x.StartsWith("V statname ")).Split(' ').Skip(2).ToList();
-            var options = stats.Select((x, i) => $"{x} {points / stats.Count + (i == 0 ? points % stats.Count : 0)}").ToList();
-            options.Add("race " + (info.Races.Contains("human_player") ? "human_player" : info.Races[0]));
-            options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
-            options.Add("starting_map " + info.StartingMaps[0]);
-            game.ClientToServer.SendProtocolCreatePlayer(account + "c", "secret1", options);
+            ServerTests.CreateCharacter(game, account + "c", "secret1");
             WaitFor(() => game.ItemManager.Any(x => x.Name.StartsWith("sack") && x.Location == ItemLocations.Player), "the sack");
             return sack = game.ItemManager.First(x => x.Name.StartsWith("sack") && x.Location == ItemLocations.Player).Tag;
         }

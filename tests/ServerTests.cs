@@ -54,7 +54,7 @@ namespace RenmeFen.DockClient.Tests
 			}
 		}
 
-		static int Connect(GameInstance instance)
+		internal static int Connect(GameInstance instance)
 		{
 			int method = -1;
 			instance.OnLogin += (s, e) => method = e.LoginMethod;
@@ -62,6 +62,21 @@ namespace RenmeFen.DockClient.Tests
 			Assert.True(instance.Connection.Connect(hostPort[0], int.Parse(hostPort[1])));
 			WaitFor(() => method >= 0, "version/setup to reach OnLogin");
 			return method;
+		}
+
+		/// <summary>
+		/// Asks for a character made from what InfoManager learnt (race, class, points, starting map).
+		/// </summary>
+		internal static void CreateCharacter(GameInstance game, string name, string password)
+		{
+			var info = game.InfoManager;
+			var points = int.Parse(info.NewCharInfo.First(x => x.StartsWith("V points ")).Split(' ')[2]);
+			var stats = info.NewCharInfo.First(x => x.StartsWith("V statname ")).Split(' ').Skip(2).ToList();
+			var options = stats.Select((x, i) => $"{x} {points / stats.Count + (i == 0 ? points % stats.Count : 0)}").ToList();
+			options.Add("race " + (info.Races.Contains("human_player") ? "human_player" : info.Races[0]));
+			options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
+			options.Add("starting_map " + info.StartingMaps[0].Arch);
+			game.ClientToServer.SendProtocolCreatePlayer(name, password, options);
 		}
 
 		/// <summary>
@@ -75,14 +90,7 @@ namespace RenmeFen.DockClient.Tests
 			WaitFor(() => accountPlayers.Any(), "accountplayers");
 			Assert.Equal(0, accountPlayers.First().PlayerCount);
 
-			var info = game.InfoManager;
-			var points = int.Parse(info.NewCharInfo.First(x => x.StartsWith("V points ")).Split(' ')[2]);
-			var stats = info.NewCharInfo.First(x => x.StartsWith("V statname ")).Split(' ').Skip(2).ToList();
-			var options = stats.Select((x, i) => $"{x} {points / stats.Count + (i == 0 ? points % stats.Count : 0)}").ToList();
-			options.Add("race " + (info.Races.Contains("human_player") ? "human_player" : info.Races[0]));
-			options.Add("class " + (info.Classes.Contains("warrior_class") ? "warrior_class" : info.Classes[0]));
-			options.Add("starting_map " + info.StartingMaps[0].Arch);
-			game.ClientToServer.SendProtocolCreatePlayer(account + "c", Password, options);
+			CreateCharacter(game, account + "c", Password);
 
 			WaitFor(() => game.PlayerManager.Player.ValidPlayer && game.PlayerManager.Player.MaxHealth > 0, "player and stats");
 		}
