@@ -68,6 +68,9 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         public GamePanelInventoryBase()
         {
+            HideOnClose = true;
+            ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockRight;
+
             lbItems.Name = nameof(lbItems);
             lbItems.Dock = DockStyle.Fill;
             lbItems.BorderStyle = BorderStyle.None;

@@ -32,6 +32,8 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
         public GamePanelMessageBase()
         {
             Text = "Messages";
+            HideOnClose = true;
+            ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockRight;
 
             rtbMessages.Name = nameof(rtbMessages);
             rtbMessages.Dock = DockStyle.Fill;

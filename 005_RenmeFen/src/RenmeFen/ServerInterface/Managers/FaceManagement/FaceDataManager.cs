@@ -22,9 +22,16 @@ namespace RenmeFen.ServerInterface.Managers.FaceManagement
 			Handler.Image2 += Handler_Image2;
 			// With facecache the server names a face (face2) instead of sending it; ask for it unless held.
 			Handler.Face2 += (s, e) => GetFace(e.Face, null, true);
+			// Panels still show the faces while they clear on a disconnect, so the faces are
+			// destroyed when the next connection starts.
+			Connection.OnStatusChanged += (s, e) =>
+			{
+				if (e.Status == ConnectionStatuses.Connecting)
+					ClearData(true);
+			};
 		}
 
-		protected override bool ClearDataOnConnectionDisconnect => true;
+		protected override bool ClearDataOnConnectionDisconnect => false;
 		protected override bool ClearDataOnNewPlayer => false;
 
 		protected abstract TImage CreateImage(byte[] imageData);

@@ -1,0 +1,134 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+
+using Common;
+using Common.Settings;
+using RenmeFen.DockClient.Core;
+using RenmeFen.DockClient.Forms;
+using RenmeFen.DockClient.Core.GamePanels;
+using RenmeFen.DockClient.GamePanels.InventoryPanel;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+namespace RenmeFen.DockClient.Tests
+{
+    public class PanelCloseTests
+    {
+        [Fact]
+        public void EveryPanel_ClosedWithTheXOnItsCaption_IsHiddenAndItsMenuItemShowsItAgain()
+        {
+            var program = typeof(GamePanelGround).Assembly;
+            GlobalSettings.AddPluginLocation(program);
+            var gameInstance = new GameInstance();
+            var settings = new SettingsManager(Path.GetTempFileName(), "Settings");
+            var theme = new SettingsManager(Path.GetTempFileName(), "Theme");
+            using (var form = new Form() { Size = new Size(800, 600) })
+            {
+                var dockPanel = new DockPanel() { Dock = DockStyle.Fill, Theme = new VS2015LightTheme() };
+                form.Controls.Add(dockPanel);
+                form.Show();
+
+                // Set up as FormMain.InitGamePanel does; the menu item is bound as the View menu's.
+                foreach (var panel in new GamePanelLoader().GamePanels.Where(x => x.GetType().Assembly == program))
+                {
+                    panel.SetupGamePanel();
+                    panel.gameInstance = gameInstance;
+                    panel.settingsManager = settings;
+                    panel.themeManager = theme;
+                    var menuItem = new ToolStripMenuItem(panel.Text);
+                    panel.AddBoundToolStripItem(menuItem, true);
+
+                    panel.Show(dockPanel, DockState.DockLeft);
+                    panel.Pane.CloseActiveContent();
+                    Assert.False(panel.IsDisposed, panel.Name);
+                    Assert.False(panel.DockStateVisible, panel.Name);
+
+                    menuItem.PerformClick();
+                    Assert.True(panel.DockStateVisible, panel.Name);
+                    Assert.True(menuItem.Checked, panel.Name);
+                }
+            }
+        }
+
+        [Fact]
+        public void GlobalDefaultLayout_AfterThePanelsAreClosedWithTheX_ShowsThemAgain()
+        {
+            GlobalSettings.AddPluginLocation(typeof(FormMain).Assembly);
+            UserData.DataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(UserData.DataFolder);
+            using (var form = new FormMain())
+            {
+                form.Show();
+                var dockPanel = form.Controls.OfType<DockPanel>().Single();
+                var shown = dockPanel.Contents.OfType<GamePanelBase>().Where(x => x.DockStateVisible).ToList();
+                foreach (var panel in shown)
+                {
+                    panel.Show();
+                    panel.Pane.CloseActiveContent();
+                }
+                Assert.DoesNotContain(shown, x => x.DockStateVisible);
+
+                // Panel Layout > Load Existing Layout > From Global Default Layout; only the type of a
+                // failure is reported, as a stack overflow's trace is too long to pass on.
+                var load = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(x => x.DropDownItems.OfType<ToolStripMenuItem>())
+                    .Single(x => x.Text == "Load Existing Layout").DropDownItems[0];
+                Assert.Null(Record.Exception(() => load.PerformClick())?.GetType());
+                Assert.All(shown, x => Assert.True(x.DockStateVisible, x.Name));
+            }
+        }
+
+        [Fact]
+        public void Disconnecting_KeepsTheFaceImagesPanelsShow_TheNextConnectionReleasesThem()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var gameInstance = new GameInstance();
+            Image face = null;
+
+            gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), port);
+            using (var server = listener.AcceptTcpClient())
+            {
+                // image2: face 7, face set 0, then the PNG's length and bytes.
+                byte[] png;
+                using (var bitmap = new Bitmap(4, 4))
+                using (var ms = new MemoryStream())
+                {
+                    bitmap.Save(ms, ImageFormat.Png);
+                    png = ms.ToArray();
+                }
+                var packet = Encoding.ASCII.GetBytes("image2 ").Concat(BigEndian(7)).Concat(new byte[] { 0 })
+                    .Concat(BigEndian((uint)png.Length)).Concat(png).ToArray();
+                server.GetStream().Write(new[] { (byte)(packet.Length >> 8), (byte)packet.Length }, 0, 2);
+                server.GetStream().Write(packet, 0, packet.Length);
+
+                // As the panels take a face to show it.
+                for (int i = 0; i < 100 && face == null; i++, Thread.Sleep(50))
+                    face = gameInstance.FaceManager.GetFace(7, null, false);
+                Assert.NotNull(face);
+
+                gameInstance.Connection.Disconnect();
+            }
+
+            // Painting a destroyed image throws.
+            Assert.Equal(4, face.Width);
+
+            gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), port);
+            Assert.Throws<ArgumentException>(() => face.Width);
+            Assert.Null(gameInstance.FaceManager.GetFace(7, null, false));
+            using (listener.AcceptTcpClient())
+                gameInstance.Connection.Disconnect();
+            listener.Stop();
+        }
+
+        private static byte[] BigEndian(uint value) => BitConverter.GetBytes(value).Reverse().ToArray();
+    }
+}
