@@ -16,12 +16,15 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
+// The tests share windows and the program's static state (game data, quick keys, data folder):
+// one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RenmeFen.DockClient.Tests
 {
 	/// <summary>
 	/// Game data, default keybinds and user commands. A loopback listener stands in for the server.
 	/// </summary>
-	[Collection("GameData")]
 	public class GameDataTests
 	{
 		private static readonly string GameDataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData");

@@ -61,6 +61,9 @@ namespace RenmeFen.DockClient.Tests
                 using (var server = listener.AcceptTcpClient())
                 {
                     SendText(server.GetStream(), "drawextinfo 4 8 1 [b]Alice[/b] has entered the game.");
+                    // The hidden box has no window, yet the message waits for the window's thread.
+                    System.Threading.Thread.Sleep(500);
+                    Assert.Equal(0, messages.TextLength);
                     WaitFor(() => messages.TextLength > 0);
                     gameInstance.MessageManager.AddClientMessage("hi (you).", MsgSubTypeClient.Notice);
                     SendText(server.GetStream(), "drawextinfo 3 15 1 Bob says: [i]hello[/i].");

@@ -23,7 +23,6 @@ namespace RenmeFen.DockClient.Tests
 	/// Against the real game server named by CROSSFIRE_SERVER (host:port, default 127.0.0.1:13327),
 	/// through GameInstance as FormMain creates it. Each test uses a new account.
 	/// </summary>
-	[Collection("GameData")]
 	public class ServerTests : IDisposable
 	{
 		const int TimeoutMs = 10000;
@@ -160,7 +159,7 @@ namespace RenmeFen.DockClient.Tests
 		public void UpdItemChangesItem_DelInvEmptiesOpenedContainer()
 		{
 			PlayNewCharacter();
-			WaitFor(() => game.ItemManager.Any(x => x.Name == "sack"), "the sack");
+			WaitFor(() => game.ItemManager.Any(x => x.Name.StartsWith("sack")), "the sack");
 			var changes = new ConcurrentQueue<DataUpdatedEventArgs<Item>>();
 			game.ItemManager.DataChanged += (s, e) => changes.Enqueue(e);
 
@@ -171,7 +170,7 @@ namespace RenmeFen.DockClient.Tests
 			Assert.False(worn.IsApplied);
 
 			// An item put into the sack is in a container carried by the player.
-			var sack = game.ItemManager.First(x => x.Name == "sack");
+			var sack = game.ItemManager.First(x => x.Name.StartsWith("sack"));
 			// (A sack only takes money.)
 			var content = game.ItemManager.FirstOrDefault(x => x.Name.EndsWith(" coin"));
 			Assert.True(content != null, "no coins among " + string.Join(", ", game.ItemManager.Select(x => x.Name)));

@@ -213,7 +213,8 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             if (!ShowMessage(e) || string.IsNullOrEmpty(e.Message))
                 return;
 
-            rtbMessages.UIThread(() =>
+            // A hidden panel's box can be without a window, so the dock panel's thread writes it.
+            ((Control)DockPanel ?? rtbMessages).UIThread(() =>
             {
                 // Black and white are the theme's text colour; the others are named colours.
                 var colour = e.Colour == NewDrawInfo.Black || e.Colour == NewDrawInfo.White ? rtbMessages.ForeColor
