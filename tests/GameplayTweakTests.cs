@@ -173,7 +173,7 @@ namespace RenmeFen.DockClient.Tests
         }
 
         [Fact]
-        public void DropItemsBesideContainer_OffByDefault_RemindsToRefreshInsteadOfDroppingWhileTheSackIsOpen()
+        public void DropItemsBesideContainer_OffByDefault_RemindsToRefreshInsteadOfDroppingWhileTheSackIsOpen_TheSackItselfIsDropped()
         {
             PlayWithSack();
             var coins = UnlockCoins();
@@ -185,6 +185,8 @@ namespace RenmeFen.DockClient.Tests
             Sync();
             Assert.Single(messages, x => x.Contains("refresh the container contents"));
             Assert.DoesNotContain(game.ItemManager, x => x.Name == coins && x.LocationTag == sack);
+            // The open sack itself is not beside it: its drop is sent.
+            Assert.NotEqual(0, game.UserCommandManager.SendUserCommand("drop sack"));
 
             // Dropped while the sack is open, the coins go into it.
             general.DropItemsBesideOpenContainer = true;
@@ -199,7 +201,8 @@ namespace RenmeFen.DockClient.Tests
             var groundCount = All(ground).OfType<NumericUpDown>().Single();
             int repeat = -1;
             game.UserCommandManager.OnUserCommand += (s, e) => repeat = e.Repeat;
-            inventoryCount.Value = 3;
+            // Typed: the number counts before Enter.
+            inventoryCount.Text = "3";
             groundCount.Value = 2;
 
             general.ClearRepeatAfterUserCommand = false;

@@ -12,6 +12,7 @@ using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Data;
 using RenmeFen.DockClient.GamePanels.MessagePanel;
+using RenmeFen.DockClient.GamePanels.NotesPanel;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
@@ -82,6 +83,27 @@ namespace RenmeFen.DockClient.Tests
                 AssertMessages(messages);
             }
             listener.Stop();
+        }
+
+        [Fact]
+        public void NotesKeepTheirTextWhenTheBoxGetsANewWindowAtEachLayoutReload()
+        {
+            using (var form = new Form() { Size = new System.Drawing.Size(700, 500) })
+            using (var dock = new DockPanel() { Dock = DockStyle.Fill, Theme = new VS2015LightTheme(), DocumentStyle = DocumentStyle.DockingSdi })
+            {
+                form.Controls.Add(dock);
+                form.Show();
+                var panel = ShowPanel<GamePanelNotes>(dock, new GameInstance(), false);
+                var notes = (RichTextBox)panel.Controls.Find("rtbNotes", true).Single();
+                notes.Text = "one\ntwo";
+                for (int i = 0; i < 2; i++)
+                {
+                    panel.DockHandler.DockPanel = null;
+                    panel.Show(dock, DockState.DockLeft);
+                    Application.DoEvents();
+                }
+                Assert.Equal("one\ntwo", notes.Text);
+            }
         }
 
         private static void AssertMessages(RichTextBox messages)

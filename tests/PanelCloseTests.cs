@@ -15,6 +15,7 @@ using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Forms;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.GamePanels.InventoryPanel;
+using RenmeFen.ServerInterface.Definitions.NewClient;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
@@ -59,15 +60,34 @@ namespace RenmeFen.DockClient.Tests
         }
 
         [Fact]
-        public void GlobalDefaultLayout_AfterThePanelsAreClosedWithTheX_ShowsThemAgain()
+        public void GlobalDefaultLayout_LeavesTheOpenContainerOpen_AfterThePanelsAreClosedWithTheX_ShowsThemAgain()
         {
             GlobalSettings.AddPluginLocation(typeof(FormMain).Assembly);
             UserData.DataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(UserData.DataFolder);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
             using (var form = new FormMain())
             {
                 form.Show();
                 var dockPanel = form.Controls.OfType<DockPanel>().Single();
+                var container = dockPanel.Contents.OfType<GamePanelInventoryBase>().Single(x => x.InventoryType == GamePanelInventoryBase.InventoryTypes.Container);
+                var gameInstance = container.gameInstance;
+                gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port);
+                var stream = listener.AcceptTcpClient().GetStream();
+                // An open sack (tag 4242) shows the Container panel.
+                PanelTests.Send(stream, "item2 ", 100u, 4242u, (uint)ItemFlags.Open, 100u, 0u, PanelTests.Name8("sack\0sacks"), (ushort)0, (byte)0, 1u, (ushort)87);
+                for (int i = 0; i < 100 && !container.DockStateVisible; i++, Thread.Sleep(50))
+                    Application.DoEvents();
+
+                // Panel Layout > Load Existing Layout > From Global Default Layout: the container
+                // stays open (no apply before the next command).
+                var load = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(x => x.DropDownItems.OfType<ToolStripMenuItem>())
+                    .Single(x => x.Text == "Load Existing Layout").DropDownItems[0];
+                load.PerformClick();
+                gameInstance.UserCommandManager.SendUserCommand("time");
+                Assert.DoesNotContain("apply", PanelTests.ReadPackets(stream, "ncom "));
+
                 var shown = dockPanel.Contents.OfType<GamePanelBase>().Where(x => x.DockStateVisible).ToList();
                 foreach (var panel in shown)
                 {
@@ -75,14 +95,16 @@ namespace RenmeFen.DockClient.Tests
                     panel.Pane.CloseActiveContent();
                 }
                 Assert.DoesNotContain(shown, x => x.DockStateVisible);
+                // Closing the Container panel closes the container.
+                Assert.Contains("apply 4242", PanelTests.ReadPackets(stream, "apply "));
 
-                // Panel Layout > Load Existing Layout > From Global Default Layout; only the type of a
-                // failure is reported, as a stack overflow's trace is too long to pass on.
-                var load = form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(x => x.DropDownItems.OfType<ToolStripMenuItem>())
-                    .Single(x => x.Text == "Load Existing Layout").DropDownItems[0];
+                // Loaded again; only the type of a failure is reported, as a stack overflow's
+                // trace is too long to pass on.
                 Assert.Null(Record.Exception(() => load.PerformClick())?.GetType());
                 Assert.All(shown, x => Assert.True(x.DockStateVisible, x.Name));
+                gameInstance.Connection.Disconnect();
             }
+            listener.Stop();
         }
 
         [Fact]

@@ -90,7 +90,7 @@ namespace RenmeFen.DockClient.Tests
             }
         }
 
-        private static byte[] Name8(string name)
+        internal static byte[] Name8(string name)
         {
             var bytes = Encoding.UTF8.GetBytes(name);
             return new[] { (byte)bytes.Length }.Concat(bytes).ToArray();
@@ -99,7 +99,7 @@ namespace RenmeFen.DockClient.Tests
         /// <summary>
         /// Sends one length-prefixed packet: the command, then each value big-endian.
         /// </summary>
-        private static void Send(NetworkStream stream, string command, params object[] values)
+        internal static void Send(NetworkStream stream, string command, params object[] values)
         {
             var data = new List<byte>(Encoding.ASCII.GetBytes(command));
             foreach (var v in values)
@@ -117,17 +117,20 @@ namespace RenmeFen.DockClient.Tests
         }
 
         /// <summary>
-        /// Reads the client's packets until one starts with the prefix (or 5 s pass).
+        /// Reads the client's packets until one starts with the prefix (or 5 s pass); returns them
+        /// all, a line each.
         /// </summary>
-        private static string ReadPackets(NetworkStream stream, string prefix)
+        internal static string ReadPackets(NetworkStream stream, string prefix)
         {
             stream.ReadTimeout = 5000;
+            var packets = new StringBuilder();
             while (true)
             {
                 var length = ReadExactly(stream, 2);
                 var packet = Encoding.ASCII.GetString(ReadExactly(stream, length[0] << 8 | length[1]));
+                packets.AppendLine(packet);
                 if (packet.StartsWith(prefix))
-                    return packet;
+                    return packets.ToString();
             }
         }
 

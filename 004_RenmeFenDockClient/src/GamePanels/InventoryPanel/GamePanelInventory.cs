@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
+using System.Linq;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.Managers;
@@ -43,9 +44,10 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 case "drop":
                 case "dropall":
                     e.Repeat = (int)udNrof.Value;
-                    // A named readied or open container, or any drop while a container is open.
-                    if (RemindUnapplyContainer(x => x.Location == ItemLocations.Player && !x.IsInContainer && e.Parameters.Length > 0 && x.Name.StartsWith(e.Parameters, StringComparison.OrdinalIgnoreCase))
-                        || !gsGeneral.DropItemsBesideOpenContainer && gameInstance.ItemManager.HasOpenContainer && Remind("Cannot drop beside open container: refresh the container contents"))
+                    // A named readied or open container, or a drop of anything else while a container is open.
+                    Func<Item, bool> named = x => x.Location == ItemLocations.Player && !x.IsInContainer && e.Parameters.Length > 0 && x.Name.StartsWith(e.Parameters, StringComparison.OrdinalIgnoreCase);
+                    if (RemindUnapplyContainer(named)
+                        || !gsGeneral.DropItemsBesideOpenContainer && gameInstance.ItemManager.Any(x => x.IsOpen && !named(x)) && Remind("Cannot drop beside open container: refresh the container contents"))
                         e.Cancel = true;
                     break;
             }

@@ -66,6 +66,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         private int refreshPending;
         private Point dragStart;
         private int toolTipIndex = -1;
+        private bool wasShown;
 
         public GamePanelInventoryBase()
         {
@@ -86,7 +87,10 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             lbItems.MouseWheel += lbItems_MouseWheel;
 
             udNrof.Maximum = 100000;
-            udNrof.Width = 60;
+            // A minimum width, as Mono shrinks a hosted control to its preferred width.
+            udNrof.MinimumSize = new Size(60, 0);
+            // Mono's box takes typed text only on Enter: the number counts as it is typed.
+            udNrof.TextChanged += (s, e) => { if (decimal.TryParse(udNrof.Text, out decimal n) && n >= udNrof.Minimum && n <= udNrof.Maximum) udNrof.Value = n; };
             tschNrof = new ToolStripControlHost(udNrof) { ToolTipText = "Number of items to take or drop (0 = all)" };
             tsbTakeDrop.Click += (s, e) => TakeDrop(SelectedItem);
             tsbToggleFind.CheckOnClick = true;
@@ -189,7 +193,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         public override IEnumerable<Control> DefaultKeyboardHandling
         {
-            get { yield return tsFind; }
+            get { yield return tsFind; yield return udNrof; }
         }
 
         private Item SelectedItem => lbItems.SelectedItem as Item;
@@ -393,15 +397,30 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             }
         }
 
+        /// <summary>
+        /// Only a shown Container panel that is hidden has been closed: a layout load (a theme
+        /// change too) first takes every panel off the dock panel, and the open container stays
+        /// open.
+        /// </summary>
         protected override void OnDockStateChanged(EventArgs e)
         {
             base.OnDockStateChanged(e);
-            if (InventoryType == InventoryTypes.Container && !DockStateVisible && gameInstance != null)
+            if (InventoryType == InventoryTypes.Container && DockState == WeifenLuo.WinFormsUI.Docking.DockState.Hidden && wasShown && gameInstance != null)
             {
                 var open = gameInstance.ItemManager.FirstOrDefault(x => x.IsOpen);
                 if (open != null)
                     gameInstance.ClientToServer.SendProtocolApply((int)open.Tag);
             }
+            wasShown = DockStateVisible;
+        }
+
+        /// <summary>
+        /// The Container panel shows the open container again, whatever the layout held.
+        /// </summary>
+        public override void AfterLoadLayout()
+        {
+            base.AfterLoadLayout();
+            RefreshItems();
         }
 
         private void tscbFind_KeyDown(object sender, KeyEventArgs e)

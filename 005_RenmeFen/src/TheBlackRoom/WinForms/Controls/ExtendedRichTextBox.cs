@@ -35,12 +35,14 @@ namespace TheBlackRoom.WinForms.Controls
         }
 
         /// <summary>
-        /// Sets every font size in the text to the given size in points; styles are kept.
+        /// Sets every font size in the text to the given size in points; styles and text are kept.
+        /// The last line's \par is dropped, as setting Rtf ends the text with a paragraph of its own
+        /// (Mono's Rtf ends every line with \par, and would gain an empty line each time).
         /// </summary>
         public void SetRtfFontSize(float size)
         {
             int start = SelectionStart, length = SelectionLength;
-            Rtf = Regex.Replace(Rtf, @"\\fs\d+", @"\fs" + (int)Math.Round(size * 2));
+            Rtf = Regex.Replace(Regex.Replace(Rtf, @"\\fs\d+", @"\fs" + (int)Math.Round(size * 2)), @"\\par\s*}\s*$", "}");
             Select(start, length);
         }
 
