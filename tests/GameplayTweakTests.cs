@@ -104,7 +104,7 @@ namespace RenmeFen.DockClient.Tests
             WaitFor(() => completed.Contains(id), "the time command");
         }
 
-        static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        internal static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         /// <summary>
         /// Selects the item in the panel's list and clicks the panel's Take or Drop button.

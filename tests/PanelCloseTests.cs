@@ -70,7 +70,11 @@ namespace RenmeFen.DockClient.Tests
             using (var form = new FormMain())
             {
                 form.Show();
+                // A desktop window's size, with room for each toolbar's count box.
+                form.Size = new Size(1600, 1000);
                 var dockPanel = form.Controls.OfType<DockPanel>().Single();
+                // The Inventory panel, first shown from its hidden tab.
+                AssertToolbarsInPlace(dockPanel);
                 var container = dockPanel.Contents.OfType<GamePanelInventoryBase>().Single(x => x.InventoryType == GamePanelInventoryBase.InventoryTypes.Container);
                 var gameInstance = container.gameInstance;
                 gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port);
@@ -79,6 +83,7 @@ namespace RenmeFen.DockClient.Tests
                 PanelTests.Send(stream, "item2 ", 100u, 4242u, (uint)ItemFlags.Open, 100u, 0u, PanelTests.Name8("sack\0sacks"), (ushort)0, (byte)0, 1u, (ushort)87);
                 for (int i = 0; i < 100 && !container.DockStateVisible; i++, Thread.Sleep(50))
                     Application.DoEvents();
+                AssertToolbarsInPlace(dockPanel);
 
                 // Panel Layout > Load Existing Layout > From Global Default Layout: the container
                 // stays open (no apply before the next command).
@@ -87,6 +92,7 @@ namespace RenmeFen.DockClient.Tests
                 load.PerformClick();
                 gameInstance.UserCommandManager.SendUserCommand("time");
                 Assert.DoesNotContain("apply", PanelTests.ReadPackets(stream, "ncom "));
+                AssertToolbarsInPlace(dockPanel);
 
                 var shown = dockPanel.Contents.OfType<GamePanelBase>().Where(x => x.DockStateVisible).ToList();
                 foreach (var panel in shown)
@@ -105,6 +111,30 @@ namespace RenmeFen.DockClient.Tests
                 gameInstance.Connection.Disconnect();
             }
             listener.Stop();
+        }
+
+        /// <summary>
+        /// Each shown inventory panel's toolbar, the Inventory panel's shown from its tab: its items
+        /// where a new layout puts them, the count box shown only with its host and at its place,
+        /// and its text beside its arrows.
+        /// </summary>
+        private static void AssertToolbarsInPlace(DockPanel dockPanel)
+        {
+            dockPanel.Contents.OfType<GamePanelInventory>().Single(x => x.Text == "Inventory").Show();
+            for (int i = 0; i < 20; i++, Thread.Sleep(20))
+                Application.DoEvents();
+            foreach (var panel in dockPanel.Contents.OfType<GamePanelInventoryBase>().Where(x => x.DockStateVisible))
+            {
+                var host = GameplayTweakTests.All(panel).OfType<ToolStrip>().SelectMany(x => x.Items.OfType<ToolStripControlHost>()).Single(x => x.Control is NumericUpDown);
+                Func<string[]> placed = () => host.Owner.Items.Cast<ToolStripItem>().Select(x => $"{panel.Text} {x.Text} {x.Placement} {x.Bounds}").ToArray();
+                var shown = placed();
+                host.Owner.PerformLayout();
+                Assert.Equal(placed(), shown);
+                Assert.Equal(host.Available, host.Control.Visible);
+                if (host.Available)
+                    Assert.Equal((ToolStripItemPlacement.Main, host.Bounds.Left), (host.Placement, host.Control.Left));
+                Assert.False(host.Control.Controls[0].Bounds.IntersectsWith(host.Control.Controls[1].Bounds), panel.Text);
+            }
         }
 
         [Fact]

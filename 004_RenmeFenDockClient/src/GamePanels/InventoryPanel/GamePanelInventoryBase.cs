@@ -89,9 +89,13 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             udNrof.Maximum = 100000;
             // A minimum width, as Mono shrinks a hosted control to its preferred width.
             udNrof.MinimumSize = new Size(60, 0);
+            // Mono lays the box's text over its arrows, and a panel's new window keeps a copy of the
+            // old text there: put first, the text takes only what the arrows leave.
+            udNrof.Controls.SetChildIndex(udNrof.Controls[1], 0);
             // Mono's box takes typed text only on Enter: the number counts as it is typed.
             udNrof.TextChanged += (s, e) => { if (decimal.TryParse(udNrof.Text, out decimal n) && n >= udNrof.Minimum && n <= udNrof.Maximum) udNrof.Value = n; };
-            tschNrof = new ToolStripControlHost(udNrof) { ToolTipText = "Number of items to take or drop (0 = all)" };
+            // Kept off the overflow, where Mono shows a hosted control as an empty slot.
+            tschNrof = new ToolStripControlHost(udNrof) { ToolTipText = "Number of items to take or drop (0 = all)", Overflow = ToolStripItemOverflow.Never };
             tsbTakeDrop.Click += (s, e) => TakeDrop(SelectedItem);
             tsbToggleFind.CheckOnClick = true;
             tsbToggleFind.CheckedChanged += (s, e) => tsFind.Visible = tsbToggleFind.Checked;
@@ -163,8 +167,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         public bool ShowToolbarTakeDrop
         {
             get { return tsbTakeDrop.Available; }
-            // Mono leaves a hidden host's control showing, so the count box is hidden too.
-            set { tsbTakeDrop.Available = tschNrof.Available = udNrof.Visible = value; }
+            set { tsbTakeDrop.Available = tschNrof.Available = value; }
         }
 
         public bool ShowToolbarToggleFind
