@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -42,6 +43,9 @@ namespace RenmeFen.DockClient.Tests
                 Assert.True(character.IsHidden);
                 Assert.False(skills.IsHidden);
 
+                commands.SendUserCommand("enableautohidepanel GamePanelSkills");
+                Assert.Equal(DockState.DockLeftAutoHide, skills.DockState);
+
                 Assert.Single(commands.LocalCommands, x => x == "closepanel");
             }
         }
@@ -54,6 +58,8 @@ namespace RenmeFen.DockClient.Tests
             var sent = new List<string>();
             game.MessageManager.Message += (s, e) => echoed.Add(e.Message);
             game.UserCommandManager.OnUserCommand += (s, e) => sent.Add(e.Command + " " + e.Parameters);
+            var listed = new GameCommand() { CommandString = "listed" + Guid.NewGuid().ToString("N") };
+            GameDataLoader.GameData.Commands.Add(listed);
             using (var panel = new GamePanelCommand() { gameInstance = game })
             {
                 var tree = (TreeView)panel.Controls.Find("tvCommands", true).Single();
@@ -66,7 +72,12 @@ namespace RenmeFen.DockClient.Tests
 
                 Assert.Equal(new[] { "# help bowmode", "# bowmode" }, echoed);
                 Assert.Equal(new[] { "help bowmode", "bowmode " }, sent);
+
+                // the next connection's game instance lists the commands anew
+                panel.gameInstance = new GameInstance();
+                Assert.Single(tree.Nodes.Cast<TreeNode>(), x => x.Tag == listed);
             }
+            GameDataLoader.GameData.Commands.Remove(listed);
         }
     }
 }

@@ -12,6 +12,7 @@ using Common.Settings;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.GamePanels.InventoryPanel;
 using RenmeFen.DockClient.GamePanels.MessagePanel;
+using RenmeFen.DockClient.GamePanels.QuestPanel;
 using RenmeFen.DockClient.GamePanels.ResistancePanel;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using WeifenLuo.WinFormsUI.Docking;
@@ -88,6 +89,73 @@ namespace RenmeFen.DockClient.Tests
                 dock.LoadFromXml(file, persist => { panel.SetPersistString(persist.Substring(persist.IndexOf(':') + 1)); return panel; });
                 Assert.Equal(View.List, ((ListView)panel.Controls.Find("lvResistances", true).Single()).View);
             }
+        }
+
+        [Fact]
+        public void ResistancesPanel_ListsNegativeResistancesAndNotZeroOnes()
+        {
+            var gameInstance = new GameInstance();
+            using (var panel = new GamePanelResistances() { gameInstance = gameInstance, settingsManager = new SettingsManager(Path.GetTempFileName(), "Settings") })
+            {
+                var list = (ListView)panel.Controls.Find("lvResistances", true).Single();
+                Talk(gameInstance, stream =>
+                {
+                    // resistance 100 at -30, 101 at 0
+                    Send(stream, "stats ", (byte)100, unchecked((ushort)-30), (byte)101, (ushort)0);
+                    for (int i = 0; i < 100 && list.Items.Count == 0; i++)
+                        Thread.Sleep(50);
+                    Assert.Single(list.Items);
+                });
+            }
+        }
+
+        [Fact]
+        public void QuestsPanel_AChildSentBeforeItsParentIsListedOnceForTheNextCharacter()
+        {
+            var gameInstance = new GameInstance();
+            using (var panel = new GamePanelQuests() { gameInstance = gameInstance, settingsManager = new SettingsManager(Path.GetTempFileName(), "Settings") })
+            {
+                var tree = (TreeView)panel.Controls.Find("tvQuests", true).Single();
+                Talk(gameInstance, stream =>
+                {
+                    // quest 2 waits for its parent 1, which the first character never gets
+                    Send(stream, "player ", 100u, 0u, 0u, Name8("Tester"));
+                    Send(stream, "addquest ", 2u, Name16("child"), 0u, (byte)0, 1u, (byte)0, Name16("step"));
+                    Send(stream, "player ", 200u, 0u, 0u, Name8("Other"));
+                    Send(stream, "addquest ", 1u, Name16("parent"), 0u, (byte)0, 0u, (byte)0, Name16("step"),
+                        2u, Name16("child"), 0u, (byte)0, 1u, (byte)0, Name16("step"));
+                    Send(stream, "addquest ", 3u, Name16("last"), 0u, (byte)0, 0u, (byte)0, Name16("step"));
+                    for (int i = 0; i < 100 && tree.Nodes.Find("3", false).Length == 0; i++)
+                        Thread.Sleep(50);
+                    Assert.Single(tree.Nodes.Find("1", false).Single().Nodes);
+                });
+            }
+        }
+
+        /// <summary>
+        /// Connects the game to a loopback listener and hands the server's side of it to talk.
+        /// </summary>
+        private static void Talk(GameInstance gameInstance, Action<NetworkStream> talk)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            gameInstance.Connection.Connect(IPAddress.Loopback.ToString(), ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                using (var server = listener.AcceptTcpClient())
+                    talk(server.GetStream());
+            }
+            finally
+            {
+                gameInstance.Connection.Disconnect();
+                listener.Stop();
+            }
+        }
+
+        private static byte[] Name16(string name)
+        {
+            var bytes = Encoding.UTF8.GetBytes(name);
+            return new[] { (byte)(bytes.Length >> 8), (byte)bytes.Length }.Concat(bytes).ToArray();
         }
 
         internal static byte[] Name8(string name)

@@ -45,9 +45,9 @@ namespace RenmeFen.DockClient.Core
 				Value = Value.Replace("_SEP1_", ItemSep.ToString());
 				Value = Value.Replace("_SEP2_", KeyValueSep.ToString());
 
-				//Save
+				//Save, encoded again as Save keeps it, so Load and GetPersistString find it
 
-				_LayoutData[Key] = Value;
+				Save(Key, Value);
 			}
 		}
 
@@ -121,7 +121,13 @@ namespace RenmeFen.DockClient.Core
 			key = key.Replace(ItemSep.ToString(), "_SEP1_");
 			key = key.Replace(KeyValueSep.ToString(), "_SEP2_");
 
-			return _LayoutData.TryGetValue(key, out value);
+			if(!_LayoutData.TryGetValue(key, out value))
+				return false;
+
+			value = value.Replace("_SEP0_", PersistSeparator.ToString());
+			value = value.Replace("_SEP1_", ItemSep.ToString());
+			value = value.Replace("_SEP2_", KeyValueSep.ToString());
+			return true;
 		}
 
 		/// <summary>

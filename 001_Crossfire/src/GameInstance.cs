@@ -488,11 +488,8 @@ namespace RenmeFen.DockClient.Core
 				// last answer replaces all of them.
 				RegexReplace[match.Value] = Input.Trim();
 			}
-			//Replace in command string
-			foreach(var KV in RegexReplace)
-			{
-				CommandString = CommandString.Replace(KV.Key, KV.Value);
-			}
+			//Replace in command string, in one pass, so no answer is searched for placeholders
+			CommandString = System.Text.RegularExpressions.Regex.Replace(CommandString, Pattern, m => RegexReplace[m.Value], RegexOptions.IgnoreCase);
 
 			if(DisplayCommands)
 				MessageManager.AddClientMessage($"# {CommandString}", RenmeFen.ServerInterface.Definitions.NewClient.MsgSubTypeClient.Notice);

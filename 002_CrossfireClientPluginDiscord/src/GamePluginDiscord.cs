@@ -37,6 +37,11 @@ namespace CrossfireClientPluginDiscord
         private static ActivityManager.ClearActivityHandler _clearActivityHandler;
         private static System.Timers.Timer _discordTimer;
         /// <summary>
+        /// The timer ticks on pool threads, so each use and the disposal of the SDK instance take
+        /// this lock.
+        /// </summary>
+        private static readonly object _discordLock = new object();
+        /// <summary>
         /// Set once by the static initializer, so the shown play time counts from the first use of
         /// this type, not from login or reconnect.
         /// </summary>
@@ -190,18 +195,21 @@ namespace CrossfireClientPluginDiscord
             _discordTimer?.Dispose();
             _discordTimer = null;
 
-            if (_discord != null)
+            lock (_discordLock)
             {
-                try
+                if (_discord != null)
                 {
-                    _discord.Dispose();
+                    try
+                    {
+                        _discord.Dispose();
+                    }
+                    catch (System.Runtime.InteropServices.SEHException)
+                    {
+                    }
                 }
-                catch (System.Runtime.InteropServices.SEHException)
-                {
-                }
-            }
 
-            _discord = null;
+                _discord = null;
+            }
         }
 
         public void UpdateDiscord()
@@ -213,8 +221,8 @@ namespace CrossfireClientPluginDiscord
             if (gsDiscord.ActivityDisplayType == GameSettingsDiscord.ActivityDisplayTypes.Basic)
             {
                 // clear activity for basic display
-                var clearManager = _discord.GetActivityManager();
-                clearManager.UpdateActivity(new Activity { }, _updateActivityHandler);
+                lock (_discordLock)
+                    _discord?.GetActivityManager().UpdateActivity(new Activity { }, _updateActivityHandler);
                 return;
             }
 
@@ -279,8 +287,9 @@ namespace CrossfireClientPluginDiscord
                 }
             };
 
-            var actManager = _discord.GetActivityManager();
-            actManager.UpdateActivity(activity, _updateActivityHandler);
+            // Unless it was cleaned up meanwhile.
+            lock (_discordLock)
+                _discord?.GetActivityManager().UpdateActivity(activity, _updateActivityHandler);
         }
 
         #region Discord Event Handlers
@@ -293,7 +302,8 @@ namespace CrossfireClientPluginDiscord
         {
             try
             {
-                _discord?.RunCallbacks();
+                lock (_discordLock)
+                    _discord?.RunCallbacks();
             }
             catch (ResultException)
             {

@@ -47,7 +47,8 @@ namespace RenmeFen.DockClient
                             UserData.DataFolder = PortableDataFolder;
                             break;
                         case "-P":
-                            UserData.DataFolder = null;
+                            // Not portable: the data goes to the user's application data folder.
+                            UserData.DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Name);
                             break;
                         case "-d":
                             // -d consumes the next argument as the folder; without one, startup
@@ -69,8 +70,8 @@ namespace RenmeFen.DockClient
                 }
             }
 
-            // Null or blank, including after -P, falls back to the relative Data folder, resolved
-            // against the current working directory.
+            // Null or blank falls back to the relative Data folder, resolved against the current
+            // working directory.
             if (string.IsNullOrWhiteSpace(UserData.DataFolder))
             {
                 UserData.DataFolder =

@@ -33,6 +33,11 @@ namespace RenmeFen.DockClient.Plugins.Discord
         private static ActivityManager.ClearActivityHandler _clearActivityHandler;
         private static System.Timers.Timer _discordTimer;
         /// <summary>
+        /// The timer pumps callbacks on a pool thread, so each use and the disposal of the SDK
+        /// instance take this lock.
+        /// </summary>
+        private static readonly object _discordLock = new object();
+        /// <summary>
         /// Set once when the type initializes, so the shown play time runs from then and does not
         /// restart on reconnect or character change.
         /// </summary>
@@ -191,15 +196,18 @@ namespace RenmeFen.DockClient.Plugins.Discord
             _discordTimer = null;
 
             // Cleanup Discord library
-            try
+            lock (_discordLock)
             {
-                _discord?.Dispose();
+                try
+                {
+                    _discord?.Dispose();
+                }
+                catch (System.Runtime.InteropServices.SEHException)
+                {
+                }
+                // Cleared even if Dispose threw, so a later SetupDiscord can create a fresh instance.
+                _discord = null;
             }
-            catch (System.Runtime.InteropServices.SEHException)
-            {
-            }
-            // Cleared even if Dispose threw, so a later SetupDiscord can create a fresh instance.
-            _discord = null;
         }
 
         public void UpdateDiscord()
@@ -213,9 +221,9 @@ namespace RenmeFen.DockClient.Plugins.Discord
             // Clear status
             if (gsDiscord.ActivityDisplayType == GameSettingsDiscord.ActivityDisplayTypes.Basic)
             {
-                ActivityManager activityManager = _discord.GetActivityManager();
                 Activity activityClear = new();
-                activityManager.UpdateActivity(activityClear, _updateActivityHandler);
+                lock (_discordLock)
+                    _discord?.GetActivityManager().UpdateActivity(activityClear, _updateActivityHandler);
                 return;
             }
 
@@ -288,11 +296,10 @@ namespace RenmeFen.DockClient.Plugins.Discord
                 }
             };
 
-            // Update Discord activity
-            ActivityManager activityManager1 = _discord.GetActivityManager();
-            // A timestamp Start of 0 leaves elapsed time unset, so play time disappears when
-            // DisplayActivityPlayTime is off.
-            activityManager1.UpdateActivity(activity, _updateActivityHandler);
+            // Update Discord activity, unless it was cleaned up meanwhile. A timestamp Start of 0
+            // leaves elapsed time unset, so play time disappears when DisplayActivityPlayTime is off.
+            lock (_discordLock)
+                _discord?.GetActivityManager().UpdateActivity(activity, _updateActivityHandler);
         }
 
         private void _discordTimer_Tick(Object sender, EventArgs e)
@@ -301,7 +308,8 @@ namespace RenmeFen.DockClient.Plugins.Discord
             {
                 // A SDK failure, for example when the client goes away, tears integration down.
                 // Only switching EnableDiscordIntegration back on sets it up again.
-                _discord?.RunCallbacks();
+                lock (_discordLock)
+                    _discord?.RunCallbacks();
             }
             catch (global::Discord.ResultException)
             {

@@ -106,8 +106,8 @@ namespace Crossfire.MapObjectUtility {
 		}
 
 		/// <summary>
-		/// Scores one offset by walking every saved cell and looking up the current cell shifted by
-		/// the offset relative to each map's minimum corner.
+		/// Scores one offset by walking every saved cell and looking up the current cell at its world
+		/// position shifted by the offset, where MergeMap would place it.
 		/// </summary>
 		public static MapCompare CompareMapOffset(MapObject currentMap, MapObject savedMap, int offsetX, int offsetY) {
 			List<Tuple<int, int>> Replacements = new List<Tuple<int, int>>();
@@ -125,7 +125,7 @@ namespace Crossfire.MapObjectUtility {
 				for (int y = 0; y < savedMap.Height; y++) {
 					CompareResult.totalCount++;
 					var saveCell = savedMap.GetCell(savedMap.MinX + x, savedMap.MinY + y);
-					var curCell = currentMap.GetCell(currentMap.MinX + x + offsetX, currentMap.MinY + y + offsetY);
+					var curCell = currentMap.GetCell(savedMap.MinX + x + offsetX, savedMap.MinY + y + offsetY);
 
 					// both null
 					if (curCell == null && saveCell == null) {

@@ -459,8 +459,9 @@ namespace RenmeFen.DockClient.Forms
 
             foreach (var gamePanel in menuBuilder.GamePanels)
             {
-                // Panels with no matching group go to the Extra menu.
-                var target = panelMenu?.Items.OfType<ToolStripMenuItem>().FirstOrDefault(x => x.Name == gamePanel.MenuGroup);
+                // Panels with no matching group go to the Extra menu. The groups now stand in the
+                // main menu strip, where the panel menu's items were moved.
+                var target = panelMenu == null ? null : mainMenuStrip.Items.OfType<ToolStripMenuItem>().FirstOrDefault(x => x.Name == gamePanel.MenuGroup);
                 if (target == null)
                     target = tsmExtra;
 

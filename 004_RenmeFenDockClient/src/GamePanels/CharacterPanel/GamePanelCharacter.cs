@@ -915,7 +915,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 									listviewupdater.NotifyUpdate();
 
 									item.SubItems[1].Text = displayValue;
-									item.ToolTipText = displayValue;
+									item.ToolTipText = StatName + ": " + displayValue;
 								}
 							}
 						}

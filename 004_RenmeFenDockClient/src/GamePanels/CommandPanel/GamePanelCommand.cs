@@ -112,7 +112,8 @@ namespace RenmeFen.DockClient.GamePanels.CommandPanel
             if (e.Type == ChangeTypes.Changed)
             {
                 // Only single-word commands are listed, sorted by command string, so each entry
-                // can be sent as it stands.
+                // can be sent as it stands. A new game instance lists them anew.
+                tvCommands.Nodes.Clear();
                 foreach (var command in GameDataLoader.GameData.Commands.Where(x => !x.CommandString.Contains(' ')).OrderBy(x => x.CommandString).ToList())
                 {
                     var newNode = tvCommands.Nodes.Add($"\"{command.CommandString}\" - {command.ParameteredTitle}");

@@ -107,6 +107,7 @@ namespace RenmeFen.DockClient.GamePanels.DebugPanels
 				using (SolidBrush brush = new SolidBrush(e.ForeColor))
 					e.Graphics.DrawString(result, e.Font, brush, textArea, sf);
 			}
+			sf.Dispose();
 			e.DrawFocusRectangle();
 		}
 	}

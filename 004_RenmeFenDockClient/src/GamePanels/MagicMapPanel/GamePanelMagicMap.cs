@@ -208,8 +208,11 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
 
         private void mapControl_Paint(object sender, PaintEventArgs e)
         {
-            // With no map yet, the whole control is filled black and nothing else is drawn.
-            if ((_magicMap is null))
+            // The map is read once, since a new one can be stored from the network thread while
+            // this paints. With no map yet, the whole control is filled black and nothing else is
+            // drawn.
+            var magicMap = _magicMap;
+            if ((magicMap is null))
             {
                 e.Graphics.FillRectangle(Brushes.Black, mapControl1.ClientRectangle);
                 return;
@@ -222,16 +225,16 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
 
             // Cell size is the largest whole pixel count that fits; for example 528 by 405 pixels
             // and a 50 by 40 map give 10 and 10.
-            int xs = (int) (Math.Floor((MapBounds.Width / (float) _magicMap.Width)));
-            int ys = (int) (Math.Floor((MapBounds.Height / (float) _magicMap.Height)));
+            int xs = (int) (Math.Floor((MapBounds.Width / (float) magicMap.Width)));
+            int ys = (int) (Math.Floor((MapBounds.Height / (float) magicMap.Height)));
             // Taking the smaller of the two keeps cells square, so the map keeps its aspect ratio
             // instead of stretching.
             xs = ys = Math.Min(xs, ys);
 
             // The bounds shrink to exactly the cells drawn and are centred; 50 cells of 10 pixels
             // in a 534 wide control start at x 17.
-            MapBounds.Width = _magicMap.Width * xs;
-            MapBounds.Height = _magicMap.Height * ys;
+            MapBounds.Width = magicMap.Width * xs;
+            MapBounds.Height = magicMap.Height * ys;
             MapBounds.X = (mapControl1.ClientRectangle.Width / 2) - MapBounds.Width / 2;
             MapBounds.Y = (mapControl1.ClientRectangle.Height / 2) - MapBounds.Height / 2;
 
@@ -250,9 +253,9 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
             // Cell data is row-major, one entry per cell; k runs in step with x then y and must
             // advance even for cells that are skipped.
             var k = 0;
-            for (int y = 0; y < _magicMap.Height; y++)
+            for (int y = 0; y < magicMap.Height; y++)
             {
-                for (int x = 0; x < _magicMap.Width; x++)
+                for (int x = 0; x < magicMap.Width; x++)
                 {
                     var CellCanvas = new Rectangle(x * xs + MapBounds.X,
                         y * ys + MapBounds.Y, xs, ys);
@@ -262,8 +265,8 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
                     if (e.ClipRectangle.IntersectsWith(CellCanvas))
                     {
                         // The low four bits of each cell hold the colour index.
-                        var ndiColor = (NewDrawInfo) (_magicMap.MapData[k] & 0xf);
-                        bool IsPlayerPos = (x == _magicMap.PlayerX && y == _magicMap.PlayerY) && _Blink;
+                        var ndiColor = (NewDrawInfo) (magicMap.MapData[k] & 0xf);
+                        bool IsPlayerPos = (x == magicMap.PlayerX && y == magicMap.PlayerY) && _Blink;
                         using (var brush = new SolidBrush(IsPlayerPos ? Color.Blue : GetNDIColor(ndiColor)))
                         {
                             e.Graphics.FillRectangle(brush, CellCanvas);
@@ -274,7 +277,7 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
                         CellCanvas.Shrink(0, 0, 1, 1);
                         // Bit 0x40 marks a cell to outline; the blinking player cell is outlined
                         // too, white on black cells and black otherwise.
-                        if (((_magicMap.MapData[k] & 0x40) != 0) | IsPlayerPos)
+                        if (((magicMap.MapData[k] & 0x40) != 0) | IsPlayerPos)
                             e.Graphics.DrawRectangle(ndiColor == NewDrawInfo.Black ? Pens.White : Pens.Black,
                                 CellCanvas);
                     }

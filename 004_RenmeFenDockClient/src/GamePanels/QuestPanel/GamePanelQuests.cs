@@ -161,7 +161,11 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             // styles follow theme font changes.
             if (quest.End > 0)
                 style = style | FontStyle.Strikeout;
+            var oldFont = node.NodeFont;
             node.NodeFont = new Font(tvQuests.Font, style);
+            // The node's previous font is released; a node with none may give the tree's own.
+            if (oldFont != tvQuests.Font)
+                oldFont?.Dispose();
         }
 
         private void AddQuest(Quest quest, bool sort)
@@ -335,7 +339,11 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                             }
                             else
                             {
-                                if (nodes.Length == 1)
+                                // Child quests that still pass the filter are kept: with any, the
+                                // tree is filtered again.
+                                if (nodes.Length == 1 && nodes[0].Nodes.Count > 0)
+                                    RefilterQuests();
+                                else if (nodes.Length == 1)
                                     nodes[0].Remove();
                             }
                         }
@@ -356,9 +364,10 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
 
                     case DataModificationTypes.Clear:
                         {
-                            // Clear leaves _UnassociatedNodes untouched. Only the tree and the
-                            // details text are emptied here.
+                            // The tree, the nodes waiting for their parent and the details text
+                            // are emptied.
                             tvQuests.Nodes.Clear();
+                            _UnassociatedNodes.Clear();
                             rtbDetails.UIThread(delegate
                             {
                                 rtbDetails.Clear();

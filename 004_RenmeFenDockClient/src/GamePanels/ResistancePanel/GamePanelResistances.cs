@@ -258,9 +258,9 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                 return;
             }
 
-            // A resistance is listed when the setting asks for all of them or its value is above
-            // zero, so negative values are hidden unless ShowAllResistances is on.
-            var showResistance = gsResistanceDisplay.ShowAllResistances || e.ValueInt16 > 0;
+            // A resistance is listed when the setting asks for all of them or its value is not
+            // zero, so only zero values are hidden unless ShowAllResistances is on.
+            var showResistance = gsResistanceDisplay.ShowAllResistances || e.ValueInt16 != 0;
 
             lvResistances.UIThread(() =>
             {
@@ -396,8 +396,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                     Resistance r = item.Tag as Resistance;
                     if (r != null)
                     {
-                        // Only exactly zero is removed here, while live updates also hide negative
-                        // values, so negative entries can stay until their next update.
+                        // Only exactly zero is removed, as in live updates.
                         if (r.Value == 0)
                         {
                             lvResistances.Items.RemoveAt(i);

@@ -22,7 +22,12 @@ namespace Common.WinForms
                 // The event fires only on a real change, not on every mouse move.
                 if (_HottrackIndex != value)
                 {
+                    // The item left and the item entered are drawn again in their new colour.
+                    if (_HottrackIndex >= 0 && _HottrackIndex < Items.Count)
+                        Invalidate(GetItemRectangle(_HottrackIndex));
                     _HottrackIndex = value;
+                    if (value >= 0)
+                        Invalidate(GetItemRectangle(value));
                     HottrackIndexChanged?.Invoke(this, System.EventArgs.Empty);
                 }
             }

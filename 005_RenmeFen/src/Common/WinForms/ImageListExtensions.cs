@@ -24,8 +24,8 @@ namespace Common.WinForms
             Rectangle imgPlacement = imgSize.ScaleAspect(imgListSize);
             imgPlacement = imgPlacement.Align(imgListSize, alignment);
 
-            // An image that already fits exactly is added unscaled.
-            if (imgPlacement.Width == image.Width && imgPlacement.Height == image.Height)
+            // An image that already has the list's size is added unscaled.
+            if (image.Size == imageList.ImageSize)
             {
                 imageList.Images.Add(image);
                 return imageList.Images.Count - 1;

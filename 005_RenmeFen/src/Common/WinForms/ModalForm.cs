@@ -33,16 +33,17 @@ namespace Common.WinForms {
     public DialogResult EscapeKeyDialogResult { get; set; }
 
     /// <summary>
-    /// Escape with no modifier uses the cancel button's result, else EscapeKeyDialogResult; if both
-    /// give nothing, normal handling goes on.
+    /// Escape with no modifier uses the cancel button's result, else, with no cancel button,
+    /// EscapeKeyDialogResult; if both give nothing, normal handling goes on (it clicks the cancel
+    /// button).
     /// </summary>
     protected override bool ProcessDialogKey(Keys keyData) {
       if (ModifierKeys == Keys.None && keyData == Keys.Escape) {
-        if (CancelButton != null) {
+        if (CancelButton != null && CancelButton.DialogResult != DialogResult.None) {
           this.DialogResult = CancelButton.DialogResult;
           return true;
         }
-        if (EscapeKeyDialogResult != DialogResult.None) {
+        if (CancelButton == null && EscapeKeyDialogResult != DialogResult.None) {
           this.DialogResult = EscapeKeyDialogResult;
           return true;
         }

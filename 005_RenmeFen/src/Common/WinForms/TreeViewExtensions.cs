@@ -18,7 +18,8 @@ namespace Common.WinForms {
         font = e.Node?.NodeFont ?? e.Node?.TreeView?.Font;
       }
       if (!foreColor.HasValue) {
-        foreColor = e.Node?.ForeColor ?? e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
+        // A node with no colour of its own has the empty colour, so the tree view's is used.
+        foreColor = e.Node != null && !e.Node.ForeColor.IsEmpty ? e.Node.ForeColor : e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
       }
 
       using (var foreBrush = new SolidBrush(foreColor.Value)) {
@@ -61,7 +62,8 @@ namespace Common.WinForms {
         font = e.Node?.NodeFont ?? e.Node?.TreeView?.Font;
       }
       if (!foreColor.HasValue) {
-        foreColor = e.Node?.ForeColor ?? e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
+        // A node with no colour of its own has the empty colour, so the tree view's is used.
+        foreColor = e.Node != null && !e.Node.ForeColor.IsEmpty ? e.Node.ForeColor : e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
       }
       if (!backColor.HasValue) {
         // The back colour fills the text area, so it must match the node background to avoid a

@@ -236,6 +236,9 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 			this._listBoxActionHelper.AddAction("Follow Party Member", Properties.Resources.Feedback,
 				(player) =>
 				{
+					if (this.gameInstance?.UserCommandManager == null)
+						return;
+
 					this.gameInstance.UserCommandManager.SendUserCommand($"follow {player.PlayerName}");
 				}, ActionShortcuts.None);
 		}

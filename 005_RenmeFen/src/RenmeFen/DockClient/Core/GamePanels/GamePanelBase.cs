@@ -71,7 +71,7 @@ namespace RenmeFen.DockClient.Core.GamePanels
         private const string LocalCommand_ShowPanel = "showpanel";
         private const string LocalCommand_ClosePanel = "closepanel";
         private const string LocalCommand_TogglePanel = "togglepanel";
-        private const string LocalCommand_SetAutoHide = "enableutohidepanel";
+        private const string LocalCommand_SetAutoHide = "enableautohidepanel";
         private const string LocalCommand_ClearAutoHide = "disableautohidepanel";
         private const string LocalCommand_ToggleAutoHide = "toggleautohidepanel";
         private const string LocalCommand_PeekPanel = "peekpanel";

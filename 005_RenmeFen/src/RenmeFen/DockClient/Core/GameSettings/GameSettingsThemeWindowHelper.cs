@@ -43,6 +43,9 @@ namespace RenmeFen.DockClient.Core.GameSettings
                                 // the right and bottom edges would fall outside the item. For
                                 // example, bounds of 100x16 become 99x15, which covers exactly
                                 // 100x16 pixels.
+                                // The item is cleared first, so nothing painted before stays
+                                // under the outline.
+                                drawItemEventArgs.DrawBackground(listBox.BackColor);
                                 Rectangle rectangle = drawItemEventArgs.Bounds;
                                 rectangle.Shrink(0, 0, 1, 1);
 
@@ -124,6 +127,7 @@ namespace RenmeFen.DockClient.Core.GameSettings
                         case GameSettingsThemeWindow.SelectionStyles.Outline:
                         case GameSettingsThemeWindow.SelectionStyles.ThickOutline:
                             {
+                                drawTreeNodeEventArgs.DrawBackground(treeView.BackColor);
                                 Rectangle rectangle = drawTreeNodeEventArgs.Bounds;
                                 rectangle.Shrink(0, 0, 1, 1);
 
@@ -161,10 +165,10 @@ namespace RenmeFen.DockClient.Core.GameSettings
                 colour = treeView.ForeColor;
             }
 
-            if(drawTreeNodeEventArgs.State.HasFlag(TreeNodeStates.Selected))
+            // As in DrawThemedBackground, a selection that HideSelection hides while the node is
+            // not focused keeps the plain colour.
+            if(drawTreeNodeEventArgs.State.HasFlag(TreeNodeStates.Selected) && !(treeView.HideSelection && !drawTreeNodeEventArgs.State.HasFlag(TreeNodeStates.Focused)))
             {
-                // Unlike the ListBox version, this override applies whether or not the node is
-                // focused.
                 if(theme.SelectionForegroundColour == Color.Transparent)
                 {
                     colour = drawTreeNodeEventArgs.Node.ForeColor;

@@ -149,9 +149,9 @@ namespace RenmeFen.DockClient.Core.Managers {
         /// arrives, the whole skill list is rebuilt.
         /// </summary>
         private void _infoManager_InfoAvailable(object sender, InfoManager.InfoAvailableEventArgs e) {
-            if (e.InfoType == "skill_info") {
+            if (e.InfoType == "skill_info" && this._skillManager != null) {
                 this.ClearGameCommandParameters(parameterSkillName);
-                this.AddGameCommandParameters(parameterSkillName, this._skillManager.Select(x => this._infoManager.Skills[x.SkillID].Name.ToLower()));
+                this.AddGameCommandParameters(parameterSkillName, this._skillManager.Where(x => this._infoManager.Skills.ContainsKey(x.SkillID)).Select(x => this._infoManager.Skills[x.SkillID].Name.ToLower()));
             }
         }
 
@@ -175,7 +175,7 @@ namespace RenmeFen.DockClient.Core.Managers {
                     // list is rebuilt.
                     if (e.WasUpdated(nameof(Skill.SkillID))) {
                         this.ClearGameCommandParameters(parameterSkillName);
-                        this.AddGameCommandParameters(parameterSkillName, this._skillManager.Select(x => this._infoManager.Skills[x.SkillID].Name.ToLower()));
+                        this.AddGameCommandParameters(parameterSkillName, this._skillManager.Where(x => this._infoManager.Skills.ContainsKey(x.SkillID)).Select(x => this._infoManager.Skills[x.SkillID].Name.ToLower()));
                     }
                     break;
                 case DataModificationTypes.Cleared:

@@ -15,10 +15,9 @@ namespace RenmeFen.DockClient.Core.Managers {
             : base(Connection, Builder, Handler) { }
 
         protected override Image CreateImage(byte[] ImageData) {
-            // Image.FromStream throws if the bytes are not in a format GDI+ can decode.
-            using (MemoryStream ms = new MemoryStream(ImageData)) {
-                return Image.FromStream(ms);
-            }
+            // Image.FromStream throws if the bytes are not in a format GDI+ can decode. The stream
+            // stays open, since GDI+ reads from it for as long as the image lives.
+            return Image.FromStream(new MemoryStream(ImageData));
         }
 
         protected override void DestroyImage(Image image) {

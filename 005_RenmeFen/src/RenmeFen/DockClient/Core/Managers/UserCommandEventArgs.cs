@@ -17,7 +17,10 @@ namespace RenmeFen.DockClient.Core.Managers
             Command = command;
             Parameters = parameters;
             Repeat = repeat;
-            // The setters above raised all three flags, and only UpdatedRepeat is cleared here.
+            // The setters above raised all three flags; they are cleared, so only a handler's
+            // change raises one.
+            UpdatedCommand = false;
+            UpdatedParameters = false;
             UpdatedRepeat = false;
         }
 

@@ -111,8 +111,8 @@ namespace RenmeFen.DockClient.Core.MapObjectUtility
         }
 
         /// <summary>
-        /// Overlays saved onto current at the given offset. The offset shifts only the current-map
-        /// lookup.
+        /// Overlays saved onto current at the given offset: a saved cell is compared with the current
+        /// cell at its world position plus the offset, where MergeMap would place it.
         /// </summary>
         public static MapCompare CompareMapOffset(MapObject currentMap, MapObject savedMap, int offsetX, int offsetY)
         {
@@ -139,7 +139,7 @@ namespace RenmeFen.DockClient.Core.MapObjectUtility
                 {
                     result.totalCount += 1;
                     MapCell savedCell = savedMap.GetCell(savedMap.MinX + ix, savedMap.MinY + iy);
-                    MapCell currentCell = currentMap.GetCell(currentMap.MinX + ix + offsetX, currentMap.MinY + iy + offsetY);
+                    MapCell currentCell = currentMap.GetCell(savedMap.MinX + ix + offsetX, savedMap.MinY + iy + offsetY);
                     if (currentCell == null && savedCell == null)
                     {
                         result.bothNull += 1;

@@ -172,15 +172,14 @@ namespace RenmeFen.DockClient.Core.QuickKeys
             {
                 Title = SettingsDisplay.Item2;
             }
-            // This sets the title with the shortcut prefix, but the UI update below then
-            // overwrites Text with the bare title.
-            SetQuickKeyButtonTitle(QuickKeyID, Title);
             quickKeyButton?.GetCurrentParent()?.UIThread(delegate {
                 quickKeyButton.Text = Title;
                 quickKeyButton.Tag = null;
                 quickKeyButton.ToolTipText = "";
                 quickKeyButton.Image = null;
             });
+            // Set last, so the title keeps its shortcut prefix.
+            SetQuickKeyButtonTitle(QuickKeyID, Title);
         }
 
         private static void SetQuickKeyButtonTitle(string QuickKeyID, string Title)
