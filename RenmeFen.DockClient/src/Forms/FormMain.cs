@@ -1986,26 +1986,26 @@ namespace RenmeFen.DockClient.Forms
         /// </summary>
         private void SetupSettings()
         {
-            gsGeneral = settingsManager.RequestSettingsPage<GameSettingsGeneral>("general");
+            gsGeneral = settingsManager.RequestSettingsPage<GameSettingsGeneral>(GameSettingsGeneral.ID);
             gsGeneral.SettingChanged += GsInterface_SettingChanged;
 
-            gsMainDisplay = settingsManager.RequestSettingsPage<GameSettingsMainDisplay>("maindisplay");
+            gsMainDisplay = settingsManager.RequestSettingsPage<GameSettingsMainDisplay>(GameSettingsMainDisplay.ID);
             gsMainDisplay.SettingChanged += GsInterface_SettingChanged;
 
-            gsAutoCommands = settingsManager.RequestSettingsPage<GameSettingsAutoCommands>("autocommands");
+            gsAutoCommands = settingsManager.RequestSettingsPage<GameSettingsAutoCommands>(GameSettingsAutoCommands.ID);
             gsAutoCommands.SettingChanged += GsInterface_SettingChanged;
 
-            gsServer = settingsManager.RequestSettingsPage<GameSettingsServer>("server");
+            gsServer = settingsManager.RequestSettingsPage<GameSettingsServer>(GameSettingsServer.ID);
             gsServer.SettingChanged += GsInterface_SettingChanged;
 
-            gsServerProtocol = settingsManager.RequestSettingsPage<GameSettingsServerProtocol>("serverprotocol");
+            gsServerProtocol = settingsManager.RequestSettingsPage<GameSettingsServerProtocol>(GameSettingsServerProtocol.ID);
             gsServerProtocol.SettingChanged += GsInterface_SettingChanged;
 
-            gsAdvancedGamePanelConfig = settingsManager.RequestSettingsPage<GameSettingsAdvancedGamePanelConfig>("advancedgamepanelconfig");
+            gsAdvancedGamePanelConfig = settingsManager.RequestSettingsPage<GameSettingsAdvancedGamePanelConfig>(GameSettingsAdvancedGamePanelConfig.ID);
 
             //Dialog settings
-            _ = settingsManager.RequestSettingsPage<GameSettingsCreatePlayer>("createplayer");
-            _ = settingsManager.RequestSettingsPage<GameSettingsMetaServers>("metaservers");
+            _ = settingsManager.RequestSettingsPage<GameSettingsCreatePlayer>(GameSettingsCreatePlayer.ID);
+            _ = settingsManager.RequestSettingsPage<GameSettingsMetaServers>(GameSettingsMetaServers.ID);
 
             // Replays the display settings now so the toolbars show the right state from the
             // start.
@@ -2014,10 +2014,10 @@ namespace RenmeFen.DockClient.Forms
 
         private void SetupThemeSettings()
         {
-            gsThemeWindow = themeManager.RequestSettingsPage<GameSettingsThemeWindow>("themewindow");
+            gsThemeWindow = themeManager.RequestSettingsPage<GameSettingsThemeWindow>(GameSettingsThemeWindow.ID);
             gsThemeWindow.SettingChanged += GsInterface_SettingChanged;
 
-            gsThemeServerFonts = themeManager.RequestSettingsPage<GameSettingsThemeServerFonts>("themeserverfonts");
+            gsThemeServerFonts = themeManager.RequestSettingsPage<GameSettingsThemeServerFonts>(GameSettingsThemeServerFonts.ID);
             gsThemeServerFonts.SettingChanged += GsInterface_SettingChanged;
 
             gsThemeWindow.ManuallyTriggerSettingChanged(false);
