@@ -385,12 +385,12 @@ namespace RenmeFen.DockClient.Forms
 
             var settings = playerSettingsManager.GetSettingsDisplay(qkSettings);
 
-            var settingsSettings = playerSettingsManager.GetSettingsDisplay(QuickKey.GetSettings(ID));
+            var initialSettings = playerSettingsManager.GetSettingsDisplay(QuickKey.GetSettings(ID));
 
             var manager = new Core.GamePanels.Settings.GamePanelSettings()
             {
                 SettingsDisplay = settings,
-                InitialSettingsDisplay = settingsSettings,
+                InitialSettingsDisplay = initialSettings,
             };
 
             manager.FormBorderStyle = FormBorderStyle.SizableToolWindow;
