@@ -624,13 +624,13 @@ namespace RenmeFen.DockClient.Forms
                 if (toolStripMenu == null)
                     return true;
 
-                var qkContextMenu = gamePanel.CreateContextMenu();
-                if (qkContextMenu == null)
+                var panelContextMenu = gamePanel.CreateContextMenu();
+                if (panelContextMenu == null)
                     return true;
 
                 // AddRange moves the context menu items into this drop-down, since a tool strip
                 // item has only one owner.
-                toolStripMenu.DropDownItems.AddRange(qkContextMenu.Items.OfType<ToolStripItem>().ToArray());
+                toolStripMenu.DropDownItems.AddRange(panelContextMenu.Items.OfType<ToolStripItem>().ToArray());
 
                 // In DockingSdi mode a panel shown as a Document gets no Display toggle.
                 if (this._DocumentStyle == DocumentStyle.DockingSdi && gamePanel.ShowHint == DockState.Document)
