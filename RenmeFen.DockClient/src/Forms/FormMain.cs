@@ -1159,7 +1159,7 @@ namespace RenmeFen.DockClient.Forms
         /// True only during the settings replay at the end of FormMain_Load, so that dock portion
         /// settings do not overwrite the layout just loaded.
         /// </summary>
-        private bool _InIntialSetingsLoad = false;
+        private bool _InInitialSettingsLoad = false;
         /// <summary>
         /// Empty while no character is selected. Connection_OnStatusChanged checks it on
         /// disconnect.
@@ -1363,11 +1363,11 @@ namespace RenmeFen.DockClient.Forms
 
             // The replay applies every setting once, and the flag keeps the dock portion settings
             // off the layout just loaded.
-            _InIntialSetingsLoad = true;
+            _InInitialSettingsLoad = true;
 
             settingsManager.ManuallyTriggerSettingChanged(false);
             themeManager.ManuallyTriggerSettingChanged(false);
-            _InIntialSetingsLoad = false;
+            _InInitialSettingsLoad = false;
         }
         #endregion
 
@@ -2088,19 +2088,19 @@ namespace RenmeFen.DockClient.Forms
                     case nameof(GameSettingsMainDisplay.DockTopPortion):
                         // Skipped during the startup replay so the loaded layout keeps its
                         // portions.
-                        if (!_InIntialSetingsLoad) dpMain.DockTopPortion = gsMainDisplay.DockTopPortion;
+                        if (!_InInitialSettingsLoad) dpMain.DockTopPortion = gsMainDisplay.DockTopPortion;
                         break;
 
                     case nameof(GameSettingsMainDisplay.DockLeftPortion):
-                        if (!_InIntialSetingsLoad) dpMain.DockLeftPortion = gsMainDisplay.DockLeftPortion;
+                        if (!_InInitialSettingsLoad) dpMain.DockLeftPortion = gsMainDisplay.DockLeftPortion;
                         break;
 
                     case nameof(GameSettingsMainDisplay.DockRightPortion):
-                        if (!_InIntialSetingsLoad) dpMain.DockRightPortion = gsMainDisplay.DockRightPortion;
+                        if (!_InInitialSettingsLoad) dpMain.DockRightPortion = gsMainDisplay.DockRightPortion;
                         break;
 
                     case nameof(GameSettingsMainDisplay.DockBottomPortion):
-                        if (!_InIntialSetingsLoad) dpMain.DockBottomPortion = gsMainDisplay.DockBottomPortion;
+                        if (!_InInitialSettingsLoad) dpMain.DockBottomPortion = gsMainDisplay.DockBottomPortion;
                         break;
                 }
             }
