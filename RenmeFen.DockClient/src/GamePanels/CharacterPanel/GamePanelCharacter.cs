@@ -171,7 +171,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 				case Core.ChangeTypes.Created:
 					// UpdateStatDisplay reads the stat colours from this page. It is null once the
 					// settings manager is destroyed.
-					gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>("charactertheme", null, null);
+					gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>(GameSettingsCharacterPanelTheme.ID, null, null);
 					gsCharacterPanelTheme.SettingChanged += Settings_SettingsChanged;
 					break;
 				case Core.ChangeTypes.Destroyed:
