@@ -788,8 +788,8 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 			// get a description.
 			string StatName = stat.ToString();
 
-			if (Enum.IsDefined(typeof(CharacterStats), (CharacterStats)e.Stat))
-				StatName = ((CharacterStats)e.Stat).GetDescription();
+			if (Enum.IsDefined(typeof(CharacterStats), e.Stat))
+				StatName = e.Stat.GetDescription();
 
 			var StatDisplayValues = new List<string> { e.ValueAsString };
 			StatTypes statType = GetStatType(e.Stat);
@@ -1510,7 +1510,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 				return;
 
 			// Select is deferred, so each Join below looks the items up again by tag.
-			var equippedItems = lbEquipment.Items.Cast<uint>().Select(x => gameInstance.ItemManager.GetItemByTag((uint)x));
+			var equippedItems = lbEquipment.Items.Cast<uint>().Select(x => gameInstance.ItemManager.GetItemByTag(x));
 
 			var dups = new List<DragDropCommand>
 			{
