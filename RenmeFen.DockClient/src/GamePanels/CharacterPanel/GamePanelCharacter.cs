@@ -509,13 +509,13 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 
 				if (e.WasUpdated(nameof(Player.Damage)) || e.WasUpdated(nameof(Player.WeaponSpeed)))
 				{
-					uint usecs_per_second = 120000;
+					uint usecs_per_tick = 120000;
 					// The factor is WeaponSpeed / 100 clamped to 0..1, so a WeaponSpeed of 150
 					// counts as 1.0 and a negative one as 0.
 					float f = Math.Min(Math.Max(0.0F, p.WeaponSpeed / 100.0F), 1.0F);
 					// Damage is scaled by 1000000 / 120000, about 8.33. Example: WeaponSpeed 50
 					// and Damage 12 give 8.33 × 0.5 × 12 = 50 per second.
-					float dmg_per_sec = 1000000.0F / usecs_per_second * f * p.Damage;
+					float dmg_per_sec = 1000000.0F / usecs_per_tick * f * p.Damage;
 					lblDPS.UIThread(new MethodInvoker(() =>
 					{
 						// Adding 0.5 before the int cast rounds halves up for non-negative
