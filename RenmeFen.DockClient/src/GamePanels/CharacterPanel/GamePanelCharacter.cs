@@ -1311,10 +1311,10 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 			}, ActionShortcuts.Alt | ActionShortcuts.X);
 			_listBoxActionHelper.AddAction("Unequip", null, (item) =>
 			{
-				Item h = gameInstance.ItemManager.GetItemByTag((uint)item);
+				Item equippedItem = gameInstance.ItemManager.GetItemByTag((uint)item);
 				// Unequip is sent by item name. A tag that no longer resolves sends nothing.
-				if (h != null)
-					gameInstance.UserCommandManager.SendApplyUnapply(h.Name);
+				if (equippedItem != null)
+					gameInstance.UserCommandManager.SendApplyUnapply(equippedItem.Name);
 			});
 		}
 
@@ -1512,7 +1512,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 			// Select is deferred, so each Join below looks the items up again by tag.
 			var equippedItems = lbEquipment.Items.Cast<uint>().Select(x => gameInstance.ItemManager.GetItemByTag(x));
 
-			var dups = new List<DragDropCommand>
+			var choices = new List<DragDropCommand>
 			{
 				new DragDropCommandChoice
 				{
@@ -1536,7 +1536,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 
 			// The drag starts on mouse down and carries all three choices as a DragDropCommand
 			// array with a Link effect.
-			lblSaveEquipment.DoDragDrop(dups.ToArray(), DragDropEffects.Link);
+			lblSaveEquipment.DoDragDrop(choices.ToArray(), DragDropEffects.Link);
 		}
 		#endregion
 
