@@ -392,11 +392,11 @@ namespace RenmeFen.DockClient.GamePanels.PickupPanel
             CheckBox el = sender as CheckBox;
             // The sender must be a key of CheckBoxes; a box wired to this handler without a
             // dictionary entry makes this lookup throw.
-            PickupFlags chkbox = CheckBoxes[el];
+            PickupFlags flag = CheckBoxes[el];
             if (el.Checked)
-                PickupValue |= chkbox | PickupFlags.NewMode;
+                PickupValue |= flag | PickupFlags.NewMode;
             else
-                PickupValue &= ~chkbox;
+                PickupValue &= ~flag;
 
             // When NewMode is the only bit left, send zero instead, so that unchecking the last
             // box leaves the server with a cleared value rather than 0x80000000.
@@ -414,7 +414,7 @@ namespace RenmeFen.DockClient.GamePanels.PickupPanel
             // button. Only the newly checked one sends a value.
             if (!el.Checked) return;
 
-            PickupFlags rbRatio = RadioButtons[el];
+            PickupFlags ratio = RadioButtons[el];
             // Keeps every bit except the low four, which clears the old ratio before the new one
             // is ORed in. A flag added to the enum must also be added here, or choosing a ratio
             // will drop it.
@@ -426,7 +426,7 @@ namespace RenmeFen.DockClient.GamePanels.PickupPanel
                            PickupFlags.Skillscroll | PickupFlags.Readables | PickupFlags.MagicDevice | PickupFlags.NotCursed | PickupFlags.Jewels | PickupFlags.Flesh |
                            PickupFlags.Container; /* Clear ratio value */
 
-            if (el.Checked) PickupValue |= rbRatio | PickupFlags.NewMode;
+            if (el.Checked) PickupValue |= ratio | PickupFlags.NewMode;
 
             // Same rule as in the checkbox handler: a value holding only NewMode is sent as zero.
             if (PickupValue == PickupFlags.NewMode) PickupValue = PickupFlags.Nothing;
@@ -459,12 +459,12 @@ namespace RenmeFen.DockClient.GamePanels.PickupPanel
                     string title = ctrl.Text;
                     // Builds one quick-key command holding the full value. For example, NewMode |
                     // Food = 0x80000010 drags as "pickup 2147483664".
-                    DragDropCommand commands = new DragDropCommand()
+                    DragDropCommand command = new DragDropCommand()
                     {
                         Title = title,
                         Command = $"pickup {configValue}"
                     };
-                    ctrl.DoDragDrop(commands, DragDropEffects.Link);
+                    ctrl.DoDragDrop(command, DragDropEffects.Link);
                 }
             }
         }
