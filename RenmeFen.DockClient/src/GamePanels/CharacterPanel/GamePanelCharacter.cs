@@ -171,7 +171,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 				case Core.ChangeTypes.Created:
 					// UpdateStatDisplay reads the stat colours from this page. It is null once the
 					// settings manager is destroyed.
-					gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>("charactertheme", null, null);
+					gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>(GameSettingsCharacterPanelTheme.ID, null, null);
 					gsCharacterPanelTheme.SettingChanged += Settings_SettingsChanged;
 					break;
 				case Core.ChangeTypes.Destroyed:
@@ -509,13 +509,13 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 
 				if (e.WasUpdated(nameof(Player.Damage)) || e.WasUpdated(nameof(Player.WeaponSpeed)))
 				{
-					uint usecs_per_second = 120000;
+					uint usecs_per_tick = 120000;
 					// The factor is WeaponSpeed / 100 clamped to 0..1, so a WeaponSpeed of 150
 					// counts as 1.0 and a negative one as 0.
 					float f = Math.Min(Math.Max(0.0F, p.WeaponSpeed / 100.0F), 1.0F);
 					// Damage is scaled by 1000000 / 120000, about 8.33. Example: WeaponSpeed 50
 					// and Damage 12 give 8.33 × 0.5 × 12 = 50 per second.
-					float dmg_per_sec = 1000000.0F / usecs_per_second * f * p.Damage;
+					float dmg_per_sec = 1000000.0F / usecs_per_tick * f * p.Damage;
 					lblDPS.UIThread(new MethodInvoker(() =>
 					{
 						// Adding 0.5 before the int cast rounds halves up for non-negative
@@ -788,8 +788,8 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 			// get a description.
 			string StatName = stat.ToString();
 
-			if (Enum.IsDefined(typeof(CharacterStats), (CharacterStats)e.Stat))
-				StatName = ((CharacterStats)e.Stat).GetDescription();
+			if (Enum.IsDefined(typeof(CharacterStats), e.Stat))
+				StatName = e.Stat.GetDescription();
 
 			var StatDisplayValues = new List<string> { e.ValueAsString };
 			StatTypes statType = GetStatType(e.Stat);
@@ -1311,10 +1311,10 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 			}, ActionShortcuts.Alt | ActionShortcuts.X);
 			_listBoxActionHelper.AddAction("Unequip", null, (item) =>
 			{
-				Item h = gameInstance.ItemManager.GetItemByTag((uint)item);
+				Item equippedItem = gameInstance.ItemManager.GetItemByTag((uint)item);
 				// Unequip is sent by item name. A tag that no longer resolves sends nothing.
-				if (h != null)
-					gameInstance.UserCommandManager.SendApplyUnapply(h.Name);
+				if (equippedItem != null)
+					gameInstance.UserCommandManager.SendApplyUnapply(equippedItem.Name);
 			});
 		}
 
@@ -1510,9 +1510,9 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 				return;
 
 			// Select is deferred, so each Join below looks the items up again by tag.
-			var equippedItems = lbEquipment.Items.Cast<uint>().Select(x => gameInstance.ItemManager.GetItemByTag((uint)x));
+			var equippedItems = lbEquipment.Items.Cast<uint>().Select(x => gameInstance.ItemManager.GetItemByTag(x));
 
-			var dups = new List<DragDropCommand>
+			var choices = new List<DragDropCommand>
 			{
 				new DragDropCommandChoice
 				{
@@ -1536,7 +1536,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 
 			// The drag starts on mouse down and carries all three choices as a DragDropCommand
 			// array with a Link effect.
-			lblSaveEquipment.DoDragDrop(dups.ToArray(), DragDropEffects.Link);
+			lblSaveEquipment.DoDragDrop(choices.ToArray(), DragDropEffects.Link);
 		}
 		#endregion
 
