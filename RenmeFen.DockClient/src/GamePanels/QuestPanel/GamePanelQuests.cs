@@ -447,7 +447,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             };
 
             Rectangle stepBounds = Rectangle.Empty;
-            string questTile = quest.Title;
+            string questTitle = quest.Title;
             switch (gsQuestDisplay.DisplaySize)
             {
                 case RowDisplayHeights.Large32:
@@ -457,7 +457,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                         // The replayable suffix is added only on rows tall enough, 32 px and
                         // above. Small rows keep the plain title.
                         if (quest.Replay > 0)
-                            questTile += " (Replayable)";
+                            questTitle += " (Replayable)";
                     }
                     break;
             }
@@ -470,15 +470,15 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                     case RowDisplayHeights.Medium24:
                     case RowDisplayHeights.Small16:
                     {
-                        SizeF textSize1 = e.MeasureString(quest.Title, bounds, null, titleFormat);
+                        SizeF titleSize = e.MeasureString(quest.Title, bounds, null, titleFormat);
                         // On short rows the step text shares the title's line. It is placed to the
                         // right only if at least 35 px remain after the title. For example, a 200
                         // px row with a 150 px title leaves 50 px, so the step is drawn
                         // right-aligned in the slice after the title. With 170 px of title only 30
                         // px remain, the title takes the whole row, and the step is not drawn.
-                        if (textSize1.Width + 35 <= bounds.Width)
+                        if (titleSize.Width + 35 <= bounds.Width)
                         {
-                            textBounds = bounds.SliceLeft((int)textSize1.Width, out stepBounds);
+                            textBounds = bounds.SliceLeft((int)titleSize.Width, out stepBounds);
                         }
                         else
                         {
@@ -515,7 +515,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             }
 
             Color fontColour = gsThemeWindow.GetThemedForegroundColour(tree, e);
-            e.DrawString(questTile, textBounds, null, fontColour, titleFormat);
+            e.DrawString(questTitle, textBounds, null, fontColour, titleFormat);
             // Keeps a 10 px gap before the step text. A slice that ends up empty skips drawing.
             stepBounds.Shrink(10, 0, 0, 0);
             if (stepBounds.Width > 0 && stepBounds.Height > 0 && gsQuestDisplay.QuestDisplayType == GameSettingsQuestDisplay.QuestDisplayTypes.TitleStep)
