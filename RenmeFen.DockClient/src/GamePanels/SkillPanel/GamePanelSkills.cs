@@ -533,7 +533,7 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
         /// The helper and action context menus are themed along with the toolbar so that drop-downs
         /// match the panel.
         /// </summary>
-        protected override IEnumerable<ToolStrip> ApplyThemeToolStrip => base.ApplyThemeToolStrip.Concat(tsView).Concat((IEnumerable<ToolStrip>)listViewHelper.ColumnContextMenus.Values)
+        protected override IEnumerable<ToolStrip> ApplyThemeToolStrip => base.ApplyThemeToolStrip.Concat(tsView).Concat(listViewHelper.ColumnContextMenus.Values)
             .Concat(listViewHelper.ViewContextMenu).Concat(listViewHelper.SorterContextMenu).Concat(listViewHelper.GrouperContextMenu).Concat(listViewActions.ActionMenu);
 
         #endregion
