@@ -258,8 +258,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 
 			// MultiSelect is false in the designer, so index 0 is the only selected item.
 			var lvi = lvKeybinds.SelectedItems[0];
-			var contentObj = lvi.Tag;
-            if (!(contentObj is KeybindListViewTagContent content)) return;
+			if (!(lvi.Tag is KeybindListViewTagContent content)) return;
 
 			//Default keybinds can't be edited, only overridden
 			if (content.Location == KeybindManager.KeybindLocations.Default)
@@ -711,8 +710,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 
 		private void UpdateKeybindCommand(ListViewItem lvi, string command, bool append)
 		{
-			var contentObj = lvi?.Tag;
-            if (!(contentObj is KeybindListViewTagContent content)) return;
+			if (!(lvi?.Tag is KeybindListViewTagContent content)) return;
 			// An empty dragged command is ignored, so a drag can never blank a binding; blanking
 			// is done through delete or edit.
 			if (String.IsNullOrEmpty(command)) return;
