@@ -32,12 +32,12 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
         /// <summary>
         /// Range of stat values that hold resistances
         /// </summary>
-        const int FirstResistanceStat = 100;
+        const int FirstResistanceStat = (int)CharacterStats.ResistStart;
         /// <summary>
         /// Stats 100 to 117 inclusive are treated as resistances, 18 in all; both the live stat
         /// filter and the show-all loop depend on this range.
         /// </summary>
-        const int LastResistanceStat = 117;
+        const int LastResistanceStat = (int)CharacterStats.ResistEnd;
 
         ListViewDisplayHelper listViewHelper;
         ListViewActionMenuHelper listViewActions;
