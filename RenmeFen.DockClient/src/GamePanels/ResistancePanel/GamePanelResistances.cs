@@ -427,7 +427,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                 {
                     // Value is in hundredths, so 45 becomes 0.45 and is formatted as "45 %" in the
                     // current culture, with no decimals.
-                    return ((double)Value / 100.0).ToString("P0");
+                    return (Value / 100.0).ToString("P0");
                 }
             }
 
