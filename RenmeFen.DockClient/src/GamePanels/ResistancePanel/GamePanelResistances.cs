@@ -369,7 +369,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                         });
 
                     // Create resistance
-                    Resistance rr = new Resistance
+                    Resistance resistance = new Resistance
                     {
                         Stat = stat,
                         Value = 0
@@ -377,7 +377,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
 
                     if (item == null)
                     {
-                        item = rr.CreateListViewItem();
+                        item = resistance.CreateListViewItem();
                         lvResistances.Items.Add(item);
                         listViewHelper.SetItemGroup(item);
                     }
