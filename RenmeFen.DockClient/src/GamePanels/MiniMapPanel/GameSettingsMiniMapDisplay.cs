@@ -17,7 +17,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		public override string SettingsDefaultDisplayName { get { return "General"; } }
 		#endregion
 
-		#region Setting1
+		#region HighlightPlayer
 		[DefaultValue(true)]
 		[SortedCategory("Map Display", 1)]
 		[DisplayName("Highlight Player")]
@@ -32,7 +32,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		private bool _HighlightPlayer = true;
 		#endregion
 
-		#region Setting2
+		#region HighlightViewport
 		[DefaultValue(false)]
 		[SortedCategory("Map Display", 1)]
 		[DisplayName("Highlight Viewport")]
@@ -45,7 +45,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		private bool _HighlightViewport;
 		#endregion
 
-		#region Setting3
+		#region MinimumTileSize
 		[DefaultValue(typeof(Size), "4, 4")]
 		[SortedCategory("Map Sizing", 2)]
 		[DisplayName("Minimum Tile Size")]
@@ -80,7 +80,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		}
 		#endregion
 
-		#region Setting4
+		#region SavedMapCount
 		[DefaultValue(25)]
 		[SortedCategory("Game Panel Display", 3)]
 		[DisplayName("Saved Map Count")]
@@ -93,7 +93,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		private int _SavedMapCount = 25;
 		#endregion
 
-		#region Setting5
+		#region ShowSavedMaps
 		[DefaultValue(false)]
 		[SortedCategory("Game Panel Display", 3)]
 		[DisplayName("Show Saved Maps")]

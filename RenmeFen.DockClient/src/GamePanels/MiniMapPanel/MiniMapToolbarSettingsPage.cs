@@ -6,7 +6,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 {
 	public class MiniMapToolbarSettingsPage : ToolbarSettingsPage
 	{
-		#region Setting1
+		#region MiniMapToolbar
 		/// <summary>
 		/// The property grid shows each enum value by its description text instead of its member
 		/// name.
