@@ -32,12 +32,12 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
         /// <summary>
         /// Range of stat values that hold resistances
         /// </summary>
-        const int FirstResistanceStat = 100;
+        const int FirstResistanceStat = (int)CharacterStats.ResistStart;
         /// <summary>
         /// Stats 100 to 117 inclusive are treated as resistances, 18 in all; both the live stat
         /// filter and the show-all loop depend on this range.
         /// </summary>
-        const int LastResistanceStat = 117;
+        const int LastResistanceStat = (int)CharacterStats.ResistEnd;
 
         ListViewDisplayHelper listViewHelper;
         ListViewActionMenuHelper listViewActions;
@@ -369,7 +369,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                         });
 
                     // Create resistance
-                    Resistance rr = new Resistance
+                    Resistance resistance = new Resistance
                     {
                         Stat = stat,
                         Value = 0
@@ -377,7 +377,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
 
                     if (item == null)
                     {
-                        item = rr.CreateListViewItem();
+                        item = resistance.CreateListViewItem();
                         lvResistances.Items.Add(item);
                         listViewHelper.SetItemGroup(item);
                     }
@@ -427,7 +427,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                 {
                     // Value is in hundredths, so 45 becomes 0.45 and is formatted as "45 %" in the
                     // current culture, with no decimals.
-                    return ((double)Value / 100.0).ToString("P0");
+                    return (Value / 100.0).ToString("P0");
                 }
             }
 
