@@ -109,7 +109,7 @@ namespace RenmeFen.DockClient.GamePanels.CommandPanel
 
         private void GamePanel_GameInstanceChanged(object sender, InstanceChangedEventArgs<GameInstance> e)
         {
-            if (e.Type == ChangeTypes.Changed)
+            if (e.Type == ChangeTypes.Adding)
             {
                 // Only single-word commands are listed, sorted by command string, so each entry
                 // can be sent as it stands. A new game instance lists them anew.

@@ -38,13 +38,13 @@ namespace RenmeFen.DockClient.GamePanels.DebugPanels
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Properties:
-					// Handlers are attached on Properties and detached on Clear, so each instance
+				case ChangeTypes.Adding:
+					// Handlers are attached on Adding and detached on Removing, so each instance
 					// is hooked only while current.
 					e.Instance.ServerToClient.Image2 += ServerToClient_Image2;
 					e.Instance.Connection.OnStatusChanged += Connection_OnStatusChanged;
 					break;
-				case ChangeTypes.Clear:
+				case ChangeTypes.Removing:
 					e.Instance.ServerToClient.Image2 -= ServerToClient_Image2;
 					e.Instance.Connection.OnStatusChanged -= Connection_OnStatusChanged;
 					break;

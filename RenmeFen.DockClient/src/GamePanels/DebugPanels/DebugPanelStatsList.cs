@@ -37,10 +37,10 @@ namespace RenmeFen.DockClient.GamePanels.DebugPanels
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Properties:
+				case ChangeTypes.Adding:
 					e.Instance.ServerToClient.Stats += ServerToClient_Stats;
 					break;
-				case ChangeTypes.Clear:
+				case ChangeTypes.Removing:
 					e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
 					break;
 			}

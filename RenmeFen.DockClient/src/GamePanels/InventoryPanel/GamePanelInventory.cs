@@ -25,11 +25,11 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.AddInstance:
+                case ChangeTypes.Adding:
                     e.Instance.UserCommandManager.OnUserCommand += UserCommandManager_OnUserCommand;
                     break;
 
-                case ChangeTypes.RemoveInstance:
+                case ChangeTypes.Removing:
                     e.Instance.UserCommandManager.OnUserCommand -= UserCommandManager_OnUserCommand;
                     break;
             }

@@ -43,18 +43,18 @@ namespace RenmeFen.DockClient.GamePanels.NotesPanel
         }
 
         /// <summary>
-        /// Each subscription and command registered on Changed is undone on Removed, so a replaced
+        /// Each subscription and command registered on Adding is undone on Removing, so a replaced
         /// game instance keeps no handler pointing at this panel.
         /// </summary>
         void GamePanel_GameInstanceChanged(object sender, InstanceChangedEventArgs<GameInstance> e)
         {
             switch (e.Type)
             {
-                case ChangeTypes.Changed:
+                case ChangeTypes.Adding:
                     e.Instance.PlayerManager.DataChanged += PlayerManager_DataChanged;
                     e.Instance.UserCommandManager.RegisterLocalCommand(LocalCommand_AddNote, LocalCommandHandler, "Appends a note to the note panel");
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.PlayerManager.DataChanged -= PlayerManager_DataChanged;
                     e.Instance.UserCommandManager.UnregisterLocalCommand(LocalCommand_AddNote);
                     break;
@@ -179,13 +179,13 @@ namespace RenmeFen.DockClient.GamePanels.NotesPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Changed:
+                case ChangeTypes.Adding:
                     // The page is requested under the key "notesdisplay". SettingChanged is hooked
                     // so that zoom changes reach the text box.
                     gsNotesDisplay = e.Instance.RequestSettingsPage<GameSettingsNotesDisplay>("notesdisplay");
                     gsNotesDisplay.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsNotesDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsNotesDisplay = null;
                     break;
