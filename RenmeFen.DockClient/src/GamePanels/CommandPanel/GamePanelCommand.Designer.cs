@@ -61,7 +61,7 @@ namespace RenmeFen.DockClient.GamePanels.CommandPanel
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             ClientSize = new System.Drawing.Size(247, 357);
             HideOnClose = true;
-            InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.AutoHide;
+            InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.Hidden;
             Margin = new System.Windows.Forms.Padding(2);
             Name = "GamePanelCommand";
             ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

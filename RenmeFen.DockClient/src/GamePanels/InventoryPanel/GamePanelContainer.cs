@@ -20,7 +20,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         {
             Name = nameof(GamePanelContainer);
             InventoryType = InventoryTypes.Container;
-            InitialState = InitialStates.Hide;
+            InitialState = InitialStates.Hidden;
             ShowToolbarFilterSort = false;
         }
 
@@ -40,7 +40,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         /// <summary>
         /// Docks next to the messages panel, not an inventory panel, and only while still in its
-        /// initial Hide state.
+        /// initial Hidden state.
         /// </summary>
         public override bool HandleManualLayout(List<GamePanelBase> gamePanels)
         {
@@ -51,7 +51,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 return false;
             }
 
-            if (InitialState != InitialStates.Hide)
+            if (InitialState != InitialStates.Hidden)
             {
                 return false;
             }

@@ -46,7 +46,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
         /// <summary>
         /// Returns false, leaving placement to the default, when the character panel is absent or
-        /// not yet docked, or when this panel does not start TopLeft.
+        /// not yet docked, or when this panel does not start Visible.
         /// </summary>
         public override bool HandleManualLayout(List<GamePanelBase> gamePanels)
         {
@@ -57,7 +57,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 return false;
             }
 
-            if (InitialState != InitialStates.TopLeft)
+            if (InitialState != InitialStates.Visible)
             {
                 return false;
             }

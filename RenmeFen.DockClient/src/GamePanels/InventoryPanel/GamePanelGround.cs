@@ -42,7 +42,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 return false;
             }
 
-            if (InitialState != InitialStates.TopLeft)
+            if (InitialState != InitialStates.Visible)
             {
                 return false;
             }

@@ -20,7 +20,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
             // Starts hidden and, through the settings below, keeps its toolbar buttons without
             // text or image.
-            InitialState = InitialStates.Hide;
+            InitialState = InitialStates.Hidden;
             Text = "Inventory (Alt)";
             ShowPlayerWeight = true;
             ShowToolbarTakeDrop = false;
@@ -46,7 +46,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
                 return false;
             }
 
-            if (InitialState != InitialStates.Hide)
+            if (InitialState != InitialStates.Hidden)
             {
                 return false;
             }

@@ -16,7 +16,7 @@ namespace RenmeFen.DockClient.GamePanels.MessagePanel
             Name = "GamePanelCriticalMessages";
             Text = "Critical Messages";
             // Opened at startup, unlike panels that keep the default initial state.
-            this.InitialState = InitialStates.Opened;
+            this.InitialState = InitialStates.Visible;
         }
 
         /// <summary>

@@ -115,7 +115,7 @@ namespace RenmeFen.DockClient.GamePanels.NotesPanel
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(545, 398);
             this.HideOnClose = true;
-            this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.AutoShow;
+            this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.Visible;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "GamePanelNotes";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;
