@@ -17,12 +17,5 @@ namespace RenmeFen.DockClient.GameSettings
 		Huge48 = 48,
 		[Description("Massive (64px)")]
 		Massive64 = 64,
-		// Names some pages use for the same heights, kept out of the settings list
-		[Description("Large (32px)"), Browsable(false)]
-		Large = Large32,
-		[Description("Huge (48px)"), Browsable(false)]
-		Huge = Huge48,
-		[Description("Huge (48px)"), Browsable(false)]
-		HeightHuge = Huge48,
 	}
 }

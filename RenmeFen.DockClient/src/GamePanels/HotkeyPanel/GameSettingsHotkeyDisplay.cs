@@ -35,12 +35,12 @@ namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
         [SortedCategory("Display", 2), DisplayName("Buttons Per Row"), Description("Number of hotkey buttons per row on the hotkey bar.")]
         public int ButtonsPerRow { get => _ButtonsPerRow; set => UpdateSetting(ref _ButtonsPerRow, value, nameof(ButtonsPerRow)); }
 
-        GameSettings.RowDisplayHeights _ImageSize = GameSettings.RowDisplayHeights.Huge;
+        GameSettings.RowDisplayHeights _ImageSize = GameSettings.RowDisplayHeights.Huge48;
         /// <summary>
         /// EnumDescriptionConverter lets the grid show the enum's descriptions instead of raw
         /// member names.
         /// </summary>
-        [TypeConverter(typeof(EnumDescriptionConverter)), DefaultValue(GameSettings.RowDisplayHeights.Huge)]
+        [TypeConverter(typeof(EnumDescriptionConverter)), DefaultValue(GameSettings.RowDisplayHeights.Huge48)]
         [SortedCategory("Experimental", 9), DisplayName("Image Size"), Description("Image Size of faces within Hotkey button")]
         public GameSettings.RowDisplayHeights ImageSize { get => _ImageSize; set => UpdateSetting(ref _ImageSize, value, "ImageSize"); }
     }

@@ -27,7 +27,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         /// Each field's initializer must match the DefaultValue attribute on its property, or the
         /// grid shows the starting value as changed and may persist it.
         /// </summary>
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Large;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Large32;
         private float _ZoomFactor = 1.0f;
         private bool _DisplayWeight = true;
         private ItemPropertyStyles _DisplayProperties = ItemPropertyStyles.Icons;
@@ -44,7 +44,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         public override string SettingsDefaultDisplayName => "Item Display";
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.Large)]
+        [DefaultValue(GameSettings.RowDisplayHeights.Large32)]
         [SortedCategory("Display", 2)]
         [DisplayName("Item Row Size"), Description("Size of inventory item rows and images")]
         public GameSettings.RowDisplayHeights DisplaySize

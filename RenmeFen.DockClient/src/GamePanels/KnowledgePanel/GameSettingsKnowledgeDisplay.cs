@@ -50,7 +50,7 @@ namespace RenmeFen.DockClient.GamePanels.KnowledgePanel
 		/// value as changed from default.
 		/// </summary>
 		[TypeConverterAttribute(typeof(EnumDescriptionConverter))]        
-        [DefaultValueAttribute(GameSettings.RowDisplayHeights.HeightHuge)]
+        [DefaultValueAttribute(GameSettings.RowDisplayHeights.Huge48)]
         [SortedCategoryAttribute("Display", 1)]
         [DisplayNameAttribute("Display Size")]
         public GameSettings.RowDisplayHeights DisplaySize
@@ -66,7 +66,7 @@ namespace RenmeFen.DockClient.GamePanels.KnowledgePanel
                 UpdateSetting(ref _DisplaySize, value);
             }
         }
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.HeightHuge;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Huge48;
 
         /// <summary>
         /// Initializer and DefaultValue(true) must change together.

@@ -18,7 +18,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
         /// property grid will show a value that was never changed as modified.
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.Large)]
+        [DefaultValue(GameSettings.RowDisplayHeights.Large32)]
         [SortedCategory("Quest Display", 1)]
         [DisplayName("Quest Display Size")]
         [Description("Size of quest list rows and images")]
@@ -27,7 +27,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             get => _DisplaySize;
             set => UpdateSetting(ref _DisplaySize, value);
         }
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Large;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Large32;
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(QuestDisplayTypes.TitleStep)]
