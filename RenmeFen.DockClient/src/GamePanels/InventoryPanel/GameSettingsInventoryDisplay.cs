@@ -16,7 +16,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
     {
         private bool _UseContainerPanel = true;
         private bool _AlternateMouseBindings;
-        private ListBoxHelpers.ListBoxMouseWheelScrollAmounts _MouseWheelScrollAmount = ListBoxHelpers.ListBoxMouseWheelScrollAmounts.ScrollAmountOne;
+        private ListBoxHelpers.ListBoxMouseWheelScrollAmounts _MouseWheelScrollAmount = ListBoxHelpers.ListBoxMouseWheelScrollAmounts.Single;
         private bool _InlineContainedItems;
         private bool _ShowItemToolTips = true;
         /// <summary>
@@ -43,7 +43,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
         }
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ListBoxHelpers.ListBoxMouseWheelScrollAmounts.ScrollAmountOne)]
+        [DefaultValue(ListBoxHelpers.ListBoxMouseWheelScrollAmounts.Single)]
         [SortedCategory("Mouse Behaviour", 0)]
         [DisplayName("Mouse Wheel Scroll")]
         [Description("Amount to scroll the listbox when using the mouse scroll wheel")]

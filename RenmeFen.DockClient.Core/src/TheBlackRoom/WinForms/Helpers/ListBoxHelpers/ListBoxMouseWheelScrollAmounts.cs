@@ -11,10 +11,5 @@ namespace TheBlackRoom.WinForms.Helpers.ListBoxHelpers
         Default = 0,
         [Description("One Item")]
         Single = 1,
-        /// <summary>
-        /// Second name of Single; hidden from lists so the choice shows once.
-        /// </summary>
-        [Browsable(false), Description("One Item")]
-        ScrollAmountOne = Single,
     }
 }
