@@ -47,7 +47,7 @@ namespace RenmeFen.DockClient.GamePanels.DebugPanels
             this.lbImages.Name = "lbImages";
             this.lbImages.Size = new System.Drawing.Size(225, 398);
             this.lbImages.TabIndex = 19;
-            this.lbImages.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.listBox1_DrawItem);
+            this.lbImages.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.lbImages_DrawItem);
             // 
             // DebugPanelImages
             // 

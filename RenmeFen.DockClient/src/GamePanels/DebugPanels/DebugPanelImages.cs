@@ -68,7 +68,7 @@ namespace RenmeFen.DockClient.GamePanels.DebugPanels
 		}
 		#endregion
 
-		private void listBox1_DrawItem(object sender, DrawItemEventArgs e)
+		private void lbImages_DrawItem(object sender, DrawItemEventArgs e)
 		{
 			// Index is -1 when the list is empty but still asks for a draw; there is no item to
 			// read.
