@@ -109,8 +109,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
 
 		/// <summary>
 		/// The property name has an extra underscore compared with its siblings. Only the
-		/// XmlElement name matters to saved files, so leave that element name alone when tidying
-		/// names.
+		/// XmlElement name matters to saved files, so that element name must stay as it is.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[System.Xml.Serialization.XmlElement("OpenItemForeColor")]
