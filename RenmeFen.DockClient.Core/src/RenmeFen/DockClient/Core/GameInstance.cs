@@ -469,13 +469,13 @@ namespace RenmeFen.DockClient.Core
 				return;
 
 			const string Pattern = @"{(\w+)}";
-			var Regex = System.Text.RegularExpressions.Regex.Matches(command.CommandString, Pattern, RegexOptions.IgnoreCase);
+			var Matches = Regex.Matches(command.CommandString, Pattern, RegexOptions.IgnoreCase);
 
 			string CommandString = command.CommandString;
 			// Inputs are collected first and substituted afterwards, so text typed for one
 			// parameter is not matched as another placeholder.
 			Dictionary<string, string> RegexReplace = new Dictionary<string, string>();//Prevent "'a'a;a" -> "'a'a;'b'" in later replace routine
-			foreach(Match match in Regex)
+			foreach(Match match in Matches)
 			{
 				var ParamID = match.Groups[1].Value;
 				string ParameterName = command.CommandParameters.FirstOrDefault(x => x.ParameterID == ParamID)?.Title ?? ParamID;
@@ -489,7 +489,7 @@ namespace RenmeFen.DockClient.Core
 				RegexReplace[match.Value] = Input.Trim();
 			}
 			//Replace in command string, in one pass, so no answer is searched for placeholders
-			CommandString = System.Text.RegularExpressions.Regex.Replace(CommandString, Pattern, m => RegexReplace[m.Value], RegexOptions.IgnoreCase);
+			CommandString = Regex.Replace(CommandString, Pattern, m => RegexReplace[m.Value], RegexOptions.IgnoreCase);
 
 			if(DisplayCommands)
 				MessageManager.AddClientMessage($"# {CommandString}", RenmeFen.ServerInterface.Definitions.NewClient.MsgSubTypeClient.Notice);
