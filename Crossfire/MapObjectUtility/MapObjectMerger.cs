@@ -76,20 +76,20 @@ namespace Crossfire.MapObjectUtility {
 			}
 
 			// Highest match rate first; ties go to the offset that compared more cells.
-			List<MapCompare> List = Results
+			List<MapCompare> Ranked = Results
 				.Where(x => x.matchedCells > 0)
 				.OrderByDescending(x => x.matchedPercent)
 				.ThenByDescending(x => x.checkedCells)
 				.ToList();
 
-			if (List.Count == 0)
+			if (Ranked.Count == 0)
 				return false;
 
 			// Two fully matching valid offsets are ambiguous, so no offset is reported.
-			if (List.Count > 1 && List[0].IsValid && List[0].matchedPercent == 100 && List[1].IsValid && List[1].matchedPercent == 100)
+			if (Ranked.Count > 1 && Ranked[0].IsValid && Ranked[0].matchedPercent == 100 && Ranked[1].IsValid && Ranked[1].matchedPercent == 100)
 				return false;
 
-			MapCompare Chosen = List.FirstOrDefault(x => x.IsValid);
+			MapCompare Chosen = Ranked.FirstOrDefault(x => x.IsValid);
 			if (Chosen == null)
 				return false;
 
