@@ -629,13 +629,13 @@ namespace Crossfire.GamePanels.SkillPanel
 
         private void lvSkill_ItemDrag(object sender, ItemDragEventArgs e)
         {
-            if (e.Item is ListViewItem listView)
+            if (e.Item is ListViewItem lvi)
             {
-                if (listView.Tag is Skill item)
+                if (lvi.Tag is Skill skill)
                 {
                     // The Skill object itself is the drag payload, offered as a link, so drop
                     // targets receive the skill rather than the list item.
-                    lvSkill.DoDragDrop(item, DragDropEffects.Link);
+                    lvSkill.DoDragDrop(skill, DragDropEffects.Link);
                 }
             }
         }
