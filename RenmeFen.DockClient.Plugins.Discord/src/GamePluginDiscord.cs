@@ -221,9 +221,8 @@ namespace RenmeFen.DockClient.Plugins.Discord
             // Clear status
             if (gsDiscord.ActivityDisplayType == GameSettingsDiscord.ActivityDisplayTypes.Basic)
             {
-                Activity activityClear = new();
                 lock (_discordLock)
-                    _discord?.GetActivityManager().UpdateActivity(activityClear, _updateActivityHandler);
+                    _discord?.GetActivityManager().UpdateActivity(new Activity(), _updateActivityHandler);
                 return;
             }
 
