@@ -53,12 +53,12 @@ namespace RenmeFen.DockClient.Plugins.Discord
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Every added game instance gets a handler, and it is detached on removal so a
                     // removed instance stops pushing updates.
                     e.Instance.PlayerManager.DataChanged += PlayerManager_DataChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.PlayerManager.DataChanged -= PlayerManager_DataChanged;
                     break;
             }
@@ -82,11 +82,11 @@ namespace RenmeFen.DockClient.Plugins.Discord
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     gsDiscord = e.Instance.RequestSettingsPage<GameSettingsDiscord>("discord");
                     gsDiscord.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     // This relies on an earlier Added event having set gsDiscord.
                     gsDiscord.SettingChanged -= Settings_SettingsChanged;
                     gsDiscord = null;

@@ -824,7 +824,7 @@ namespace RenmeFen.DockClient.Forms
             // ManualLayoutPriority.
             foreach (GamePanelBase gamePanel in this._GamePanels.ToArray().Reverse())
             {
-                if (gamePanel.InitialState == GamePanelBase.InitialStates.Shown)
+                if (gamePanel.InitialState == GamePanelBase.InitialStates.Visible)
                     gamePanel.Show();
 
                 gamePanel.UpdateBoundToolStripItems();
@@ -2226,7 +2226,7 @@ namespace RenmeFen.DockClient.Forms
 
             switch (gamePanel.InitialState)
             {
-                case GamePanelBase.InitialStates.Shown:    //Normal layout
+                case GamePanelBase.InitialStates.Visible:    //Normal layout
                     break;
 
                 case GamePanelBase.InitialStates.Hidden:   //Still layout the game panel (may become visible via settings), but keep it hidden for now

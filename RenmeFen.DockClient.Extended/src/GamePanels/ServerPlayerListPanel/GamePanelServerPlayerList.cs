@@ -101,10 +101,10 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 			// Unsubscribing on Remove stops a departed game instance from changing this list.
 			switch (e.Type)
 			{
-				case ChangeTypes.New:
+				case ChangeTypes.Adding:
 					e.Instance.ServerPlayerManager.DataChanged += ServerPlayerManager_DataChanged;
 					break;
-				case ChangeTypes.Remove:
+				case ChangeTypes.Removing:
 					e.Instance.ServerPlayerManager.DataChanged -= ServerPlayerManager_DataChanged;
 					break;
 			}
@@ -251,13 +251,13 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.New:
+				case ChangeTypes.Adding:
 					// This key identifies the page in the settings manager; a different key
 					// requests a different page.
 					this.gsPlayersDisplay = e.Instance.RequestSettingsPage<GameSettingsServerPlayerListDisplay>(@"playersdisplay");
 					this.gsPlayersDisplay.SettingChanged += Settings_SettingsChanged;
 					break;
-				case ChangeTypes.Remove:
+				case ChangeTypes.Removing:
 					this.gsPlayersDisplay.SettingChanged -= Settings_SettingsChanged;
 					this.gsPlayersDisplay = null;
 					break;

@@ -143,7 +143,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 		{
 			switch (e.Type)
 			{
-				case Core.ChangeTypes.Created:
+				case Core.ChangeTypes.Adding:
 					// Handlers attached here must be detached in the Destroyed case, mirroring
 					// this list, or events from a destroyed instance keep reaching this panel.
 					e.Instance.ServerToClient.Stats += ServerToClient_Stats;
@@ -153,7 +153,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 					e.Instance.PlayerManager.DataChanged += PlayerManager_DataChanged;
 					e.Instance.ItemManager.DataChanged += ItemManager_DataChanged;
 					break;
-				case Core.ChangeTypes.Destroyed:
+				case Core.ChangeTypes.Removing:
 					e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
 					e.Instance.ServerToClient.BeginStats -= ServerToClient_BeginStats;
 					e.Instance.ServerToClient.EndStats -= ServerToClient_EndStats;
@@ -168,13 +168,13 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 		{
 			switch (e.Type)
 			{
-				case Core.ChangeTypes.Created:
+				case Core.ChangeTypes.Adding:
 					// UpdateStatDisplay reads the stat colours from this page. It is null once the
 					// settings manager is destroyed.
 					gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>(GameSettingsCharacterPanelTheme.ID, null, null);
 					gsCharacterPanelTheme.SettingChanged += Settings_SettingsChanged;
 					break;
-				case Core.ChangeTypes.Destroyed:
+				case Core.ChangeTypes.Removing:
 					gsCharacterPanelTheme.SettingChanged -= Settings_SettingsChanged;
 					gsCharacterPanelTheme = null;
 					break;

@@ -161,7 +161,7 @@ namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.New:
+                case ChangeTypes.Adding:
                     // The settings page must exist before AddHotkeys and LayoutHotkeys run, since
                     // both read HotkeyCount and ButtonsPerRow from it.
                     this.gsHotkeyDisplay = e.Instance.RequestSettingsPage<GameSettingsHotkeyDisplay>("hotkeydisplay");
@@ -173,7 +173,7 @@ namespace RenmeFen.DockClient.GamePanels.HotkeyPanel
                     LayoutHotkeys();
                     break;
 
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     this.gsHotkeyDisplay = null;
 
                     // Buttons are dropped from both the toolbar and the list so that SettingsPages

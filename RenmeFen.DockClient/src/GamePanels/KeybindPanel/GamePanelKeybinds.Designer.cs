@@ -216,7 +216,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(484, 411);
 			this.HideOnClose = true;
-			this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.AutoHidden;
+			this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.Hidden;
 			this.Margin = new System.Windows.Forms.Padding(2);
 			this.Name = "GamePanelKeybinds";
 			this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

@@ -74,7 +74,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					e.Instance.KeybindManager.KeybindsChanged += KeybindManager_KeybindsChanged;
 
 					e.Instance.UserCommandManager.RegisterLocalCommand(LocalCommand_Bind,
@@ -89,7 +89,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 
 					break;
 
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					e.Instance.KeybindManager.KeybindsChanged -= KeybindManager_KeybindsChanged;
 
 					e.Instance.UserCommandManager.UnregisterLocalCommand(LocalCommand_Bind);

@@ -80,12 +80,12 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Each game instance gets its own subscription, and removal unhooks it so a
                     // discarded instance no longer reaches this panel.
                     e.Instance.ServerToClient.MagicMap += ServerToClient_MagicMap;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.MagicMap -= ServerToClient_MagicMap;
                     break;
             }
@@ -95,12 +95,12 @@ namespace RenmeFen.DockClient.GamePanels.MagicMapPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Only set once a settings manager is added, and nulled on removal; the magic
                     // map handler reads it without a null check.
                     gsMagicMap = e.Instance.RequestSettingsPage<GameSettingsMagicMap>("magicmap", null, null);
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsMagicMap = null;
                     break;
             }

@@ -266,11 +266,11 @@ namespace RenmeFen.DockClient.GamePanels.PickupPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     e.Instance.ServerToClient.Pickup += ServerToClient_Pickup;
                     break;
 
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.Pickup -= ServerToClient_Pickup;
                     break;
             }

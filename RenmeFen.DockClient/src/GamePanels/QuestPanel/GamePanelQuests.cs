@@ -88,13 +88,13 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Add:
+                case ChangeTypes.Adding:
                     // Each game instance's quest manager feeds this panel only while the instance
                     // is attached.
                     e.Instance.QuestManager.DataChanged += QuestManager_DataChanged;
                     break;
 
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     e.Instance.QuestManager.DataChanged -= QuestManager_DataChanged;
                     break;
             }
@@ -634,13 +634,13 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Add:
+                case ChangeTypes.Adding:
                     // The settings page is replaced whenever the settings manager changes.
                     // Handlers are moved with it, so only the current page drives this panel.
                     gsQuestDisplay = e.Instance.RequestSettingsPage<GameSettingsQuestDisplay>("questdisplay");
                     gsQuestDisplay.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     gsQuestDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsQuestDisplay = null;
                     break;

@@ -136,7 +136,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(434, 461);
             this.HideOnClose = true;
-            this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.Minimised;
+            this.InitialState = RenmeFen.DockClient.Core.GamePanels.GamePanelBase.InitialStates.Hidden;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "GamePanelResistances";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

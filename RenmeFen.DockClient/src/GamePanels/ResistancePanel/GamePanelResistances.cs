@@ -140,14 +140,14 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Handlers are attached per game instance and removed on Removed, so a dropped
                     // instance stops updating this list.
                     e.Instance.ServerToClient.Stats += ServerToClient_Stats;
                     e.Instance.ServerToClient.BeginStats += ServerToClient_BeginStats;
                     e.Instance.ServerToClient.EndStats += ServerToClient_EndStats;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
                     e.Instance.ServerToClient.BeginStats -= ServerToClient_BeginStats;
                     e.Instance.ServerToClient.EndStats -= ServerToClient_EndStats;
@@ -536,14 +536,14 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // The page is requested by the key "resistancedisplay", and the same key is
                     // used for saved values; it is null again after Removed, so the stat handler
                     // needs a manager to be present.
                     gsResistanceDisplay = e.Instance.RequestSettingsPage<GameSettingsResistanceDisplay>("resistancedisplay");
                     gsResistanceDisplay.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsResistanceDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsResistanceDisplay = null;
                     break;

@@ -93,12 +93,12 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Subscribing and unsubscribing per instance stops a removed game instance
                     // from updating this panel.
                     e.Instance.SkillManager.DataChanged += SkillManager_DataChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.SkillManager.DataChanged -= SkillManager_DataChanged;
                     break;
             }
@@ -511,10 +511,10 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     gsSkillDisplay = e.Instance.RequestSettingsPage<GameSettingsSkillDisplay>("skilldisplay");
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsSkillDisplay = null;
                     break;
             }
