@@ -316,11 +316,11 @@ namespace RenmeFen.DockClient.Core.DragDrop
 
 			if (selectCommand != null)
 			{
-				contextMenu.ItemClicked += (DragDropEventArgs, switchEventArgs) =>
+				contextMenu.ItemClicked += (sender, e) =>
 				{
 					// Cancel and the separators have no tuple tag, so clicking them selects
 					// nothing.
-					if (switchEventArgs.ClickedItem.Tag is Tuple<DragDropCommand, DragDropCommandFlags> command)
+					if (e.ClickedItem.Tag is Tuple<DragDropCommand, DragDropCommandFlags> command)
 					{
 						selectCommand?.Invoke(command.Item1, command.Item2);
 					}
