@@ -164,8 +164,7 @@ namespace RenmeFen.DockClient.Core.DragDrop
 			if (e.Effect == DragDropEffects.Link
 				&& e.Data.GetDataPresent(typeof(Knowledge)))
 			{
-				var data = e.Data.GetData(typeof(Knowledge));
-				if (data is Knowledge knowledge)
+				if (e.Data.GetData(typeof(Knowledge)) is Knowledge knowledge)
 				{
 					var name = knowledge.Title.ToTitleCase();
 					// Unlike the skill branch, this dereferences gameInstance and InfoManager
