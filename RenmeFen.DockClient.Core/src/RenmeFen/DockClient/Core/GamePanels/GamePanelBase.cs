@@ -780,13 +780,13 @@ namespace RenmeFen.DockClient.Core.GamePanels
             GamePanelDataBuilder.GamePanelDataMenuBuilder dbuilder = new GamePanelDataBuilder.GamePanelDataMenuBuilder();
             dbuilder.CommandClick += ExecuteGameCommand_Click;
 
-            string panelMessageList = this.GetType().Name;
+            string panelTypeName = this.GetType().Name;
             ContextMenuStrip menu;
 
             // Builder keys are the runtime type name plus a suffix. A panel of type GamePanelBase
             // asks for "GamePanelBase_Commands" and "GamePanelBase_Help". A null result adds
             // nothing.
-            menu = dbuilder.BuildData(panelMessageList + "_Commands");
+            menu = dbuilder.BuildData(panelTypeName + "_Commands");
             if (menu != null)
             {
                 // contextMenu is still empty here, so no separator is ever placed before the
@@ -799,7 +799,7 @@ namespace RenmeFen.DockClient.Core.GamePanels
                 ToolStripManager.Merge(menu, contextMenu);
             }
 
-            menu = dbuilder.BuildData(panelMessageList + "_Help");
+            menu = dbuilder.BuildData(panelTypeName + "_Help");
             if (menu != null)
             {
                 // A separator goes between the command and help groups only when both produced
