@@ -846,7 +846,7 @@ namespace RenmeFen.DockClient.Core.GamePanels
         {
             // Only a disconnect clears. It passes both flags, value 3, so server and player data
             // are reset together.
-            if (e.Status == ConnectionStatus.Disconnected)
+            if (e.Status == ConnectionStatuses.Disconnected)
             {
                 this.UIThread(() =>
                 {
