@@ -30,7 +30,7 @@ namespace RenmeFen.DockClient.Core.Keybinding
 		{
 			// The low 16 bits hold the key code without modifier flags, so pressing Shift alone
 			// compares equal to ShiftKey.
-			int key = (int)keyData & 0xffff;
+			int key = (int)(keyData & Keys.KeyCode);
 			ModifierKeys result = ModifierKeys.None;
 
 			if (key == (int)Keys.ShiftKey)
