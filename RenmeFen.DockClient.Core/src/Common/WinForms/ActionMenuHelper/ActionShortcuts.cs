@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Windows.Forms;
 
 namespace Common.WinForms.ActionMenuHelper
 {
@@ -77,13 +78,13 @@ namespace Common.WinForms.ActionMenuHelper
 		Control = FlagControlKey,
 		Alt = FlagAltKey,
 		DoubleClick = DoubleLeftClick,
-		Enter = 0x0D << 16,
-		Delete = 0x2E << 16,
-		C = 0x43 << 16,
-		X = 0x58 << 16,
-		F1 = 0x70 << 16,
-		F2 = 0x71 << 16,
-		F8 = 0x77 << 16,
+		Enter = (int)Keys.Enter << 16,
+		Delete = (int)Keys.Delete << 16,
+		C = (int)Keys.C << 16,
+		X = (int)Keys.X << 16,
+		F1 = (int)Keys.F1 << 16,
+		F2 = (int)Keys.F2 << 16,
+		F8 = (int)Keys.F8 << 16,
 		ALT_ENTER = Alt | Enter,
 		Ctrl_C = Control | C,
 		Shift_F1 = Shift | F1,
