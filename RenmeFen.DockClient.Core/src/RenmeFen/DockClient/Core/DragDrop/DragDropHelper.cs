@@ -164,8 +164,7 @@ namespace RenmeFen.DockClient.Core.DragDrop
 			if (e.Effect == DragDropEffects.Link
 				&& e.Data.GetDataPresent(typeof(Knowledge)))
 			{
-				var data = e.Data.GetData(typeof(Knowledge));
-				if (data is Knowledge knowledge)
+				if (e.Data.GetData(typeof(Knowledge)) is Knowledge knowledge)
 				{
 					var name = knowledge.Title.ToTitleCase();
 					// Unlike the skill branch, this dereferences gameInstance and InfoManager
@@ -316,11 +315,11 @@ namespace RenmeFen.DockClient.Core.DragDrop
 
 			if (selectCommand != null)
 			{
-				contextMenu.ItemClicked += (DragDropEventArgs, switchEventArgs) =>
+				contextMenu.ItemClicked += (sender, e) =>
 				{
 					// Cancel and the separators have no tuple tag, so clicking them selects
 					// nothing.
-					if (switchEventArgs.ClickedItem.Tag is Tuple<DragDropCommand, DragDropCommandFlags> command)
+					if (e.ClickedItem.Tag is Tuple<DragDropCommand, DragDropCommandFlags> command)
 					{
 						selectCommand?.Invoke(command.Item1, command.Item2);
 					}
