@@ -17,7 +17,7 @@ namespace RenmeFen.DockClient.Plugins.IRC
 			ToolbarLocation = TabAlignment.Top;
 		}
 
-		private ToolbarDisplayStyles _IRCConnectionToolbar = ToolbarDisplayStyles.Image;
+		private ToolbarDisplayStyles _IRCConnectionToolbar = ToolbarDisplayStyles.Icon;
 		/// <summary>
 		/// Overridden only to attach a DefaultValue of Top for this page.
 		/// </summary>
@@ -25,7 +25,7 @@ namespace RenmeFen.DockClient.Plugins.IRC
 		public override TabAlignment ToolbarLocation { get => base.ToolbarLocation; set => base.ToolbarLocation = value; }
 
 		[SortedCategory("Game Panel Toolbars", 7)]
-		[DefaultValue(ToolbarDisplayStyles.Image)]
+		[DefaultValue(ToolbarDisplayStyles.Icon)]
 		[TypeConverter(typeof(EnumDescriptionConverter))]
 		[DisplayName("IRC Connection Toolbar")]
 		[Description("Display style of IRC connection toolbar buttons")]

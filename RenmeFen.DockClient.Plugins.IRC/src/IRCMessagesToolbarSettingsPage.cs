@@ -17,7 +17,7 @@ namespace RenmeFen.DockClient.Plugins.IRC
 			ToolbarLocation = TabAlignment.Top;
 		}
 
-		private ToolbarDisplayStyles _IRCMessagesToolbar = ToolbarDisplayStyles.Image;
+		private ToolbarDisplayStyles _IRCMessagesToolbar = ToolbarDisplayStyles.Icon;
 		/// <summary>
 		/// Override exists only to carry this page's default; storage stays in the base class.
 		/// </summary>
@@ -25,7 +25,7 @@ namespace RenmeFen.DockClient.Plugins.IRC
 		public override TabAlignment ToolbarLocation { get => base.ToolbarLocation; set => base.ToolbarLocation = value; }
 
 		[SortedCategory("Game Panel Toolbars", 7)]
-		[DefaultValue(ToolbarDisplayStyles.Image)]
+		[DefaultValue(ToolbarDisplayStyles.Icon)]
 		[TypeConverter(typeof(EnumDescriptionConverter))]
 		[DisplayName("IRC Messages Toolbar")]
 		[Description("Display style of IRC messages toolbar buttons")]

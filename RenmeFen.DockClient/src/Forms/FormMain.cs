@@ -1667,7 +1667,7 @@ namespace RenmeFen.DockClient.Forms
         {
             // The run and fire label is refreshed only when a modified player has changed
             // StatFlags.
-            if (e.Modification == DataModificationTypes.Modified)
+            if (e.Modification == DataModificationTypes.Updated)
             {
                 if (e.WasUpdated("StatFlags"))
                 {

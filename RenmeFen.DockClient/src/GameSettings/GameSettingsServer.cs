@@ -40,7 +40,7 @@ namespace RenmeFen.DockClient.GameSettings
 		}
 
 		private AudioSetttings _Audio;
-		[DefaultValue(AudioSetttings.NoAudio),
+		[DefaultValue(AudioSetttings.None),
 			SortedCategoryAttribute("Default Server Options", 2),
 			DisplayName("Audio Settings"),
 			Description("Note: Audio is not currently supported. Changing this setting requires a reconnect to take effect."),

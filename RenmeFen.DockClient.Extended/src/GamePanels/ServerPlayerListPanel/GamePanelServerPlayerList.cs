@@ -139,7 +139,7 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 			//	Now process actions
 			switch (e.Modification)
 			{
-				case DataModificationTypes.Add:
+				case DataModificationTypes.Added:
 					{
 						// Hidden players are not added here; an Update that makes them visible
 						// adds them later.
@@ -151,7 +151,7 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 					}
 					break;
 
-				case DataModificationTypes.Remove:
+				case DataModificationTypes.Removed:
 					{
 						int removeIndex = GetDataObjectIndex(e.Data);
 						if (removeIndex == -1)
@@ -162,7 +162,7 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 					}
 					break;
 
-				case DataModificationTypes.Update:
+				case DataModificationTypes.Updated:
 					{
 						bool itemVisible = IsDataObjectVisible(e.Data);
 						int updateIndex = GetDataObjectIndex(e.Data);
@@ -196,8 +196,8 @@ namespace RenmeFen.DockClient.Extended.GamePanels.ServerPlayerListPanel
 					}
 					break;
 
-				// The list is rebuilt from the Add events that follow.
-				case DataModificationTypes.DataBegin:
+				// The list is rebuilt from the Added events that follow.
+				case DataModificationTypes.Cleared:
 					this.lbDataObjects.UIThread(() => this.lbDataObjects.Items.Clear());
 					break;
 

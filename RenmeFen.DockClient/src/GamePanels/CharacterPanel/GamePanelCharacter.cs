@@ -196,7 +196,7 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 		{
 			// A full reset happens only on disconnect. Other clear reasons just hide the golem
 			// row.
-			if (ClearTypes.HasFlag(Core.GamePanels.GamePanelBase.ClearTypeFlags.GameDisconnected))
+			if (ClearTypes.HasFlag(Core.GamePanels.GamePanelBase.ClearTypeFlags.Server))
 			{
 				this.UIThread(new MethodInvoker(() =>
 				{
@@ -1216,11 +1216,11 @@ namespace RenmeFen.DockClient.GamePanels.CharacterPanel
 
 				// BeginModifications and EndModifications bracket a batch so the list redraws once
 				// at the end.
-				case DataModificationTypes.BeginModifications:
+				case DataModificationTypes.MultiCommandStart:
 					lbEquipmentUpdater.BeginUpdate();
 					break;
 
-				case DataModificationTypes.EndModifications:
+				case DataModificationTypes.MultiCommandEnd:
 					lbEquipmentUpdater.EndUpdate();
 					break;
 			}

@@ -105,7 +105,7 @@ namespace RenmeFen.DockClient.GamePanels.KeybindPanel
 		/// </summary>
 		protected override void ClearGamePanel(ClearTypeFlags ClearTypes)
 		{
-			if (ClearTypes.HasFlag(ClearTypeFlags.GameWindows))
+			if (ClearTypes.HasFlag(ClearTypeFlags.Player))
 			{
 				PopulateData();
 			}

@@ -12,7 +12,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		/// name.
 		/// </summary>
 		[TypeConverter(typeof(EnumDescriptionConverter))]
-		[DefaultValue(ToolbarDisplayStyles.ImageAndText)]
+		[DefaultValue(ToolbarDisplayStyles.IconAndText)]
 		[SortedCategory("Game Panel Toolbars", 7)]
 		[DisplayName("MiniMap Toolbar")]
 		[Description("Display style of MiniMap toolbar buttons")]
@@ -25,7 +25,7 @@ namespace RenmeFen.DockClient.GamePanels.MiniMapPanel
 		/// Keep this initial value in step with the DefaultValue attribute so reset and default
 		/// detection agree.
 		/// </summary>
-		private ToolbarSettingsPage.ToolbarDisplayStyles _MiniMapToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.ImageAndText;
+		private ToolbarSettingsPage.ToolbarDisplayStyles _MiniMapToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.IconAndText;
 		#endregion
 	}
 }

@@ -134,7 +134,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             {
                 tvQuests.Nodes.Clear();
                 _UnassociatedNodes.Clear();
-                if (ClearTypes.HasFlag(ClearTypeFlags.ClearLocalData))
+                if (ClearTypes.HasFlag(ClearTypeFlags.Server))
                 {
                     // The ImageList is detached before its images are cleared, so no node points
                     // at an index that no longer exists. _FaceLookup is cleared too, because its
@@ -308,7 +308,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
             {
                 switch (e.Modification)
                 {
-                    case DataModificationTypes.Add:
+                    case DataModificationTypes.Added:
                         {
                             if (!ShowQuest(e.Data))
                                 break;
@@ -318,7 +318,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
 
                     // An update can move a quest in or out of the current filter. It is added if
                     // now visible and missing, restyled if present, and removed if now hidden.
-                    case DataModificationTypes.Update:
+                    case DataModificationTypes.Updated:
                         {
                             TreeNode[] nodes = tvQuests.Nodes.Find(e.Data.QuestID.ToString(), true);
                             if (nodes == null || nodes.Length > 1)
@@ -349,7 +349,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                         }
                         break;
 
-                    case DataModificationTypes.Remove:
+                    case DataModificationTypes.Removed:
                         {
                             TreeNode[] nodes = tvQuests.Nodes.Find(e.Data.QuestID.ToString(), true);
                             if (nodes == null || nodes.Length > 1)
@@ -362,7 +362,7 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                         }
                         break;
 
-                    case DataModificationTypes.Clear:
+                    case DataModificationTypes.Cleared:
                         {
                             // The tree, the nodes waiting for their parent and the details text
                             // are emptied.
@@ -376,10 +376,10 @@ namespace RenmeFen.DockClient.GamePanels.QuestPanel
                         break;
                     // Start and End bracket a batch of changes. They must arrive in pairs, or tree
                     // redrawing stays suspended.
-                    case DataModificationTypes.Start:
+                    case DataModificationTypes.MultiCommandStart:
                         tvQuests.BeginUpdate();
                         break;
-                    case DataModificationTypes.End:
+                    case DataModificationTypes.MultiCommandEnd:
                         tvQuests.EndUpdate();
                         break;
                 }

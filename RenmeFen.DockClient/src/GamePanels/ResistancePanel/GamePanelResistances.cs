@@ -522,7 +522,7 @@ namespace RenmeFen.DockClient.GamePanels.ResistancePanel
                         FormFormattedMessageBox.Show(this, lvi.ToolTipText, lvi.Text);
                     }
                 },
-                ActionShortcuts.DoubleClick);
+                ActionShortcuts.DoubleLeftClick);
         }
 
         #endregion

@@ -294,7 +294,7 @@ namespace RenmeFen.DockClient.GamePanels.SkillPanel
                         }
                         break;
 
-                    case DataModificationTypes.Modified:
+                    case DataModificationTypes.Updated:
                         {
                             // Items are matched by the Skill in Tag, so every item added must
                             // carry its Skill there.

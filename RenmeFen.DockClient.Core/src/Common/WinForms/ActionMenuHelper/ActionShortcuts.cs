@@ -77,7 +77,6 @@ namespace Common.WinForms.ActionMenuHelper
 		Shift = FlagShiftKey,
 		Control = FlagControlKey,
 		Alt = FlagAltKey,
-		DoubleClick = DoubleLeftClick,
 		Enter = (int)Keys.Enter << 16,
 		Delete = (int)Keys.Delete << 16,
 		C = (int)Keys.C << 16,

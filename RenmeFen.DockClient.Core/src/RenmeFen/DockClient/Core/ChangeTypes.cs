@@ -7,8 +7,5 @@ namespace RenmeFen.DockClient.Core
 	{
 		Adding,
 		Removing,
-		// Names callers use for the same two changes
-		Added = Adding, Add = Adding, AddInstance = Adding, Created = Adding, New = Adding, Changed = Adding, Properties = Adding,
-		Removed = Removing, Remove = Removing, RemoveInstance = Removing, Destroyed = Removing, Clear = Removing,
 	}
 }

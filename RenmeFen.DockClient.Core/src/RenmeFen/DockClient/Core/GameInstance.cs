@@ -161,7 +161,7 @@ namespace RenmeFen.DockClient.Core
 			{
 			// Clears debounce state and the stored account credentials so a new connection starts
 			// fresh.
-			case ConnectionStatus.Disconnected://Reset everything
+			case ConnectionStatuses.Disconnected://Reset everything
 				WaitingForCommandID = 0;
 				DebounceKey = Keys.None;
 				AccountUsername = string.Empty;
@@ -513,7 +513,6 @@ namespace RenmeFen.DockClient.Core
 		public enum AudioSetttings
 		{
 			None = 0,
-			NoAudio = None,
 			Sound = 1,
 			Music = 2,
 			[Description("Sound + Music")]

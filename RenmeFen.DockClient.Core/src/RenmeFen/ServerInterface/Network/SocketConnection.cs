@@ -12,14 +12,6 @@ namespace RenmeFen.ServerInterface.Network
 		Connected,
 	}
 
-	/// <summary>
-	/// Constants for callers that spell the status as ConnectionStatus.X (usable in case labels).
-	/// </summary>
-	public static class ConnectionStatus
-	{
-		public const ConnectionStatuses Disconnected = ConnectionStatuses.Disconnected;
-	}
-
 	public class ConnectionStatusEventArgs : EventArgs
 	{
 		public ConnectionStatuses Status { get; set; }

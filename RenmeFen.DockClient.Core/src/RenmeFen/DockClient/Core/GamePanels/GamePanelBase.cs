@@ -45,10 +45,6 @@ namespace RenmeFen.DockClient.Core.GamePanels
             /// </summary>
             Server = 1,
             Player = 2,
-            // Names callers use: a disconnect passes Server | Player
-            GameDisconnected = Server,
-            ClearLocalData = Server,
-            GameWindows = Player,
             All = Server | Player,
         }
 
@@ -62,9 +58,6 @@ namespace RenmeFen.DockClient.Core.GamePanels
             /// </summary>
             Visible = 0,
             Hidden = 1,
-            // Names callers use; FormMain lays out Shown and Hidden panels
-            Shown = Visible, Opened = Visible, AutoShow = Visible, TopLeft = Visible,
-            Hide = Hidden, AutoHide = Hidden, AutoHidden = Hidden, Minimised = Hidden,
         }
 
         // Command strings to use for hte local commands.

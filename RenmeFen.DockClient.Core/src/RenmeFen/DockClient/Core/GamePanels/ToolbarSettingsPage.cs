@@ -27,11 +27,6 @@ namespace RenmeFen.DockClient.Core.GamePanels
             /// </summary>
             [Description("Icon and Text when active")]
             ActiveAndInactive,
-            // Other names for the same styles, kept out of the settings list
-            [Description("Icon"), Browsable(false)]
-            Image = Icon,
-            [Description("Icon and Text"), Browsable(false)]
-            ImageAndText = IconAndText,
         }
 
         public override string SettingsDefaultGroupName => "Game Panels";
