@@ -87,7 +87,7 @@ namespace RenmeFen.DockClient.Plugins.Discord
                     gsDiscord.SettingChanged += Settings_SettingsChanged;
                     break;
                 case ChangeTypes.Removing:
-                    // This relies on an earlier Added event having set gsDiscord.
+                    // This relies on an earlier Adding event having set gsDiscord.
                     gsDiscord.SettingChanged -= Settings_SettingsChanged;
                     gsDiscord = null;
                     break;
