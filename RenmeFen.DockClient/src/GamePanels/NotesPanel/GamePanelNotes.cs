@@ -11,8 +11,6 @@ using Common.Settings;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Core.GamePanels;
 using RenmeFen.DockClient.Core.GameSettings;
-using RenmeFen.ServerInterface.Constants;
-using RenmeFen.ServerInterface.Expressions;
 using RenmeFen.ServerInterface.Managers.PlayerManagement;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 

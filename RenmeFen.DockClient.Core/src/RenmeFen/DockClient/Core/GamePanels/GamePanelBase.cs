@@ -12,7 +12,6 @@ using RenmeFen.DockClient.Core.Utility;
 using RenmeFen.DockClient.Core.Utility.Controls;
 using RenmeFen.DockClient.Data;
 using RenmeFen.ServerInterface.Definitions.NewClient;
-using RenmeFen.ServerInterface.Events;
 using RenmeFen.ServerInterface.Network;
 using RenmeFen.ServerInterface.Protocol;
 using RenmeFen.ServerInterface.Protocol.MessageHandler;

@@ -1,4 +1,3 @@
-using RenmeFen.Core.CrossfireProtocol.ClientSetup;
 using System.ComponentModel;
 
 namespace RenmeFen.DockClient.Core.Managers
