@@ -14,6 +14,8 @@ using Common.Settings;
 using RenmeFen.DockClient.Core;
 using RenmeFen.DockClient.Forms;
 using RenmeFen.DockClient.Core.GamePanels;
+using RenmeFen.DockClient.Core.GameSettings;
+using RenmeFen.DockClient.GameSettings;
 using RenmeFen.DockClient.GamePanels.InventoryPanel;
 using RenmeFen.ServerInterface.Definitions.NewClient;
 using WeifenLuo.WinFormsUI.Docking;
@@ -60,7 +62,7 @@ namespace RenmeFen.DockClient.Tests
         }
 
         [Fact]
-        public void GlobalDefaultLayout_LeavesTheOpenContainerOpen_AfterThePanelsAreClosedWithTheX_ShowsThemAgain()
+        public void GlobalDefaultLayout_LeavesTheOpenContainerOpen_AfterThePanelsAreClosedWithTheX_ShowsThemAgain_AThemeChangeKeepsTheInventoryLists()
         {
             GlobalSettings.AddPluginLocation(typeof(FormMain).Assembly);
             UserData.DataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -108,9 +110,57 @@ namespace RenmeFen.DockClient.Tests
                 // trace is too long to pass on.
                 Assert.Null(Record.Exception(() => load.PerformClick())?.GetType());
                 Assert.All(shown, x => Assert.True(x.DockStateVisible, x.Name));
+                AssertThemeChangeKeepsInventoryListsWhole(dockPanel, stream);
                 gameInstance.Connection.Disconnect();
             }
             listener.Stop();
+        }
+
+        /// <summary>
+        /// Options > Theme's toolbar theme lays the panels out anew: the player's inventory lists, with
+        /// Huge and then Massive rows and their last item selected, stay at least one row high and
+        /// whole from the top, with no exception.
+        /// </summary>
+        private static void AssertThemeChangeKeepsInventoryListsWhole(DockPanel dockPanel, NetworkStream stream)
+        {
+            var panels = dockPanel.Contents.OfType<GamePanelInventoryBase>().Where(x => x.InventoryType == GamePanelInventoryBase.InventoryTypes.Player).ToList();
+            var lists = panels.Select(x => (ListBox)x.Controls.Find("lbItems", true).Single()).ToList();
+            // The player (tag 100) carries seven items.
+            PanelTests.Send(stream, "player ", 100u, 0u, 0u, PanelTests.Name8("Tester"));
+            PanelTests.Send(stream, "item2 ", new object[] { 100u }.Concat(Enumerable.Range(1, 7).SelectMany(i =>
+                new object[] { (uint)i, 0u, 100u, 0u, PanelTests.Name8("item" + i + "\0items"), (ushort)0, (byte)0, 1u, (ushort)i })).ToArray());
+            for (int i = 0; i < 100 && lists.Any(x => x.Items.Count < 7); i++, Thread.Sleep(50))
+                Application.DoEvents();
+
+            Exception thrown = null;
+            ThreadExceptionEventHandler record = (s, e) => thrown = thrown ?? e.Exception;
+            Application.ThreadException += record;
+            int lowest = int.MaxValue;
+            foreach (var list in lists)
+                list.Resize += (s, e) => lowest = Math.Min(lowest, ((ListBox)s).ClientSize.Height - ((ListBox)s).ItemHeight);
+            var theme = panels[0].themeManager.RequestSettingsPage<GameSettingsThemeWindow>(GameSettingsThemeWindow.ID);
+            try
+            {
+                foreach (var size in new[] { RowDisplayHeights.Huge48, RowDisplayHeights.Massive64 })
+                {
+                    panels[0].settingsManager.RequestSettingsPage<GameSettingsInventoryItems>("inventoryitems").DisplaySize = size;
+                    foreach (var list in lists)
+                        list.SelectedIndex = 6;
+                    foreach (var next in new[] { GameSettingsThemeWindow.Themes.Dark, GameSettingsThemeWindow.Themes.Light })
+                    {
+                        theme.Theme = next;
+                        for (int i = 0; i < 20; i++, Thread.Sleep(20))
+                            Application.DoEvents();
+                        Assert.Null(thrown);
+                        Assert.True(lowest >= 0, "a list under one row high");
+                        Assert.All(lists, x => Assert.Equal((0, 6, (int)size), (x.TopIndex, x.SelectedIndex, x.ItemHeight)));
+                    }
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
         }
 
         /// <summary>

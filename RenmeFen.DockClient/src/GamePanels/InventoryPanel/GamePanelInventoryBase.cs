@@ -79,12 +79,16 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             lbItems.IntegralHeight = false;
             lbItems.DrawMode = DrawMode.OwnerDrawFixed;
             lbItems.ItemHeight = 32;
-            // Under one row high, Mono's list can scroll past its last item and then throws on focus.
+            // Under one row high, Mono's list can scroll past its last item and then throws on focus
+            // (ApplySettings keeps it one row of the size in use).
             lbItems.MinimumSize = new Size(0, 32);
             lbItems.DrawItem += lbItems_DrawItem;
             lbItems.MouseDown += lbItems_MouseDown;
             lbItems.MouseMove += lbItems_MouseMove;
             lbItems.MouseWheel += lbItems_MouseWheel;
+            // Mono leaves a list that was briefly small (the panels laid out anew on a theme change)
+            // scrolled to its selected item, with no scrollbar to get back once all items fit.
+            lbItems.Resize += (s, e) => { if (lbItems.Items.Count * lbItems.ItemHeight <= lbItems.ClientSize.Height) lbItems.TopIndex = 0; };
 
             udNrof.Maximum = 100000;
             // A minimum width, as Mono shrinks a hosted control to its preferred width.
@@ -265,7 +269,10 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             this.UIThread(() =>
             {
                 if (gsInventoryItems != null)
+                {
                     lbItems.ItemHeight = (int)gsInventoryItems.DisplaySize;
+                    lbItems.MinimumSize = new Size(0, lbItems.ItemHeight);
+                }
                 if (gsInventoryDisplay != null && !gsInventoryDisplay.ShowItemToolTips)
                     ttItems.SetToolTip(lbItems, null);
                 lbItems.Invalidate();
