@@ -166,10 +166,14 @@ namespace RenmeFen.DockClient.Tests
             Assert.Equal(2, messages.Count(x => x.Contains("close the container before picking up the item")));
             Assert.NotNull(onGround());
 
-            // Taken, the coins go into the open sack.
+            // Taken, the coins go into the open sack, and join the coins it already holds: the floor
+            // sent again after a pickup doesn't repeat the sack's contents.
             general.PickupItemsIntoContainer = true;
+            var total = onGround().NumberOf;
+            game.ClientToServer.SendProtocolMove((int)sack, (int)onGround().Tag, 3);
+            WaitFor(() => game.ItemManager.Any(x => x.Name == coins && x.LocationTag == sack), "the first coins in the sack");
             Click(ground, "Take", onGround().Tag);
-            WaitFor(() => game.ItemManager.Any(x => x.Name == coins && x.LocationTag == sack), "the coins in the sack");
+            WaitFor(() => game.ItemManager.Any(x => x.Name == coins && x.LocationTag == sack && x.NumberOf == total), "all the coins in the sack");
         }
 
         [Fact]

@@ -106,12 +106,17 @@ namespace RenmeFen.ServerInterface.Managers.ItemManagement
 		}
 
 		/// <summary>
-		/// Removes what the object holds (tag 0: the ground), and what those hold in turn.
+		/// Removes what the object holds (tag 0: the ground), and what those hold in turn. An open
+		/// container on the ground keeps what it holds: the floor sent again lists the container,
+		/// not its contents.
 		/// </summary>
 		private void RemoveContents(uint tag)
 		{
 			foreach (var item in this.Where(x => x.LocationTag == tag))
-				RemoveItem(item.Tag);
+				if (tag == 0 && item.IsOpen)
+					RemoveDataObject(item.Tag);
+				else
+					RemoveItem(item.Tag);
 		}
 
 		/// <summary>
