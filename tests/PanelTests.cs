@@ -15,6 +15,7 @@ using RenmeFen.DockClient.GamePanels.MessagePanel;
 using RenmeFen.DockClient.GamePanels.QuestPanel;
 using RenmeFen.DockClient.GamePanels.ResistancePanel;
 using RenmeFen.ServerInterface.Definitions.NewClient;
+using RenmeFen.ServerInterface.Managers.ItemManagement;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
@@ -55,15 +56,27 @@ namespace RenmeFen.DockClient.Tests
                 using (var server = listener.AcceptTcpClient())
                 {
                     var stream = server.GetStream();
-                    // The player (tag 100) carries one item (tag 4242).
+                    // The player (tag 100) carries a sword (tag 4242) and a shield (tag 4243).
                     Send(stream, "player ", 100u, 0u, 0u, Name8("Tester"));
                     Send(stream, "item2 ", 100u, 4242u, 0u, 1000u, 0u, Name8("sword\0swords"), (ushort)0, (byte)0, 1u, (ushort)100);
+                    Send(stream, "item2 ", 100u, 4243u, 0u, 1000u, 0u, Name8("shield\0shields"), (ushort)0, (byte)0, 1u, (ushort)100);
 
-                    for (int i = 0; i < 100 && items.Items.Count == 0; i++)
+                    for (int i = 0; i < 100 && items.Items.Count < 2; i++)
                         Thread.Sleep(50);
-                    items.SelectedIndex = 0;
+                    items.SelectedItem = items.Items.Cast<Item>().Single(x => x.Tag == 4242);
                     items.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(x => x.Text == "Apply").PerformClick();
                     Assert.Contains("apply 4242", ReadPackets(stream, "apply "));
+
+                    // Find filters by its text only while it is open.
+                    var strips = GameplayTweakTests.All(panel).OfType<ToolStrip>().SelectMany(x => x.Items.Cast<ToolStripItem>()).ToList();
+                    var find = (ToolStripButton)strips.Single(x => x.Text == "Find");
+                    find.PerformClick();
+                    strips.OfType<ToolStripComboBox>().Single().Text = "sw";
+                    Assert.Single(items.Items);
+                    find.PerformClick();
+                    Assert.Equal(2, items.Items.Count);
+                    find.PerformClick();
+                    Assert.Single(items.Items);
                 }
                 gameInstance.Connection.Disconnect();
             }

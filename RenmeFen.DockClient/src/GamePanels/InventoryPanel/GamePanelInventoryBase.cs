@@ -102,7 +102,7 @@ namespace RenmeFen.DockClient.GamePanels.InventoryPanel
             tschNrof = new ToolStripControlHost(udNrof) { ToolTipText = "Number of items to take or drop (0 = all)", Overflow = ToolStripItemOverflow.Never };
             tsbTakeDrop.Click += (s, e) => TakeDrop(SelectedItem);
             tsbToggleFind.CheckOnClick = true;
-            tsbToggleFind.CheckedChanged += (s, e) => tsFind.Visible = tsbToggleFind.Checked;
+            tsbToggleFind.CheckedChanged += (s, e) => { tsFind.Visible = tsbToggleFind.Checked; RefreshItems(); };
             foreach (SortTypes sort in Enum.GetValues(typeof(SortTypes)))
                 tsddSort.DropDownItems.Add(sort.ToString(), null, (s, e) => { sortType = sort; RefreshItems(); });
             foreach (FilterTypes filter in Enum.GetValues(typeof(FilterTypes)))
